@@ -1,0 +1,7 @@
+namespace ZalriLio.CommandLine.Common
+{
+	public interface IRuleFactory
+	{
+		Rule[] CreateRule(RuleType type, object descriptor);
+	}
+}

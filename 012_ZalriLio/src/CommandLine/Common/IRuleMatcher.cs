@@ -1,0 +1,7 @@
+namespace ZalriLio.CommandLine.Common
+{
+	public interface IRuleMatcher
+	{
+		RuleMatchResult Matches(Rule rule, string target, params object[] targetValues);
+	}
+}

@@ -1,0 +1,7 @@
+namespace ZalriLio.CommandLine.Common
+{
+	public interface IRuleMatcherFactory
+	{
+		IRuleMatcher CreateMatcher(Rule rule);
+	}
+}

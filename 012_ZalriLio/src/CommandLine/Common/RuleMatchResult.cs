@@ -1,0 +1,9 @@
+namespace ZalriLio.CommandLine.Common
+{
+	public enum RuleMatchResult
+	{
+		Matches,
+		DoesNotMatch,
+		DoesNotApply
+	}
+}

@@ -1,0 +1,8 @@
+namespace ZalriLio.CommandLine.Common
+{
+	public enum RuleType
+	{
+		Include,
+		Exclude
+	}
+}

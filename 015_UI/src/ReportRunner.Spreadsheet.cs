@@ -1,0 +1,13 @@
+using ZalriLio.SQL.Shared;
+using ZalriLio.DtsCompare.Comparison;
+
+internal partial class NullReportWriter : ReportWriterBase
+{
+	/// <summary>
+	/// Produces nothing: the first ContinueReporting call ends the run.
+	/// </summary>
+	public override bool ContinueReporting()
+	{
+		return false;
+	}
+}

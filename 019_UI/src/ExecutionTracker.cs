@@ -1,0 +1,52 @@
+using System.Collections;
+
+using ZalriLio.SQL.Shared;
+
+class ExecutionTracker
+{
+    private ExecutionBlock currentBlock;
+    private ExecutionBlock nextBlock;
+    private string description;
+    private Hashtable states;
+    public ExecutionBlock CurrentBlock
+    {
+        get
+        {
+            return currentBlock;
+        }
+
+        set
+        {
+            currentBlock = value;
+        }
+    }
+
+
+    public ExecutionBlock NextBlock
+    {
+        get
+        {
+            return nextBlock;
+        }
+
+        set
+        {
+            nextBlock = value;
+        }
+    }
+
+    public GridState this[BlockKey e]
+    {
+        get
+        {
+            // An unknown key yields null rather than throwing, since the Hashtable returns null
+            // and the cast passes it through.
+            return (GridState)states[e];
+        }
+        set
+        {
+            // Assigning to an existing key replaces its state.
+            states[e] = value;
+        }
+    }
+}
