@@ -49,7 +49,7 @@ namespace Brilezo.WordReports.ReportDom
 				// Names matching a known face are stored in their canonical form. Any other name
 				// is stored as given.
 				FontFace face = FontFaceNames.ToFontFace(value);
-				if (FontFace.Unknown != face)
+				if (FontFace.Custom != face)
 				{
 					_Name = FontFaceNames.ToFontName(face);
 					return;
@@ -75,8 +75,8 @@ namespace Brilezo.WordReports.ReportDom
 		{
 			set
 			{
-				// Unknown has no name to map to, so it is rejected here.
-				if (FontFace.Unknown == value)
+				// Custom has no name to map to, so it is rejected here.
+				if (FontFace.Custom == value)
 					throw new InvalidOperationException("Can't set custom font by face (use font name).");
 
 				_Name = FontFaceNames.ToFontName(value);
