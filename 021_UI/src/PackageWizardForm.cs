@@ -13,7 +13,6 @@ using ZalriLio.SQLDataCompare.Engine;
 using ZalriLio.SQL.Grids;
 using ZalriLio.SQLPackager.Common;
 using ZalriLio.SQLPackager.Engine;
-using ZalriLio.Update.Client;
 using ZalriLio.SQL.Controls;
 using RESOURCES=ZalriLio.SQLPackager.UI.RESOURCES;
 

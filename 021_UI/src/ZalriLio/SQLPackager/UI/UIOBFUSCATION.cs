@@ -6,7 +6,6 @@ using ZalriLio.Licensing.Client;
 using ZalriLio.SQLPackager.BuildInfo;
 using ZalriLio.SQLPackager.Engine;
 using ZalriLio.SQLCompare.Engine;
-using ZalriLio.Update.Client;
 using ZalriLio.SQLPackager.UI;
 using ZalriLio.SQL.Controls;
 
