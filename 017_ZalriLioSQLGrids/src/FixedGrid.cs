@@ -130,12 +130,12 @@ namespace ZalriLio.SQL.Grids
                 object subObject = this[column, i].ComparisonObject;
                 object baseObject = baseObjects[j];
 
-		        // Values that are not IComparable are compared by their text; a null value throws
-		        // here.
+		        // Values that are not IComparable are compared by their text; a null value counts
+		        // as empty text.
 		        if (subObject is IComparable == false)
-		            subObject = subObject.ToString();
+		            subObject = Convert.ToString(subObject);
 		        if (baseObject is IComparable == false)
-                    baseObject = baseObject.ToString();
+                    baseObject = Convert.ToString(baseObject);
 		        
 		        // Types differ, do a string comparison instead
                 if(subObject.GetType() != baseObject.GetType())
