@@ -61,4 +61,28 @@ public class GridControlTests
 			Assert.Same(grid[0, 2], selected.GridCell);
 		}
 	}
+
+	[Fact]
+	public void ClickingAHeaderTwiceSortsDescending()
+	{
+		ColumnCollection columns = new ColumnCollection();
+		columns.Add(new Column("Name", 100));
+		FixedGrid grid = new FixedGrid(columns, 3);
+		grid.SetGridCell(0, 0, new GridCell("b"));
+		grid.SetGridCell(0, 1, new GridCell("c"));
+		grid.SetGridCell(0, 2, new GridCell("a"));
+
+		using (Form form = new Form())
+		{
+			ClickableGridControl control = new ClickableGridControl();
+			form.Controls.Add(control);
+			control.Grid = grid;
+			form.Show();
+			control.Click(50, 10);
+			Assert.Equal("a", grid[0, 0].DisplayText);
+			control.Click(50, 10);
+			Assert.Equal("c", grid[0, 0].DisplayText);
+			Assert.Equal(SortDirection.Descending, control.SortingObject.First.Direction);
+		}
+	}
 }
