@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Microsoft.Win32;
 
-using ActiproSoftware.DockableWindow;
 using ZalriLio.SQL.Controls;
 using ZalriLio.SQL.Grids;
 using ZalriLio.SQL.Shared;

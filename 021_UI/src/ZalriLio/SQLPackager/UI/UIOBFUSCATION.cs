@@ -1,5 +1,4 @@
 using System;
-using WiseOwl.Obfuscation;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using ZalriLio.Licensing.Client;
