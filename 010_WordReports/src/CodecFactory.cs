@@ -59,7 +59,7 @@ internal class CodecFactory
 	private static object CreateCodec(string codecRoot, string codecNamespace, string typeName)
 	{
 		// Construct filename
-		string codecFile = codecRoot + @"\" + codecNamespace + ".dll";
+		string codecFile = Path.Combine(codecRoot, codecNamespace + ".dll");
 		string fullFilename = Path.GetFullPath(codecFile);
 		string fullTypeName = codecNamespace + "." + typeName;
 

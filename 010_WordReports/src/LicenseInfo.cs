@@ -45,7 +45,7 @@ internal class LicenseInfo
 				Reset();
 				return;
 			}
-			string path = root + @"\License\LicenseKey.txt";
+			string path = System.IO.Path.Combine(root, "License", "LicenseKey.txt");
 			if (!System.IO.File.Exists(path))
 			{
 				Reset();

@@ -71,9 +71,9 @@ namespace Brilezo.WordReports.RtfCodec
 		}
 
 
-		public void SetWindowOrigin2( int y, int x )
+		public void SetWindowExtent( int y, int x )
 		{
-			OutputObjBegin( META_SETWINDOWORG, 2 );
+			OutputObjBegin( META_SETWINDOWEXT, 2 );
 			OutputUShortInt( (ushort)y );
 			OutputUShortInt( (ushort)x );
 		}

@@ -12,7 +12,7 @@ namespace Brilezo.WordReports.RtfCodec
 		//--- INSTANCE ----------------------------------------------------------
 		#region Instance Members
 		//-----------------------------------------------------------------------
-		private BorderStyle _BorderStyle = BorderStyle.NONE;
+		private BorderStyle _BorderStyle = BorderStyle.Single;
 		private int _BorderSize = -1;
 		private int _Spacing = -1;
 		private Color _Color = Color.Empty;
@@ -69,22 +69,22 @@ namespace Brilezo.WordReports.RtfCodec
 			RtfKeyword rtfTag = RtfKeyword.NONE;
 			switch ( _BorderStyle )
 			{
-				case BorderStyle.NONE:				rtfTag = RtfKeyword.NO_BORDERS;		break;
-				case BorderStyle.SINGLE:			rtfTag = RtfKeyword.SINGLE_BORDERS;	break;
-				case BorderStyle.THICK:				rtfTag = RtfKeyword.THICK_BORDERS;	break;
-				case BorderStyle.DOUBLE:			rtfTag = RtfKeyword.DOUBLE_BORDERS;	break;
-				case BorderStyle.HAIRLINE:			rtfTag = RtfKeyword.HAIR_BORDERS;	break;
-				case BorderStyle.DOT_LINE:			rtfTag = RtfKeyword.DOTTED_BORDERS;	break;
-				case BorderStyle.DASH_LINE:			rtfTag = RtfKeyword.DASHED_BORDERS;	break;
-				case BorderStyle.DOT_DASH_LINE:		rtfTag = RtfKeyword.DOT_DASH_BORDERS;	break;
-				case BorderStyle.TRIPLE_DOTTED_LINE:rtfTag = RtfKeyword.TRIPLE_DOT_BORDERS;	break;
-				case BorderStyle.WAVE_DOUBLE_LINE:	rtfTag = RtfKeyword.WAVE_DOUBLE_BORDERS; break;
-				case BorderStyle.WAVE_LINE:			rtfTag = RtfKeyword.WAVE_BORDERS;		break;
-				case BorderStyle.DOUBLE_DASH_LINE:	rtfTag = RtfKeyword.DOUBLE_DASHED_BORDERS;break;
-				case BorderStyle.THICK_THIN_SMALL_LINE:rtfTag = RtfKeyword.THICK_THIN_SMALL;break;
-				case BorderStyle.THIN_THICK_SMALL_LINE:rtfTag = RtfKeyword.THIN_THICK_SMALL;break;
-				case BorderStyle.THIN_THICK_THIN_SMALL_LINE:rtfTag = RtfKeyword.THIN_THICK_THIN_SMALL; break;
-				case BorderStyle.THICK_THIN_LARGE_LINE:rtfTag = RtfKeyword.THICK_THIN_LARGE;break;
+				case BorderStyle.Single:			rtfTag = RtfKeyword.SINGLE_BORDERS;	break;
+				case BorderStyle.Double:			rtfTag = RtfKeyword.DOUBLE_BORDERS;	break;
+				case BorderStyle.Dotted:			rtfTag = RtfKeyword.DOTTED_BORDERS;	break;
+				case BorderStyle.Dashed:			rtfTag = RtfKeyword.DASHED_BORDERS;	break;
+				case BorderStyle.SmallDash:			rtfTag = RtfKeyword.SMALL_DASH_BORDERS;	break;
+				case BorderStyle.DotDash:			rtfTag = RtfKeyword.DOT_DASH_BORDERS;	break;
+				case BorderStyle.DotDotDash:		rtfTag = RtfKeyword.TRIPLE_DOT_BORDERS;	break;
+				case BorderStyle.Triple:			rtfTag = RtfKeyword.TRIPLE_BORDERS;	break;
+				case BorderStyle.ThickThin:			rtfTag = RtfKeyword.THICK_THIN_SMALL;break;
+				case BorderStyle.ThinThick:			rtfTag = RtfKeyword.THIN_THICK_SMALL;break;
+				case BorderStyle.ThinThickThin:		rtfTag = RtfKeyword.THIN_THICK_THIN_SMALL; break;
+				case BorderStyle.Wavy:				rtfTag = RtfKeyword.WAVE_BORDERS;		break;
+				case BorderStyle.DoubleWavy:		rtfTag = RtfKeyword.WAVE_DOUBLE_BORDERS; break;
+				case BorderStyle.Striped:			rtfTag = RtfKeyword.STRIPED_BORDERS;	break;
+				case BorderStyle.Emboss:			rtfTag = RtfKeyword.EMBOSS_BORDERS;	break;
+				case BorderStyle.Engrave:			rtfTag = RtfKeyword.ENGRAVE_BORDERS;	break;
 			}
 
 			// Any style that is not listed in the switch ends up here and throws, instead of
