@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Runtime.ExceptionServices;
 
 namespace ZalriLio.Compression.ZLib
 {
@@ -15,6 +16,7 @@ namespace ZalriLio.Compression.ZLib
 		private const byte HeaderFlg = 0x9C;
 
 		private readonly Stream baseStream;
+		private readonly SourceStream source;
 		private readonly bool compress;
 		private readonly DeflateStream deflate;
 		private bool closeUnderlyingStreamOnClose = true;
@@ -49,7 +51,8 @@ namespace ZalriLio.Compression.ZLib
 			}
 			else
 			{
-				deflate = new DeflateStream(baseStream, CompressionMode.Decompress, true);
+				source = new SourceStream(baseStream);
+				deflate = new DeflateStream(source, CompressionMode.Decompress, true);
 			}
 		}
 
@@ -118,14 +121,27 @@ namespace ZalriLio.Compression.ZLib
 			{
 				CheckHeader();
 			}
+			int read;
 			try
 			{
-				return deflate.Read(buffer, offset, count);
+				read = deflate.Read(buffer, offset, count);
 			}
-			catch (InvalidDataException e)
+			catch (IOException e)
 			{
+				// Mono reports corrupt data as a plain IOException, the framework as InvalidDataException
+				// (an IOException too); a failure of the stream underneath is passed on as it is.
+				if (source.Error != null)
+				{
+					ExceptionDispatchInfo.Capture(source.Error).Throw();
+				}
 				throw new CompressorException("The compressed data is corrupt.", e);
 			}
+			// Mono's DeflateStream takes a failure of the stream underneath for the end of the data.
+			if (source.Error != null)
+			{
+				ExceptionDispatchInfo.Capture(source.Error).Throw();
+			}
+			return read;
 		}
 
 		public override void Flush()
@@ -170,6 +186,44 @@ namespace ZalriLio.Compression.ZLib
 			{
 				throw new CompressorException("The data is not a zlib stream.");
 			}
+		}
+
+		/// <summary>
+		/// Reads the stream underneath for the DeflateStream and keeps the exception it threw, so that
+		/// its failures are told apart from corrupt data.
+		/// </summary>
+		private class SourceStream : Stream
+		{
+			private readonly Stream inner;
+			public Exception Error;
+
+			public SourceStream(Stream inner)
+			{
+				this.inner = inner;
+			}
+
+			public override int Read(byte[] buffer, int offset, int count)
+			{
+				try
+				{
+					return inner.Read(buffer, offset, count);
+				}
+				catch (Exception e)
+				{
+					Error = e;
+					throw;
+				}
+			}
+
+			public override bool CanRead { get { return true; } }
+			public override bool CanSeek { get { return false; } }
+			public override bool CanWrite { get { return false; } }
+			public override long Length { get { throw new NotSupportedException(); } }
+			public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+			public override void Flush() { }
+			public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+			public override void SetLength(long value) { throw new NotSupportedException(); }
+			public override void Write(byte[] buffer, int offset, int count) { throw new NotSupportedException(); }
 		}
 
 		private void UpdateAdler(byte[] buffer, int offset, int count)

@@ -1,0 +1,64 @@
+using System;
+using System.Data.Common;
+using ZalriLio.SQL.Shared;
+using Xunit;
+
+// Against the PostgreSQL stand-in that .ci/run starts (stubs/postgres/pg start).
+public class DatabaseTests
+{
+	const string Server = "localhost";
+	const string Login = "zalrilio";
+	const string Password = "zalrilio";
+
+	static void Execute(string sqlFormat, string database)
+	{
+		using (DbConnection connection = SqlConnections.OpenConnection(Server, null, false, Login, Password))
+		using (DbCommand command = connection.CreateCommand())
+		{
+			DbCommandBuilder builder = SqlConnections.Factory.CreateCommandBuilder();
+			command.CommandText = string.Format(sqlFormat, builder.QuoteIdentifier(database));
+			command.ExecuteNonQuery();
+		}
+	}
+
+	[Fact]
+	public void GetDatabasesListsTheServersDatabasesAndRefreshesOnRequest()
+	{
+		string first = "zl_test_" + Guid.NewGuid().ToString("N");
+		string second = "zl_test_" + Guid.NewGuid().ToString("N");
+		Utils.GetDatabases(Server, false, Login, Password, true);
+		Execute("CREATE DATABASE {0}", first);
+		try
+		{
+			Execute("CREATE DATABASE {0}", second);
+			try
+			{
+				Assert.DoesNotContain(first, Utils.GetDatabases(Server, false, Login, Password, false));
+				string[] databases = Utils.GetDatabases(Server, false, Login, Password, true);
+				Assert.Contains(first, databases);
+				Assert.Contains(second, databases);
+				Assert.Contains(Login, databases);
+			}
+			finally
+			{
+				Execute("DROP DATABASE {0}", second);
+			}
+		}
+		finally
+		{
+			Execute("DROP DATABASE {0}", first);
+		}
+	}
+
+	[Fact]
+	public void GetDatabasesRefusesAWrongLoginWithTheProvidersError()
+	{
+		Assert.ThrowsAny<DbException>(() => Utils.GetDatabases(Server, false, Login, "wrong", true));
+	}
+
+	[Fact]
+	public void GetAvailableServersAnswers()
+	{
+		Assert.NotNull(Utils.GetAvailableServers(true));
+	}
+}

@@ -1,0 +1,31 @@
+using System.IO;
+using ZalriLio.SQL.Shared;
+using Xunit;
+
+public class ExecutionBlockTests
+{
+	[Theory]
+	[InlineData(EncodingType.Unicode)]
+	[InlineData(EncodingType.UTF8)]
+	[InlineData(EncodingType.ASCII)]
+	public void SaveToFileWritesEveryBlockAndReadsBackTheSameText(EncodingType encodingType)
+	{
+		string file = Path.GetTempFileName();
+		try
+		{
+			using (ExecutionBlock block = new ExecutionBlock())
+			{
+				block.AddBlock("CREATE TABLE t (a int)\r\n");
+				block.AddBlock("INSERT INTO t VALUES (1)\r\nINSERT INTO t VALUES (2)");
+				block.SaveToFile(file, encodingType);
+
+				Assert.Equal("CREATE TABLE t (a int)\r\nGO\r\nINSERT INTO t VALUES (1)\r\nINSERT INTO t VALUES (2)\r\nGO\r\n", block.ToString());
+				Assert.Equal(block.ToString(), File.ReadAllText(file));
+			}
+		}
+		finally
+		{
+			File.Delete(file);
+		}
+	}
+}
