@@ -1,4 +1,4 @@
 /// <summary>
 /// Signature for status notifications that carry a FilterTypeArgs payload.
 /// </summary>
-internal delegate void StatusEventHandler(object source, FilterTypeArgs args);
+internal delegate void FilterTypeStatusEventHandler(object source, FilterTypeArgs args);

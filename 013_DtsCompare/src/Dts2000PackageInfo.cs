@@ -28,7 +28,7 @@ internal class Dts2000PackageInfo : PackageInfoBase
 		// The ids arrive as text. A malformed id throws FormatException and no info object is
 		// returned.
 		SetPackageIdText(info.PackageID);
-		SetPackageType(PackageTypeConverter._1(info.PackageType));
+		SetPackageType(PackageTypeConverter.Convert(info.PackageType));
 		SetPackageArchitecture(PackageArchitecture.Dts2000);
 		SetServerVersion(SqlServerVersion.Sql2000);
 		SetVersionIdText(info.VersionID);

@@ -69,7 +69,7 @@ internal class FileCacheEntry : CacheEntry
         try
         {
             fs = new FileStream(m_Filename, FileMode.Open, FileAccess.Read);
-            Value = new BinaryFormatter().Deserialize(fs);
+            storedValue = new BinaryFormatter().Deserialize(fs);
         }
         finally
         {

@@ -507,7 +507,7 @@ internal abstract class PackageInfoBase : IPackageInfo
 			{
 				// This is built from the cached fingerprint under the same lock. The lock can be
 				// taken again here because it is held by the same thread.
-				halfHash = global::_1.ab(this).um(ComputeFingerprint());
+				halfHash = Sha1Hasher.GetInstance(this).ComputeHashHex(ComputeFingerprint());
 			}
 			result = halfHash;
 		}

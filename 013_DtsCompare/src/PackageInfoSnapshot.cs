@@ -8,7 +8,7 @@ using System.Xml;
 /// in the package file, that can be written out as XML.
 /// </summary>
 [Serializable]
-internal class PackageInfoSnapshot : PackageInfoBase, IXmlSpitter
+internal partial class PackageInfoSnapshot : PackageInfoBase, IXmlSpitter
 {
 	public PackageInfoSnapshot(IPackageInfo source, Package package, long relativeFileOffsetBytes)
 	{
@@ -137,7 +137,7 @@ internal class PackageInfoSnapshot : PackageInfoBase, IXmlSpitter
 
 	public string ToXml()
 	{
-		return ConnectionPropertiesXmlSerializer._1(this);
+		return ConnectionPropertiesXmlSerializer.WriteToString(this);
 	}
 
 	#endregion

@@ -50,7 +50,7 @@ internal class PackageLoaderProcess : IDisposable
 		: this(filters, messages, version)
 	{
 		m_connectionProperties = conn;
-		if ((Sql2000PackageStorageLocation) version.StorageLocation == Sql2000PackageStorageLocation.LocalPackages)
+		if ((Sql2000PackageStorageLocation) version.StorageLocation == Sql2000PackageStorageLocation.SqlServer)
 		{
 			m_packageSource = PackageDataSource.Sql2000Local;
 		}
@@ -171,7 +171,7 @@ internal class PackageLoaderProcess : IDisposable
 				startInfo.Arguments				= this.GetCommandLine();
 				startInfo.CreateNoWindow		= true;
 				startInfo.ErrorDialog			= false;
-				startInfo.FileName				= "ZalriLio.DtsCompare.PackageLoader.exe";
+				startInfo.FileName				= Path.Combine(Path.GetDirectoryName(typeof(PackageLoaderProcess).Assembly.Location), "ZalriLio.DtsCompare.PackageLoader.exe");
 				startInfo.RedirectStandardOutput	= true;
 				startInfo.UseShellExecute		= false;
 				startInfo.WindowStyle			= ProcessWindowStyle.Hidden;

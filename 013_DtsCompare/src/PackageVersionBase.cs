@@ -264,7 +264,7 @@ internal abstract class PackageVersionBase : IPackageVersion, ISerializable
 				SetNeedsPassword(false);
 				// A password that is not null is taken to mean protection, even if the package
 				// would have opened without one.
-				SetAccessProtection(null != Password ? PackageAccessProtection.PasswordProtected : PackageAccessProtection.UnProtected);
+				SetAccessProtection(null != Password ? PackageAccessProtection.PasswordProtected : PackageAccessProtection.None);
 				m_IsPasswordCorrect = true;
 				m_PasswordUsedToGetPackage = true;
 			}
@@ -295,7 +295,7 @@ internal abstract class PackageVersionBase : IPackageVersion, ISerializable
 
 			// Set the password stuff, so we don't try loading it again
 			SetNeedsPassword(false);
-			SetAccessProtection(null != Password ? PackageAccessProtection.PasswordProtected : PackageAccessProtection.UnProtected);
+			SetAccessProtection(null != Password ? PackageAccessProtection.PasswordProtected : PackageAccessProtection.None);
 
 			if (!isloaded || forceReload)
 			{

@@ -66,11 +66,11 @@ abstract internal class PropertyBagWrapper : ComWrapperBase, IWrapperObject, IDi
                 obj = value as CachedObjectReference;
                 // A value written as a cached reference is swapped back for the cached object when
                 // this session can supply it.
-                if (CachedObjectReference._3(null, obj))
+                if (CachedObjectReference.AreNotEqual(null, obj))
                 {
                     try
                     {
-                        value = GlobalState._1()._1(obj);
+                        value = GlobalState.GetInstance().CreateObject(obj);
                     }
                     catch (ObjectNotCachedInThisSessionException)
                     {
@@ -82,7 +82,7 @@ abstract internal class PropertyBagWrapper : ComWrapperBase, IWrapperObject, IDi
         }
         // The hash depends on the restored properties, so it is computed only after the loop has
         // filled the table.
-        new SessionRegistrar()._1(this);
+        new SessionRegistrar().Register(this);
         this.CalculateHashCode();
     }
     #endregion
@@ -257,7 +257,7 @@ abstract internal class PropertyBagWrapper : ComWrapperBase, IWrapperObject, IDi
             }
             else
             {
-                info.AddValue(key, GlobalState._1().vk(val));
+                info.AddValue(key, GlobalState.GetInstance().GetReference(val));
             }
         }
 

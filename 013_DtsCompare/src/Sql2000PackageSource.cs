@@ -51,7 +51,7 @@ internal class Sql2000PackageSource: AbstractPackageSource, IPackageLoadSource, 
 			    try {
                     // Adding to packageCollection comes first, so a duplicate throws before the
                     // package is mapped to this file. The package seen first keeps its mapping.
-                    packageCollection.Add(new Sql2000PackageVersion(packageInfo, this, this));
+                    packageCollection.AddVersion(new Sql2000PackageVersion(packageInfo, this, this));
                     packageFiles[packageInfo] = structuredStorageFile;
 			    } catch (ArgumentException ex) {
                     // With no message handler a duplicate stops loading. Otherwise it is reported
@@ -100,7 +100,7 @@ internal class Sql2000PackageSource: AbstractPackageSource, IPackageLoadSource, 
 			// failure.
 			if(package != null) {
 				package.UnInitialize();
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(package);
+				if (System.Runtime.InteropServices.Marshal.IsComObject(package)) System.Runtime.InteropServices.Marshal.ReleaseComObject(package);
 			}
 		}
 	}

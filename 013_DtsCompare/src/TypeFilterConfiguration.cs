@@ -38,7 +38,7 @@ internal class TypeFilterConfiguration : IXmlSpitter
 
     public string ToXml()
     {
-        return ConnectionPropertiesXmlSerializer.GetValue(this);
+        return ConnectionPropertiesXmlSerializer.WriteToString(this);
     }
 
     private TypeFilterConfiguration()

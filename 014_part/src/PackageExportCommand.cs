@@ -103,14 +103,14 @@ class PackageExportCommand
 
 		switch (source)
 		{
-			case PackageDataSource.SqlServer:
+			case PackageDataSource.Sql2000Local:
 				return LoadSql2000Package(Sql2000PackageStorageLocation.SqlServer);
-			case PackageDataSource.MsdbDatabase:
-				return LoadSql2000Package(Sql2000PackageStorageLocation.MsdbDatabase);
-			case PackageDataSource.StructuredStorageFile:
+			case PackageDataSource.Sql2000Repository:
+				return LoadSql2000Package(Sql2000PackageStorageLocation.MetaDataServicesRepository);
+			case PackageDataSource.StorageFile:
 				return LoadSql2000StructuredStorageFilePackage();
 			default:
-				ExitCode.Value = ExitCodes.SourceOrDestinationNotFound;
+				ExitCode.Value = ExitCodes.NoInput;
 				throw new FatalExecutionException(string.Format(s_Resources.GetString("ERR_INVALIDDATASOURCE"), source));
 		}
 	}
@@ -121,7 +121,7 @@ class PackageExportCommand
 		string file = p["targetfile"] as string;
 		if (file == null)
 		{
-			ExitCode.Value = ExitCodes.SourceOrDestinationNotFound;
+			ExitCode.Value = ExitCodes.NoInput;
 			throw new FatalExecutionException(s_Resources.GetString("ERR_NOTARGETFILE"));
 		}
 
@@ -189,7 +189,7 @@ class PackageExportCommand
 		}
 		catch (Exception e)
 		{
-			ExitCode.Value = ExitCodes.UnexpectedAppError;
+			ExitCode.Value = ExitCodes.Software;
 
 			Logger.FatalError(e.Message, e);
 		}

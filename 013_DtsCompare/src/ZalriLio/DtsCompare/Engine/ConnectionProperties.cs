@@ -262,7 +262,7 @@ namespace ZalriLio.DtsCompare.Engine
                 {
                     // 10 is the length of "collation=", so only the collation name after it is
                     // passed on.
-                    this.culture = CollationCultures.GetInstance(this)._1(token.Substring(10));
+                    this.culture = CollationCultures.GetInstance(this)[token.Substring(10)];
                     return;
                 }
             }
@@ -390,7 +390,7 @@ namespace ZalriLio.DtsCompare.Engine
 		/// <returns>String containing XML.</returns>
         public string ToXml()
             {
-            return ConnectionPropertiesXmlSerializer._1(this);
+            return ConnectionPropertiesXmlSerializer.WriteToString(this);
 		}
 
 		/// <summary>

@@ -133,7 +133,7 @@ namespace ZalriLio.DtsCompare.Engine
         /// </summary>
         void UpdateObjectFactory()
         {
-            factory = ObjectFactories._1(null, Filters);
+            factory = ObjectFactories.GetObjectFactory(null, Filters);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace ZalriLio.DtsCompare.Engine
         /// </summary>
         void UpdateStringOnlyObjectFactory()
         {
-            stringOnlyFactory = ObjectFactories._1();
+            stringOnlyFactory = ObjectFactories.GetStringOnlyObjectFactory();
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace ZalriLio.DtsCompare.Engine
                 this.filters = value;
                 // The new manager is attached before the comparison, and the factory is rebuilt
                 // afterwards, so sources created later use the new filters.
-                this.filters._1(this);
+                this.filters.Engine = this;
                 // There is no old manager during construction, so no cache is cleared then;
                 // CreateComparisonFactory would otherwise run before the engine is ready.
                 if (null != oldMgr)
@@ -414,7 +414,7 @@ namespace ZalriLio.DtsCompare.Engine
             this.CheckReady();
             // Creates the comparison factory if none exists yet, just so its context can be
             // cleared.
-            this.CreateComparisonFactory().GetContext()._1();
+            this.CreateComparisonFactory().GetContext().DeleteAllCacheFiles();
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace ZalriLio.DtsCompare.Engine
         public void ClearQuickPackageDataCache()
         {
             this.CheckReady();
-            ((FileCacheBase)this.dataSource)._1();
+            ((FileCacheBase)this.dataSource).DeleteAllCacheFiles();
         }
         
         /// <summary>
@@ -529,7 +529,7 @@ namespace ZalriLio.DtsCompare.Engine
                     }
                     finally
                     {
-                        GlobalState._1().vj();
+                        GlobalState.GetInstance().Clear();
                     }
                 }
                 finally

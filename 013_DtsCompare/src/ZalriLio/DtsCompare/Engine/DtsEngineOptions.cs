@@ -8,6 +8,7 @@ using System.Resources;
 using System.Security;
 using System.Xml;
 using ZalriLio.SQL.Shared;
+using ZalriLio.DtsCompare.Options;
 
 namespace ZalriLio.DtsCompare.Engine
 {
@@ -537,7 +538,7 @@ namespace ZalriLio.DtsCompare.Engine
 		/// <returns></returns>
 		public string ToXml()
 		{
-			return ConnectionPropertiesXmlSerializer.ToXml(this);
+			return ConnectionPropertiesXmlSerializer.WriteToString(this);
 		}
 
 		/// <summary>

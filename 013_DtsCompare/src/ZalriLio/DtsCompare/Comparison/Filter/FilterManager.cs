@@ -594,7 +594,7 @@ namespace ZalriLio.DtsCompare.Comparison.Filter
 		/// </summary>
 		public string ToXml ()
 		{
-			return ConnectionPropertiesXmlSerializer.GetValue (this);
+			return ConnectionPropertiesXmlSerializer.WriteToString(this);
 		}
 
 		/// <summary>

@@ -264,7 +264,7 @@ namespace ZalriLio.DtsCompare.Comparison.Filter
 		/// <returns>An XML string.</returns>
 		public string ToXml()
 		{
-			return ConnectionPropertiesXmlSerializer.OutputObjectAsString(this);
+			return ConnectionPropertiesXmlSerializer.WriteToString(this);
 		}
 		#endregion
 	}

@@ -583,7 +583,7 @@ namespace ZalriLio.DtsCompare.Comparison.Filter
 		/// <returns>An XML string.</returns>
 		public string ToXml()
 		{
-			return ConnectionPropertiesXmlSerializer.OutputObjectAsString(this);
+			return ConnectionPropertiesXmlSerializer.WriteToString(this);
 		}
 
 		/// <summary>

@@ -126,7 +126,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 				foreach (PackageInfo info in infos)
 				{
 					// This object is passed twice to each version, which may refer back to it.
-					packageCollection.AddPackageVersion(new Sql2000PackageVersion(PackageInfoFactory.CreatePackageInfo(Culture, info,locationIdentifier), this,this ));
+					packageCollection.AddVersion(new Sql2000PackageVersion(PackageInfoFactory.CreatePackageInfo(Culture, info,locationIdentifier), this,this ));
 				}
 			}
 			catch(COMException ex)
@@ -157,7 +157,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
                 {
                     try
                     {
-                        while (Marshal.ReleaseComObject(dtsObject) > 0);
+                        while (Marshal.IsComObject(dtsObject) && Marshal.ReleaseComObject(dtsObject) > 0);
                     }
                     catch(COMException)
                     {
@@ -310,7 +310,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 				if(dtsPackage != null)
 				{
 					dtsPackage.UnInitialize();
-					Marshal.ReleaseComObject(dtsPackage);
+					if (Marshal.IsComObject(dtsPackage)) Marshal.ReleaseComObject(dtsPackage);
 				}
 			}
 		}
@@ -345,14 +345,14 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 
 					// The shared quick-package cache is checked before a full load, so a forced
 					// reload can still take the wrapper from there.
-					wrapper = this.quickPackages.GetWrapperFromPackage(packageVersion);
+					wrapper = this.quickPackages.Get(packageVersion);
 					if (wrapper == null)
 					{
 						using (PackageLoaderProcess schemaLoader = new PackageLoaderProcess(this.filterManager, this.GetMessageHandler(),packageVersion,this.ConnectionProperties ))
 						{
 							wrapper = schemaLoader.Load();
 						}
-						this.quickPackages.AddWrapperToPackage(packageVersion, wrapper);
+						this.quickPackages.Set(packageVersion, wrapper);
 					}
 					// The wrapper is stored only after a load that succeeded. If the load throws,
 					// the version stays absent from the cache.

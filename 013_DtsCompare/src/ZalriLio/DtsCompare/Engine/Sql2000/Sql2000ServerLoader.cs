@@ -164,8 +164,8 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 		{
 			// A fresh unfiltered factory is used, so this wrapper does not depend on the server's
 			// filter settings.
-			FilterManager filterManager = new FilterManager(null);
-			IObjectFactory factory = ObjectFactories.Create2000ObjectFactory(null,filterManager);
+			FilterManager filterManager = new FilterManager((DtsEngine)null);
+			IObjectFactory factory = ObjectFactories.GetObjectFactory(null,filterManager);
 			Package package = null;
 
 			try
@@ -185,7 +185,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 
 					try
 					{
-                        while (System.Runtime.InteropServices.Marshal.ReleaseComObject(package) > 0);
+                        while (System.Runtime.InteropServices.Marshal.IsComObject(package) && System.Runtime.InteropServices.Marshal.ReleaseComObject(package) > 0);
 					}
 					catch(System.Runtime.InteropServices.COMException)
 					{
@@ -197,8 +197,8 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 
 		public IWrapperObject LoadPackageToWrapper(ConnectionProperties conn, string packageName, Guid packageId, Guid versionId, string packagePassword, Sql2000PackageStorageLocation storageLocation)
 		{
-			FilterManager filterManager = new FilterManager(null);
-			IObjectFactory factory = ObjectFactories.Create2000ObjectFactory(null,filterManager);
+			FilterManager filterManager = new FilterManager((DtsEngine)null);
+			IObjectFactory factory = ObjectFactories.GetObjectFactory(null,filterManager);
 			Package package = null;
 
 			try
@@ -217,7 +217,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 
 					try
 					{
-						while (System.Runtime.InteropServices.Marshal.ReleaseComObject(package) > 0);
+						while (System.Runtime.InteropServices.Marshal.IsComObject(package) && System.Runtime.InteropServices.Marshal.ReleaseComObject(package) > 0);
 					}
 					catch(System.Runtime.InteropServices.COMException)
 					{

@@ -474,7 +474,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 									// Passing a null IV lets the provider create one. That IV is
 									// written in the clear ahead of the entry so it can be read
 									// back.
-									packagedatasnapshotcryptoprovider = CryptoUtils.Get256BitAesCryptoProvider(null, password, versionid.ToByteArray());
+									packagedatasnapshotcryptoprovider = CryptoUtils.CreateRijndael(null, password, versionid.ToByteArray());
 									packagedatasnapshotencryptionheader = new BinaryWriter(packagefilestream);
 
 									// Write the crypto parameters to file
@@ -830,7 +830,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 					package.UnInitialize();
 					// The COM package is released as soon as the check is done, because only the
 					// load result matters.
-					System.Runtime.InteropServices.Marshal.ReleaseComObject( package );
+					if (System.Runtime.InteropServices.Marshal.IsComObject(package)) System.Runtime.InteropServices.Marshal.ReleaseComObject( package );
 				}
 			}
 		}
@@ -942,7 +942,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 					byte[] iv = packagedatasnapshotencryptionheader.ReadBytes(length);
 
 					// and set up the decryption from it and the package password
-					packagedatasnapshotcryptoprovider = CryptoUtils.Get256BitAesCryptoProvider(iv, password, packageVersion.VersionId.ToByteArray());
+					packagedatasnapshotcryptoprovider = CryptoUtils.CreateRijndael(iv, password, packageVersion.VersionId.ToByteArray());
 
 					packagedatasnapshotentrycryptostream = new CryptoStream(snapshotfilestream, packagedatasnapshotcryptoprovider.CreateDecryptor(), CryptoStreamMode.Read);
 					packagezlibstream = new CompressionStream(packagedatasnapshotentrycryptostream, false);
@@ -1070,7 +1070,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 
 				// The quick package store is checked before the snapshot file. Only when it misses
 				// is the package extracted and parsed.
-				PropertyBagWrapper packageContent = quickPackages.GetQuickPackage( packageVersion ) as PropertyBagWrapper;
+				PropertyBagWrapper packageContent = quickPackages.Get( packageVersion ) as PropertyBagWrapper;
 
 				if ( packageContent == null )
 				{
@@ -1082,7 +1082,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 					AddBasicInfo( packageVersion, packageContent );
 					// Let the quickpackages object maintain the memory-based cache, most quick packages 
 					// implementations are designed to do this.
-					quickPackages.SetQuickPackage( packageVersion, packageContent );
+					quickPackages.Set( packageVersion, packageContent );
 					// The result is stored in both caches, so IsLoaded reports true from now on.
 					m_PackageCache[ packageVersion ] = packageContent;
 				}

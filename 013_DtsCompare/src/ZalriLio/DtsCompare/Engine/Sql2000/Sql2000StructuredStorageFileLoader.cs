@@ -83,7 +83,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 		internal IWrapperObject CreateWrapper(Sql2000PackageSource source, IPackageVersion packageVersion)
 		{
 			// Create an objectfactory, but give it a filter data object (so no real filters are sspplied)
-			ZalriLio.DtsCompare.Comparison.Filter.FilterManager filter = new ZalriLio.DtsCompare.Comparison.Filter.FilterManager(null);
+			ZalriLio.DtsCompare.Comparison.Filter.FilterManager filter = new ZalriLio.DtsCompare.Comparison.Filter.FilterManager((DtsEngine)null);
 			IObjectFactory factory = ObjectFactories.GetObjectFactory(null, filter);
 
 			Package package = null;
@@ -104,7 +104,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 					GC.Collect();
 					try
 					{
-						while(Marshal.ReleaseComObject(package) > 0);
+						while (Marshal.IsComObject(package) && Marshal.ReleaseComObject(package) > 0);
 					}
 					catch(COMException)
 					{}
@@ -119,7 +119,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 		public IWrapperObject LoadPackageToWrapper(string filename, string packageName, Guid packageId, Guid versionId, string password)
 		{
 			// Create an objectfactory, but give it a filter data object (so no real filters are sspplied)
-			ZalriLio.DtsCompare.Comparison.Filter.FilterManager filter = new ZalriLio.DtsCompare.Comparison.Filter.FilterManager(null);
+			ZalriLio.DtsCompare.Comparison.Filter.FilterManager filter = new ZalriLio.DtsCompare.Comparison.Filter.FilterManager((DtsEngine)null);
 			IObjectFactory factory = ObjectFactories.GetObjectFactory(null, filter);
 
 			Package package = null;
@@ -140,7 +140,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 					GC.Collect();
 					try
 					{
-						while(Marshal.ReleaseComObject(package) > 0);
+						while (Marshal.IsComObject(package) && Marshal.ReleaseComObject(package) > 0);
 					}
 					catch(COMException)
 					{}

@@ -148,7 +148,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 		/// <returns>The xml representation.</returns>
 		public string ToXml()
 		{
-			return ConnectionPropertiesXmlSerializer.ToXmlString(this);
+			return ConnectionPropertiesXmlSerializer.WriteToString(this);
 		}
 
 		#endregion
@@ -305,7 +305,7 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 					// be called once it is released. Both steps run even when reading the package
 					// list fails.
 					dtsPackage.UnInitialize();
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(dtsPackage);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(dtsPackage)) System.Runtime.InteropServices.Marshal.ReleaseComObject(dtsPackage);
 				}
 				// This runs even when the examination throws. It is skipped only while no run has
 				// ever assigned a collection.
