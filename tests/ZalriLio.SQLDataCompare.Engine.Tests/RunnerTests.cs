@@ -1,0 +1,37 @@
+using System.Collections;
+using ZalriLio.CommandLine.Common;
+using ZalriLio.SQL.Shared;
+using ZalriLio.SQLDataCompare.CommandLine;
+using Xunit;
+
+public class RunnerTests : IClassFixture<Databases>
+{
+	readonly Databases databases;
+
+	public RunnerTests(Databases databases)
+	{
+		this.databases = databases;
+	}
+
+	[Fact]
+	public void RunnerFromParametersGivesTheSameExecutionBlock()
+	{
+		Parameters parameters = new Parameters();
+		parameters["server1"] = Databases.Server;
+		parameters["database1"] = databases.Name1;
+		parameters["username1"] = Databases.Login;
+		parameters["password1"] = Databases.Password;
+		parameters["server2"] = Databases.Server;
+		parameters["database2"] = databases.Name2;
+		parameters["username2"] = Databases.Login;
+		parameters["password2"] = Databases.Password;
+		parameters["exclude"] = "table:public\\.other";
+		parameters["options"] = new ArrayList { "IgnoreFillFactor", "DisableKeys", "DisableTriggers", "UseTransactions" };
+
+		using (Runner runner = new Runner(parameters) { ForceExecutionBlock = true })
+		using (ExecutionBlock block = runner.GetExecutionBlock())
+		{
+			Assert.Equal(SqlProviderTests.ItemsScript, block.ToString());
+		}
+	}
+}
