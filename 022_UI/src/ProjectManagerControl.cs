@@ -107,7 +107,7 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 	{
 		get
 		{
-			return m_listbox.SelectedValue as IProject;
+			return listBox.SelectedValue as IProject;
 		}
 	}
 
@@ -115,7 +115,7 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 	{
 		get
 		{
-			return m_listbox.Items.Count;
+			return listBox.Items.Count;
 		}
 	}
 
@@ -204,8 +204,8 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 	private void this_Resize(object sender, EventArgs e)
 	{
 		// Keeps the inner list at least 435 px wide when it shrinks.
-		if (m_listbox.DisplayRectangle.Width < 435)
-			m_listbox.Size = new Size(435, m_listbox.Height);
+		if (listBox.DisplayRectangle.Width < 435)
+			listBox.Size = new Size(435, listBox.Height);
 
 		base.OnResize(e);
 	}
@@ -232,9 +232,9 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 	{
 		// Updates are suspended before clearing so the list is not repainted once per removal and
 		// again per added item.
-		m_listbox.BeginUpdate();
-		m_listbox.SuspendLayout();
-        m_listbox.Items.Clear();
+		listBox.BeginUpdate();
+		listBox.SuspendLayout();
+        listBox.Items.Clear();
 		m_ProjectCollection = projectCollection;
 
 		// Copies into an array sized by Count so the projects can be sorted before being added.
@@ -253,15 +253,15 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 		// it, this throws InvalidOperationException.
 		Array.Sort(projs);
 
-		m_listbox.Items.AddRange(projs);
+		listBox.Items.AddRange(projs);
 
-		m_listbox.ResumeLayout();
-		m_listbox.EndUpdate();
+		listBox.ResumeLayout();
+		listBox.EndUpdate();
 
 		// Selects the first project only when there is one. Setting index 0 on an empty list would
 		// fail.
-		if (m_listbox.Items.Count > 0)
-			m_listbox.SelectedIndex = 0;
+		if (listBox.Items.Count > 0)
+			listBox.SelectedIndex = 0;
 	}
 	#endregion
 
@@ -272,19 +272,19 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 	/// </summary>
 	private void InitializeComponent()
 	{
-		((System.ComponentModel.ISupportInitialize)(this.m_listbox)).BeginInit();
+		((System.ComponentModel.ISupportInitialize)(this.listBox)).BeginInit();
 		// 
 		// m_listbox
 		// 
-		this.m_listbox.Name = "m_listbox";
-		this.m_listbox.Resize += new System.EventHandler(this.this_Resize);
+		this.listBox.Name = "m_listbox";
+		this.listBox.Resize += new System.EventHandler(this.this_Resize);
 		// 
 		// ProjectManager
 		// 
 		this.Name = "ProjectManager";
 		this.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.OnMeasureItem);
 		this.DrawItem += new DevExpress.XtraEditors.ListBoxDrawItemEventHandler(this.OnDrawItem);
-		((System.ComponentModel.ISupportInitialize)(this.m_listbox)).EndInit();
+		((System.ComponentModel.ISupportInitialize)(this.listBox)).EndInit();
 
 	}
 	#endregion
@@ -319,7 +319,7 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 
 		// When the list is empty there is nothing to draw, so the event is marked handled and the
 		// row is left blank.
-		ListBoxItemCollection items = m_listbox.Items;
+		ListBoxItemCollection items = listBox.Items;
 
 		if(items.Count == 0)
 		{
@@ -362,7 +362,7 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 				((ISynchronizationDirection) proj).SynchronizationDirection == ProjectSynchronizationDirection.From1To2)
 			{
 				using(LinearGradientBrush brush = new LinearGradientBrush(e.Bounds,
-						  Visuals.ProjectWhite, Visuals.ProjectLightBlue, 0))
+						  Visuals.ProjectWhite, Visuals.ProjectLightBlue, 0f))
 				{
 					brush.Blend = Visuals.BrushBlend;
 					g.FillRectangle(brush, rect);
@@ -371,7 +371,7 @@ internal sealed class ProjectManagerControl : ProjectListBaseControl
 			else
 			{
 				using(LinearGradientBrush brush = new LinearGradientBrush(e.Bounds,
-						   Visuals.ProjectLightGreen, Visuals.ProjectWhite, 0))
+						   Visuals.ProjectLightGreen, Visuals.ProjectWhite, 0f))
 				{
 					brush.Blend = Visuals.BrushBlend;
 					g.FillRectangle(brush, rect);

@@ -460,19 +460,19 @@ namespace ZalriLio.SQLTools.UI
 		}
 
         /// <summary>
-        /// Override this function to get the Server
+        /// The servers ZalriLio.SQL.Shared finds; override this function to get others
         /// </summary>
         public virtual string[] GetServerNames(bool forceRefresh)
         {
-            return new string[] { "server1", "server2", "server3" };            
+            return ZalriLio.SQL.Shared.Utils.GetAvailableServers(forceRefresh);
         }
 
         /// <summary>
-        /// Override this function to get the database
+        /// The databases of the server through ZalriLio.SQL.Shared; a refused login throws
         /// </summary>
         public virtual string[] GetDatabaseNames(bool forceRefresh)
         {
-            return new string[] { ServerName + " DB1", ServerName + " DB2", ServerName + " DB3" };
+            return ZalriLio.SQL.Shared.Utils.GetDatabases(ServerName, UseIntegratedSecurity, UserName, Password, forceRefresh);
         }
 
         /// <summary>
@@ -739,7 +739,7 @@ namespace ZalriLio.SQLTools.UI
                     }
                 }
             }
-            catch (SqlException ex)
+            catch (System.Data.Common.DbException ex)
             {
                 // On a server error the list is reduced to the refresh entry alone.
                 // m_DatabaseNames is cleared so the next call always repopulates.
@@ -755,7 +755,7 @@ namespace ZalriLio.SQLTools.UI
         }
 
         /// <summary>
-        /// Same scheme as GetDatabases, for servers. On a SqlException the existing list is left
+        /// Same scheme as GetDatabases, for servers. On a DbException the existing list is left
         /// unchanged and only the message is shown.
         /// </summary>
         private void GetServers(bool forceRefresh)
@@ -797,7 +797,7 @@ namespace ZalriLio.SQLTools.UI
                     }
                 }
             }
-            catch (SqlException ex)
+            catch (System.Data.Common.DbException ex)
             {
                 MessageBox.Show( this, ex.Message, Resources.GetString("Error.Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -47,6 +47,18 @@ namespace ZalriLio.SQLTools.UI.MyComparisonProjects
 		/// Files and folders virtually in a data comparison for data-only
 		///</summary>
 		FilesOrFolders	= 5,
+		///--<summary>
+		/// A data source file.
+		///</summary>
+		DataSourceFile	= 6,
+		///--<summary>
+		/// A registered server.
+		///</summary>
+		Registered	= 7,
+		///--<summary>
+		/// Another name for FilesOrFolders.
+		///</summary>
+		FileSystem	= FilesOrFolders,
 	}
 
 	///--<summary>

@@ -124,6 +124,11 @@ namespace ZalriLio.SQLTools.UI.MyComparisonProjects
 		/// Resource names should be resolved to their corresponding Object Types - typically used for presentation
 		///</summary>
 		ResourceNames,
+
+		///--<summary>
+		/// The text is the start of the resource names of the option's texts
+		///</summary>
+		BaseName,
 	}
 
 	///--<summary>
