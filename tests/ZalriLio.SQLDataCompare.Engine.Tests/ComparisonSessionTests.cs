@@ -71,4 +71,13 @@ public class ComparisonSessionTests : IClassFixture<Databases>
 		Assert.Throws<OperationCancelledException>(() => session.Compare());
 		Assert.Equal(0, session.TableDifferences.Count);
 	}
+
+	[Fact]
+	public void IdenticalValuesComparesNumbersByValueWhateverTheirTypes()
+	{
+		Assert.True(ResultsStore.IdenticalValues(2, 2L, null));
+		Assert.True(ResultsStore.IdenticalValues(1.5m, 1.5, null));
+		Assert.False(ResultsStore.IdenticalValues("a", "A", null));
+		Assert.False(ResultsStore.IdenticalValues(null, "", null));
+	}
 }

@@ -34,4 +34,16 @@ public class RunnerTests : IClassFixture<Databases>
 			Assert.Equal(SqlProviderTests.ItemsScript, block.ToString());
 		}
 	}
+
+	[Fact]
+	public void RunnerWithoutASecondDatabaseFailsAsAUserError()
+	{
+		Parameters parameters = new Parameters();
+		parameters["database1"] = databases.Name1;
+
+		using (Runner runner = new Runner(parameters))
+		{
+			Assert.Throws<FatalExecutionException>(() => runner.GetExecutionBlock());
+		}
+	}
 }
