@@ -406,11 +406,11 @@ internal class UiHelper
 		{
 			case DifferenceType.Different:
 				return 1;
-			case DifferenceType.Right:
+			case DifferenceType.OnlyIn1:
 				return 2;
-			case DifferenceType.Left:
+			case DifferenceType.OnlyIn2:
 				return 3;
-			case DifferenceType.Identical:
+			case DifferenceType.Equal:
 				return 4;
 			default:
 				throw new ArgumentException("Unknown DifferenceType", diffType.ToString());
@@ -423,11 +423,11 @@ internal class UiHelper
 		{
 			case DifferenceType.Different:
 				return ResourceStrings.Get(RESOURCES.TYPE_DIFFERENT);
-			case DifferenceType.Right:
+			case DifferenceType.OnlyIn1:
 				return ResourceStrings.Get(RESOURCES.TYPE_MISSING);
-			case DifferenceType.Left:
+			case DifferenceType.OnlyIn2:
 				return ResourceStrings.Get(RESOURCES.TYPE_ADDITIONAL);
-			case DifferenceType.Identical:
+			case DifferenceType.Equal:
 				return ResourceStrings.Get(RESOURCES.TYPE_IDENTICAL);
 			default:
 				throw new ArgumentException("Unknown DifferenceType", diffType.ToString());
@@ -726,11 +726,11 @@ internal class UiHelper
 		{
 			case DifferenceType.Different:
 				return LoadImage("NotEquals");
-			case DifferenceType.Right:
+			case DifferenceType.OnlyIn1:
 				return LoadImage("RightArrow");
-			case DifferenceType.Left:
+			case DifferenceType.OnlyIn2:
 				return LoadImage("LeftArrow");
-			case DifferenceType.Identical:
+			case DifferenceType.Equal:
 				return LoadImage("Equals");
 			default:
 				throw new ArgumentException("Unknown DifferenceType", diffType.ToString());

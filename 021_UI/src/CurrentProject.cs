@@ -6,6 +6,7 @@ using ZalriLio.SQL.Controls;
 using ZalriLio.SQLCompare.Engine;
 using ZalriLio.SQLDataCompare.Engine;
 using ZalriLio.SQLPackager.Common;
+using Project = ZalriLio.SQLPackager.Common.Project;
 
 /// <summary>
 /// Holds the state of the running application and its settings.

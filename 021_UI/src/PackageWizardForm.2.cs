@@ -19,6 +19,7 @@ using Difference = ZalriLio.SQLCompare.Engine.Difference;
 using DifferenceType = ZalriLio.SQLPackager.Common.DifferenceType;
 using Utilities = ZalriLio.SQLPackager.Common.Utilities;
 using View = ZalriLio.SQLCompare.Engine.View;
+using Project = ZalriLio.SQLPackager.Common.Project;
 
 // Wizard used to create a new package, or upgrade an existing package.
 // The wizard builds a Project object defining the project options.

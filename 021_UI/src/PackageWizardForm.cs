@@ -15,6 +15,7 @@ using ZalriLio.SQLPackager.Common;
 using ZalriLio.SQLPackager.Engine;
 using ZalriLio.SQL.Controls;
 using RESOURCES=ZalriLio.SQLPackager.UI.RESOURCES;
+using Project = ZalriLio.SQLPackager.Common.Project;
 
 internal partial class PackageWizardForm : WizardDialogForm
 {

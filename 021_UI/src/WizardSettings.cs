@@ -75,22 +75,16 @@ internal class WizardSettings:System.ComponentModel.Component
 		{
 			case ObjectType.Assembly:
 				return "1";
-			case ObjectType.SqlScalarFunction:
+			case ObjectType.Function:
 				return "2";
 			case ObjectType.Table:
 				return "3";
-			case ObjectType.SqlStoredProcedure:
+			case ObjectType.StoredProcedure:
 				return "4";
-			case ObjectType.SqlInlineTableFunction:
-				return "5";
-			case ObjectType.SqlTableFunction:
-				return "6";
-			case ObjectType.Udt:
+			case ObjectType.UDT:
 				return "7";
 			case ObjectType.View:
 				return "8";
-			case ObjectType.ExtendedProperty:
-				return "9";
 			case ObjectType.Rule:
 				return "10";
 			default:
@@ -106,22 +100,16 @@ internal class WizardSettings:System.ComponentModel.Component
 		{
 			case ObjectType.Assembly:
 				return _imageArray[0];
-			case ObjectType.SqlScalarFunction:
+			case ObjectType.Function:
 				return _imageArray[1];
 			case ObjectType.Table:
 				return _imageArray[2];
-			case ObjectType.SqlStoredProcedure:
+			case ObjectType.StoredProcedure:
 				return _imageArray[4];
-			case ObjectType.SqlInlineTableFunction:
-				return _imageArray[5];
-			case ObjectType.SqlTableFunction:
-				return _imageArray[6];
-			case ObjectType.Udt:
+			case ObjectType.UDT:
 				return _imageArray[7];
 			case ObjectType.View:
 				return _imageArray[8];
-			case ObjectType.ExtendedProperty:
-				return _imageArray[9];
 			case ObjectType.Rule:
 				return _imageArray[10];
 			default:

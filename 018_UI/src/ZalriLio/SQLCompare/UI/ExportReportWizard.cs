@@ -339,21 +339,17 @@ namespace ZalriLio.SQLCompare.UI
 		{
 			ObjectType objectType = difference.DatabaseObjectType;
 
-			// Index 3 of imageList1 is never returned, and unknown types fall back to the first
+			// Indexes 2 and 3 of imageList1 are never returned, and unknown types fall back to the first
 			// image.
 			switch (objectType)
 			{
-				case ObjectType.Database:
-					return resultImages[0];
 				case ObjectType.Table:
 					return resultImages[1];
-				case ObjectType.Key:
-					return resultImages[2];
 				case ObjectType.StoredProcedure:
 					return resultImages[4];
-				case ObjectType.UserDefinedDataType:
+				case ObjectType.UDT:
 					return resultImages[5];
-				case ObjectType.UserDefinedFunction:
+				case ObjectType.Function:
 					return resultImages[6];
 				case ObjectType.View:
 					return resultImages[7];

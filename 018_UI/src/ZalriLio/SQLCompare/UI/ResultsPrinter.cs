@@ -317,10 +317,10 @@ namespace ZalriLio.SQLCompare.UI
 		{  
 			switch (difftype)
 			{
-				case DifferenceType.Identical:
+				case DifferenceType.Equal:
 					return ResourceStrings._1(RESOURCES.PRINT_IDENTICAL);
-				case DifferenceType.DifferenceVisible:
-					return ResourceStrings._1(RESOURCES.PRINT_IDENTICAL);
+				case DifferenceType.Different:
+					return ResourceStrings._1(RESOURCES.PRINT_DIFFERENT);
 				case DifferenceType.OnlyIn1:
 					return ResourceStrings._1(RESOURCES.PRINT_ONLY_IN_1);
 				case DifferenceType.OnlyIn2:

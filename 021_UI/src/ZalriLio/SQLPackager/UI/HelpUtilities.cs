@@ -371,11 +371,11 @@ namespace ZalriLio.SQLPackager.UI
 					return 6;
 				case ObjectType.Default: 
 					return 7;
-				case ObjectType.UserDefinedType: 
+				case ObjectType.UDT: 
 					return 8;
 				case ObjectType.Function: 
 					return 9;
-				case ObjectType.FullTextCatalog: 
+				case ObjectType.Catalog: 
 					return 10;
 				case ObjectType.Assembly: 
 					return 11;
@@ -385,7 +385,7 @@ namespace ZalriLio.SQLPackager.UI
 					return 13;
 				case ObjectType.Contract: 
 					return 14;
-				case ObjectType.DdlTrigger: 
+				case ObjectType.Trigger: 
 					return 15;
 				case ObjectType.EventNotification: 
 					return 16;
@@ -436,11 +436,11 @@ namespace ZalriLio.SQLPackager.UI
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_RULE);
 				case ObjectType.Default: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_DEFAULT);
-				case ObjectType.UserDefinedType: 
+				case ObjectType.UDT: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_UDT);
 				case ObjectType.Function: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_FUNCTION);
-				case ObjectType.FullTextCatalog: 
+				case ObjectType.Catalog: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_CATALOG);
 				case ObjectType.Assembly: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_ASSEMBLY);
@@ -450,7 +450,7 @@ namespace ZalriLio.SQLPackager.UI
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_CERTIFICATE);
 				case ObjectType.Contract: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_CONTRACT);
-				case ObjectType.DdlTrigger: 
+				case ObjectType.Trigger: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_DDL_TRIGGER);
 				case ObjectType.EventNotification: 
 					return Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.TYPE_EVENT_NOTIFICATION);
@@ -506,11 +506,11 @@ namespace ZalriLio.SQLPackager.UI
 					return HelpUtilities.LoadImage("Rules");
 				case ObjectType.Default: 
 					return HelpUtilities.LoadImage("Defaults");
-				case ObjectType.UserDefinedType: 
+				case ObjectType.UDT: 
 					return HelpUtilities.LoadImage("UserDefinedTypes");
 				case ObjectType.Function: 
 					return HelpUtilities.LoadImage("Functions");
-				case ObjectType.FullTextCatalog: 
+				case ObjectType.Catalog: 
 					return HelpUtilities.LoadImage("FullTextCatalogs");
 				case ObjectType.Assembly: 
 					return HelpUtilities.LoadImage("Assemblies");
@@ -520,7 +520,7 @@ namespace ZalriLio.SQLPackager.UI
 					return HelpUtilities.LoadImage("Certificates");
 				case ObjectType.Contract: 
 					return HelpUtilities.LoadImage("Contracts");
-				case ObjectType.DdlTrigger: 
+				case ObjectType.Trigger: 
 					return HelpUtilities.LoadImage("DdlTriggers");
 				case ObjectType.EventNotification: 
 					return HelpUtilities.LoadImage("EventNotifications");
