@@ -171,7 +171,7 @@ internal class PackageLoaderProcess : IDisposable
 				startInfo.Arguments				= this.GetCommandLine();
 				startInfo.CreateNoWindow		= true;
 				startInfo.ErrorDialog			= false;
-				startInfo.FileName				= Path.Combine(Path.GetDirectoryName(typeof(PackageLoaderProcess).Assembly.Location), "ZalriLio.DtsCompare.PackageLoader.exe");
+				startInfo.FileName				= Path.Combine(Path.GetDirectoryName(new Uri(typeof(PackageLoaderProcess).Assembly.CodeBase).LocalPath), "ZalriLio.DtsCompare.PackageLoader.exe");
 				startInfo.RedirectStandardOutput	= true;
 				startInfo.UseShellExecute		= false;
 				startInfo.WindowStyle			= ProcessWindowStyle.Hidden;
