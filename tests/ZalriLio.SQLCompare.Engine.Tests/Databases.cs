@@ -6,7 +6,7 @@ using ZalriLio.SQLCompare.Engine;
 // Two databases on the PostgreSQL stand-in that .ci/run starts (stubs/postgres/pg start), registered
 // once: only1/only2 are tables on one side, changed has an extra and a changed column in 1, v is a
 // changed view, p an identical procedure, ws and lower differ only in white space and case, and the
-// view a_view (only in 1) reads b_view (only in 1).
+// view a_view (only in 1) reads b_view (only in 1), and the table child (only in 1) refers to only1.
 public sealed class Databases : IDisposable
 {
 	const string Server = "localhost";
@@ -23,7 +23,8 @@ public sealed class Databases : IDisposable
 			"CREATE PROCEDURE ws() LANGUAGE sql AS $$SELECT 1$$",
 			"CREATE PROCEDURE lower() LANGUAGE sql AS $$SELECT 1$$",
 			"CREATE VIEW b_view AS SELECT id FROM only1",
-			"CREATE VIEW a_view AS SELECT id FROM b_view");
+			"CREATE VIEW a_view AS SELECT id FROM b_view",
+			"CREATE TABLE child (id integer, parent integer CONSTRAINT fk_child REFERENCES only1 (id))");
 		Setup(Name2, "CREATE TABLE only2 (id integer)",
 			"CREATE TABLE changed (id integer NOT NULL, name varchar(10))",
 			"CREATE VIEW v AS SELECT id FROM changed",

@@ -109,13 +109,15 @@ public class EngineTests : IClassFixture<Databases>
 	}
 
 	[Fact]
-	public void BuildFromDifferencesCreatesAViewAfterTheViewItReads()
+	public void BuildFromDifferencesCreatesObjectsAfterThoseTheyNeed()
 	{
 		Work work = new Work();
 		work.BuildFromDifferences(databases.Database1.CompareWith(databases.Database2, Options.Default), null, false);
 		string script = work.ExecutionBlock.ToString();
 		Assert.True(script.IndexOf("CREATE VIEW [public].[b_view]") < script.IndexOf("CREATE VIEW [public].[a_view]"));
 		Assert.True(script.IndexOf("CREATE TABLE [public].[only1]") < script.IndexOf("CREATE VIEW [public].[b_view]"));
+		int foreignKey = script.IndexOf("ALTER TABLE [public].[child] ADD CONSTRAINT [fk_child] FOREIGN KEY ([parent]) REFERENCES [public].[only1] ([id])");
+		Assert.True(script.IndexOf("CREATE TABLE [public].[only1]") < foreignKey && script.IndexOf("CREATE TABLE [public].[child]") < foreignKey);
 	}
 
 	[Fact]
