@@ -76,19 +76,19 @@ internal class ComparisonView : UserControl {
 
     internal void SetReadOnly(bool value) {
         this.readOnly = value;
-        this.leftText._1(value);
-        this.rightText._1(value);
+        this.leftText.SetRegionsEnabled(value);
+        this.rightText.SetRegionsEnabled(value);
     }
 
     public void BeginUpdate() {
-        this.leftText._3();
-        this.rightText._3();
+        this.leftText.BeginUpdate();
+        this.rightText.BeginUpdate();
         this.updating = true;
     }
 
     public void EndUpdate() {
-        this.leftText._4();
-        this.rightText._4();
+        this.leftText.EndUpdate();
+        this.rightText.EndUpdate();
         this.updating = false;
         this.arrowsPicture.Refresh();
     }
@@ -96,13 +96,13 @@ internal class ComparisonView : UserControl {
     public object GetValue() {
         if (this.noValue)
             return null;
-        return this.leftText._5();
+        return this.leftText.CollapsedState();
     }
 
     public void SetValue(object value) {
         this.noValue = value == null;
-        this.leftText._1(value);
-        this.rightText._1(value);
+        this.leftText.SetCollapsedState(value);
+        this.rightText.SetCollapsedState(value);
     }
 
     public void CopyFocused() {
@@ -306,8 +306,8 @@ internal class ComparisonView : UserControl {
     {
         this.LayoutPanes();
 
-        this.leftText._8();
-        this.rightText._8();
+        this.leftText.InitBackColours();
+        this.rightText.InitBackColours();
         this.leftText.SetScrollBarsToTopLeft();
         this.rightText.SetScrollBarsToTopLeft();
 
@@ -376,12 +376,15 @@ internal class ComparisonView : UserControl {
                 {
                     bool[][] diffPos = this.FindWordDifferences(line.LeftString, line.RightString, leftPos, rightPos);
                     {
-                        long pos = leftPos;
+                        // Words are split from the same trimmed text that FindWordDifferences
+                        // compared, so pos starts after the characters trimmed from the front.
+                        string leftLine = this.comparisons[index].LeftString;
+                        long pos = leftPos + leftLine.Length - leftLine.TrimStart(' ', ',', '\r', '\n').Length;
 
                         // The text is split on single spaces, so pos + n is the start of word n:
                         // the previous word lengths plus one space each. For example, with "a bb
                         // c", word 2 starts at 0 + 1 + 2 + 2 = 5.
-                        string[] left = this.comparisons[index].LeftString.Split(' ');
+                        string[] left = leftLine.Trim(' ', ',', '\r', '\n').Split(' ');
                         for (int n = 0; n < left.Length; n++)
                         {
                             if ((diffPos[0].Length > n) && (diffPos[0][n]))
@@ -395,14 +398,15 @@ internal class ComparisonView : UserControl {
                                 }
                                 for (long c = pos + n; c < pos + n + delta + left[n].Trim(' ', '\r', '\n').Length; c++)
                                 {
-                                    this.leftText._1(c, 1);
+                                    this.leftText.SetBackColour(c, 1);
                                 }
                             }
                             pos += left[n].Length;
                         }
 
-                        pos = rightPos;
-                        string[] right = this.comparisons[index].RightString.Split(' ');
+                        string rightLine = this.comparisons[index].RightString;
+                        pos = rightPos + rightLine.Length - rightLine.TrimStart(' ', ',', '\r', '\n').Length;
+                        string[] right = rightLine.Trim(' ', ',', '\r', '\n').Split(' ');
                         for (int n = 0; n < right.Length; n++)
                         {
                             if ((diffPos[1].Length > n) && (diffPos[1][n]))
@@ -414,7 +418,7 @@ internal class ComparisonView : UserControl {
                                 }
                                 for (long c = pos + n; c < pos + n + delta + right[n].Trim(' ', '\r', '\n').Length; c++)
                                 {
-                                    this.rightText._1(c, 1);
+                                    this.rightText.SetBackColour(c, 1);
                                 }
                             }
                             pos += right[n].Length;
@@ -423,27 +427,26 @@ internal class ComparisonView : UserControl {
                 }
 
 
-                // Compared lines advance by their trimmed length plus one, unlike the untrimmed
-                // text that was appended to the builders.
-                leftPos += line.LeftStringPresent ? line.LeftString.Trim().Length + 1 : 0;
-                rightPos += line.RightStringPresent ? line.RightString.Trim().Length + 1 : 0;
+                // Compared lines advance by their length plus one, as appended to the builders.
+                leftPos += line.LeftStringPresent ? line.LeftString.Length + 1 : 0;
+                rightPos += line.RightStringPresent ? line.RightString.Length + 1 : 0;
             }
 
         }
 
         // Per-row start offsets that the text boxes use to map between characters and comparison
         // rows.
-        this.leftText.ah = leftStarts;
-        this.rightText.ah = rightStarts;
+        this.leftText.visibleLineOffsets = leftStarts;
+        this.rightText.visibleLineOffsets = rightStarts;
         foreach (LineRange range in startLines)
         {
-            this.leftText._1(range.StartLine, range.Name);
-            this.leftText._1(range.EndLine);
-            this.rightText._1(range.StartLine, range.Name);
-            this.rightText._1(range.EndLine);
+            this.leftText.MarkRegionStart(range.StartLine, range.Name);
+            this.leftText.MarkRegionEnd(range.EndLine);
+            this.rightText.MarkRegionStart(range.StartLine, range.Name);
+            this.rightText.MarkRegionEnd(range.EndLine);
         }
-        this.leftText._10();
-        this.rightText._10();
+        this.leftText.UpdateLayout();
+        this.rightText.UpdateLayout();
         this.Refresh();
     }
 
@@ -560,8 +563,8 @@ internal class ComparisonView : UserControl {
         this.rightText.TabIndex = 4;
         this.rightText.TabWidth = 4;
         this.rightText.TopLeftCharacterPosition = new Point(0, 0);
-        this.rightText._1(new DiffTextBox.LineAddedHandler(this.OnRightLineAdded));
-        this.rightText._1(new DiffTextBox.LineRemovedHandler(this.OnRightLineRemoved));
+        this.rightText.RegionCollapsed += new DiffTextBox.LineAddedHandler(this.OnRightLineAdded);
+        this.rightText.RegionExpanded += new DiffTextBox.LineRemovedHandler(this.OnRightLineRemoved);
         this.rightText.Scrolled += new System.EventHandler(this.OnRightScrolled);
         this.leftText.BackColor = SystemColors.Window;
         this.leftText.Cursor = Cursors.Arrow;
@@ -572,8 +575,8 @@ internal class ComparisonView : UserControl {
         this.leftText.TabIndex = 3;
         this.leftText.TabWidth = 4;
         this.leftText.TopLeftCharacterPosition = new Point(0, 0);
-        this.leftText._1(new DiffTextBox.LineAddedHandler(this.OnLeftLineAdded));
-        this.leftText._1(new DiffTextBox.LineRemovedHandler(this.OnLeftLineRemoved));
+        this.leftText.RegionCollapsed += new DiffTextBox.LineAddedHandler(this.OnLeftLineAdded);
+        this.leftText.RegionExpanded += new DiffTextBox.LineRemovedHandler(this.OnLeftLineRemoved);
         this.leftText.Scrolled += new System.EventHandler(this.OnLeftScrolled);
         this.arrowsPicture.BackColor = SystemColors.Window;
         this.arrowsPicture.Location = new Point(152, 0);
@@ -632,13 +635,13 @@ internal class ComparisonView : UserControl {
 
         while (y < this.arrowsPicture.Height)
         {
-            if (i >= 0 && i < this.leftText._7())
+            if (i >= 0 && i < this.leftText.TotalLineCount())
             {
                 Image image;
                 image = ImageCatalog.GetImage("NotEquals16");
 
                 // Maps the displayed line to its comparison row.
-                int index = this.leftText.ai(i);
+                int index = this.leftText.GetSourceLineIndex(i);
 
                 if (index < this.comparisons.Count)
                 {
@@ -716,7 +719,7 @@ internal class ComparisonView : UserControl {
         this.noValue = false;
         // Mirrors the removal in the other pane so the line alignment between the two panes is
         // kept.
-        this.rightText._1(e._1());
+        this.rightText.ExpandRegion(e.RegionName());
         this.arrowsPicture.Refresh();
     }
 
@@ -724,21 +727,21 @@ internal class ComparisonView : UserControl {
     {
         this.noValue = false;
         // Mirrors the inserted line in the other pane so both panes keep the same line count.
-        this.rightText.ai(e._1());
+        this.rightText.CollapseRegion(e.RegionName());
         this.arrowsPicture.Refresh();
     }
 
     private void OnRightLineRemoved(object sender, DiffTextBox.LineChangedEventArgs e)
     {
         this.noValue = false;
-        this.leftText._1(e._1());
+        this.leftText.ExpandRegion(e.RegionName());
         this.arrowsPicture.Refresh();
     }
 
     private void OnRightLineAdded(object sender, DiffTextBox.LineChangedEventArgs e)
     {
         this.noValue = false;
-        this.leftText.ai(e._1());
+        this.leftText.CollapseRegion(e.RegionName());
         this.arrowsPicture.Refresh();
     }
     #endregion

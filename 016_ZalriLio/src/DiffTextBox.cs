@@ -680,7 +680,13 @@ class DiffTextBox : BaseTextBox
 
 	internal void SetBackColour(long pos, byte colour)
 	{
-		// sets the difference info for a position
+		// sets the difference info for a position, growing the list for long scripts
+		if (pos >= colourDifferenceList.Length)
+		{
+			byte[] larger = new byte[Math.Max(colourDifferenceList.Length * 2, pos + 1)];
+			colourDifferenceList.CopyTo(larger, 0);
+			colourDifferenceList = larger;
+		}
 		colourDifferenceList[pos] = colour;
 	}
 	internal void InitBackColours()

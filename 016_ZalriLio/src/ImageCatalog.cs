@@ -7,6 +7,6 @@ internal class ImageCatalog
     {
         // Images are looked up as embedded PNG resources by name.
         string resourceName = String.Format("ZalriLio.SQLCompare.UI.Images.{0}.png", name);
-        return _4._1()._1(resourceName);
+        return EmbeddedImageLoader.Instance().GetImage(resourceName);
     }
 }
