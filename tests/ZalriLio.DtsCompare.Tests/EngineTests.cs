@@ -239,6 +239,13 @@ namespace ZalriLio.DtsCompare.Tests
 				IPackageVersion fromFile = OpenFolder().Packages["Load"].Versions[packages.Version2];
 				Assert.True(engine.CreateComparisonFactory().Compare(fromSnapshot, fromFile).IsIdentical);
 				Assert.True(engine.CreateComparisonFactory().Compare(snapshot.Packages["Load"].Versions[packages.Version1], fromFile).IsDifferent);
+
+				// An opened snapshot is refreshed from the server it was made from.
+				packages.Write("srv.dts", Packages.Package("Load", packages.PackageId, Packages.Version(Guid.NewGuid(), "2022-01-01T00:00:00", null, "")));
+				snapshot.Create(engine);
+				Sql2000Snapshot refreshed = engine.CreateSqlServer2000Snapshot(snapshotFile);
+				refreshed.LoadPackageInformation();
+				Assert.Equal(1, refreshed.Packages.Count);
 			}
 			finally
 			{

@@ -29,6 +29,8 @@ namespace ZalriLio.DtsCompare.Engine.Sql2000
 				m_CreationFinishTime = new DateTime(long.Parse(reader.ReadElementString("CreationFinishTime")));
 				int count = int.Parse(reader.ReadElementString("PackageInfoCount"));
 				m_ConnectionProperties = new ConnectionProperties(reader);
+				// A snapshot read back knows its server, so it can be refreshed from it.
+				m_bNeedToSave = true;
 				if (count > 0)
 				{
 					reader.ReadStartElement("PackageInformation");
