@@ -284,7 +284,7 @@ namespace ZalriLio.DtsCompare.Tests
 		public void AServerThatCannotBeReachedIsReported()
 		{
 			ConnectionProperties unreachable = new ConnectionProperties("127.0.0.1,1", "msdb", "sa", "pw");
-			Assert.ThrowsAny<Exception>(() => engine.CreateSqlServerSource(unreachable));
+			Assert.ThrowsAny<System.Data.Common.DbException>(() => engine.CreateSqlServerSource(unreachable));
 			Assert.Equal(SqlServerVersion.Unknown, unreachable.ServerVersion);
 
 			Sql2000Server server = (Sql2000Server)engine.CreateSqlServer2000Source();
