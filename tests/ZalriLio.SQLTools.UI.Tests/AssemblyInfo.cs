@@ -1,0 +1,4 @@
+using Xunit;
+
+// The window tests share one X display and Windows Forms' message loop.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
