@@ -10,6 +10,8 @@ namespace ZalriLio.SQLDataCompare.Engine
 	/// Writes the T-SQL that makes one database's rows like the other's for the selected tables of a
 	/// session: DELETE, UPDATE and INSERT statements with the values written in as literals.
 	/// </summary>
+	public delegate bool SynchronizationFilter(TableDifference table, SynchronizationRecord record);
+
 	public class SqlProvider : ICancellable
 	{
 		private const int StatementsPerBlock = 500;
@@ -18,6 +20,7 @@ namespace ZalriLio.SQLDataCompare.Engine
 		private SqlOptions options = SqlOptions.DisableKeys | SqlOptions.DisableTriggers | SqlOptions.UseTransactions;
 		private StatusEventHandler status;
 		private volatile bool cancelled;
+		private SynchronizationFilter recordFilter;
 
 		public SqlOptions Options
 		{
@@ -29,6 +32,16 @@ namespace ZalriLio.SQLDataCompare.Engine
 		{
 			get { return status; }
 			set { status = value; }
+		}
+
+		/// <summary>
+		/// Which rows the script takes (null: every row), asked with the row's table, store and
+		/// bookmark.
+		/// </summary>
+		public SynchronizationFilter RecordFilter
+		{
+			get { return recordFilter; }
+			set { recordFilter = value; }
 		}
 
 		public void CancelOperation()
@@ -103,12 +116,20 @@ namespace ZalriLio.SQLDataCompare.Engine
 			for (int r = 0; r < deleted.RowCount; r++)
 			{
 				CheckCancelled(r);
+				if (!Takes(difference, toSecond ? ResultsStoreType.In2Records : ResultsStoreType.In1Records, r))
+				{
+					continue;
+				}
 				object[] values = deleted.GetRowByBookmark(r).Values;
 				statements.Add("DELETE FROM " + table + " WHERE " + Where(fields, values, false, toSecond));
 			}
 			for (int r = 0; r < difference.DifferentRecords.RowCount; r++)
 			{
 				CheckCancelled(r);
+				if (!Takes(difference, ResultsStoreType.DifferentRecords, r))
+				{
+					continue;
+				}
 				object[] values = difference.DifferentRecords.GetRowByBookmark(r).Values;
 				StringBuilder set = new StringBuilder();
 				foreach (SqlField field in fields)
@@ -136,6 +157,10 @@ namespace ZalriLio.SQLDataCompare.Engine
 				for (int r = 0; r < inserted.RowCount; r++)
 				{
 					CheckCancelled(r);
+					if (!Takes(difference, toSecond ? ResultsStoreType.In1Records : ResultsStoreType.In2Records, r))
+					{
+						continue;
+					}
 					object[] values = inserted.GetRowByBookmark(r).Values;
 					StringBuilder list = new StringBuilder();
 					for (int i = 0; i < fields.Length; i++)
@@ -181,6 +206,11 @@ namespace ZalriLio.SQLDataCompare.Engine
 				where.Append(value == null ? " IS NULL" : " = " + Literal(value, TargetType(fields[i], toSecond)));
 			}
 			return where.ToString();
+		}
+
+		private bool Takes(TableDifference difference, ResultsStoreType store, long bookmark)
+		{
+			return recordFilter == null || recordFilter(difference, new SynchronizationRecord(store, bookmark));
 		}
 
 		private static SqlType TargetType(SqlField field, bool toSecond)
