@@ -150,6 +150,11 @@ namespace DevExpress.XtraEditors {
 		public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
 		public int ItemCount { get { return base.Items.Count; } }
 		public new SelectedIndexCollection SelectedIndices { get { return selectedIndices; } }
+		/// <summary>Without a data source, the selected item itself.</summary>
+		public new object SelectedValue {
+			get { return DataSource == null ? SelectedItem : base.SelectedValue; }
+			set { if (DataSource == null) SelectedItem = value; else base.SelectedValue = value; }
+		}
 
 		protected override void OnMeasureItem(MeasureItemEventArgs e) {
 			e.ItemHeight = ItemHeight;
