@@ -11,12 +11,12 @@ class TestSource : IDatabaseSource, ISnapshotSource, IFileSystemSource, IPersist
 {
 	public TestSource(DataSourceType type) { Type = type; }
 	public DataSourceType Type { get; private set; }
-	public string ServerName { get; set; }
+	public string ServerName { get; set; } = "";
 	public bool IntegratedSecurity { get; set; }
-	public string UserName { get; set; }
-	public string Password { get; set; }
-	public string DatabaseName { get; set; }
-	public string FileName { get; set; }
+	public string UserName { get; set; } = "";
+	public string Password { get; set; } = "";
+	public string DatabaseName { get; set; } = "";
+	public string FileName { get; set; } = "";
 	public string FileDialogFilter { get { return "All Files|*.*"; } }
 	public IList Paths { get; } = new ArrayList();
 	public bool SupportFiles { get { return true; } }
