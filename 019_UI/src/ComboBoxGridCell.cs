@@ -8,7 +8,7 @@ internal class ComboBoxGridCell : ControlGridCell
 {
     public ComboBoxGridCell(string text, ComboBox comboBox)
         :
-      base(text, comboBox, ControlGridCellStyle.ContentLeft)
+      base(text, comboBox, ControlGridCellStyle.ControlOnTop)
     {
     }
 

@@ -173,7 +173,7 @@ internal partial class CompositeComparison : UserControl
     /// </summary>
     private bool displayImage()
     {
-        bool bRetVal = imageComparison1.SetData(mLeftArray, mRightArray);
+        bool bRetVal = imageComparison1.LoadImages(mLeftArray, mRightArray);
         binaryComparison1.Visible = false;
         imageComparison1.Visible = true;
         textComparison1.Visible = false;

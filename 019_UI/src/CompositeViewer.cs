@@ -72,7 +72,7 @@ internal partial class CompositeViewer : UserControl
 
     private void displayBinary()
     {
-        hexViewer1.SetData(mArray);
+        hexViewer1.DisplayBytes(mArray);
         hexViewer1.Visible = true;
         pictureBox1.Visible = false;
         rtfText.Visible = false;

@@ -1,7 +1,7 @@
 using ZalriLio.SQLDataCompare.Engine;
 using ZalriLio.SQL.Shared;
 
-internal class DatabaseSelectorControl : ZalriLio.SQL.Controls.SelectDatabaseControlBase {
+internal class DatabaseSelectorControl : ZalriLio.SQLTools.UI.SelectDatabaseControlBase {
     public void LoadConnection(IConnectionProperties connectionProperties) {
         SqlConnectionProperties scp = (SqlConnectionProperties)connectionProperties;
         if (scp != null) {

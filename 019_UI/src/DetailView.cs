@@ -727,7 +727,7 @@ partial class DetailView : UserControl
 				gridControl2.Grid = attributes.Grid;
 			else
 			{
-					results = new ResultsGrid(difference.DifferentRecords, ComparisonContext.Instance.SessionResultsStoreProvider(table).GetDiffFieldsInResults());
+					results = new ResultsGrid(difference.DifferentRecords, ComparisonContext.Instance.SessionResultsStoreProvider(table).DifferentSelection);
 					AddFormatting(results);
 					results.FormatCell += new FormatCellEventHandler(this.OnFormatCell);
 					gridControl2.Grid = results;
@@ -742,7 +742,7 @@ partial class DetailView : UserControl
 				gridControl3.Grid = attributes.Grid;
 			else
 			{
-					results = new ResultsGrid(difference.In1Records, ComparisonContext.Instance.SessionResultsStoreProvider(table).GetIn1FieldsInResults());
+					results = new ResultsGrid(difference.In1Records, ComparisonContext.Instance.SessionResultsStoreProvider(table).LeftOnlySelection);
 					results.Columns[0].Image = imageList1.Images[7];
 					for (int i = 1; i < results.ColumnCount; i++)
 					{
@@ -759,7 +759,7 @@ partial class DetailView : UserControl
 				gridControl4.Grid = attributes.Grid;
 			else
 			{
-					results = new ResultsGrid(difference.In2Records, ComparisonContext.Instance.SessionResultsStoreProvider(table).GetIn2FieldsInResults());
+					results = new ResultsGrid(difference.In2Records, ComparisonContext.Instance.SessionResultsStoreProvider(table).RightOnlySelection);
 					results.Columns[0].Image = imageList1.Images[7];
 					for (int i = 1; i < results.ColumnCount; i++)
 					{
@@ -1034,7 +1034,7 @@ partial class DetailView : UserControl
 			ResultsGrid results = (ResultsGrid)GetCurrentlyDisplayedGridControl().Grid;
 			// Grids with a checkbox button column shift every field one column to the right.
 			int column = args.Column;
-			if (results.Button != null)
+			if (results.Selection != null)
 				column--;
 			if (column >= 0)
 			{
@@ -1118,9 +1118,9 @@ partial class DetailView : UserControl
 		if (grid != null)
 		{
 			ResultsGrid results = grid as ResultsGrid;
-			if (results.Button != null)
+			if (results.Selection != null)
 			{
-				results.Button.CheckAll(state);
+				results.Selection.ResetSelection(state);
 				CurrentTracker.CurrentBlock = null;
 				CurrentTracker.NextBlock = null;
 				GetCurrentlyDisplayedGridControl().Invalidate();

@@ -7,7 +7,24 @@ class ExecutionTracker
     private ExecutionBlock currentBlock;
     private ExecutionBlock nextBlock;
     private string description;
-    private Hashtable states;
+    private Hashtable states = new Hashtable();
+
+    public ExecutionTracker(string description)
+    {
+        this.description = description;
+    }
+
+    /// <summary>
+    /// The state of a grid tab (keys 2 to 5), made on first use; null for the SQL tabs.
+    /// </summary>
+    public GridState GetGridState(BlockKey key)
+    {
+        if (key < BlockKey.Identical || key > BlockKey.Additional)
+            return null;
+        if (this[key] == null)
+            this[key] = new GridState();
+        return this[key];
+    }
     public ExecutionBlock CurrentBlock
     {
         get

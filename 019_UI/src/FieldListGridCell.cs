@@ -11,7 +11,7 @@ internal class FieldListGridCell : ControlGridCell
     private ColumnsSelectorEdit edit;
 
     public FieldListGridCell(ColumnsSelectorEdit checkedListBoxEdit) : 
-            base(null, checkedListBoxEdit, ControlGridCellStyle.DefaultControl)
+            base(null, checkedListBoxEdit, ControlGridCellStyle.ControlOnTop)
     {
         this.edit = checkedListBoxEdit;
         checkedListBoxEdit.TextChanged += new EventHandler(this.Edit_TextChanged);

@@ -24,7 +24,7 @@ class GridState
         }
     }
 
-    public bool Flag
+    public bool Initialised
     {
         get
         {
