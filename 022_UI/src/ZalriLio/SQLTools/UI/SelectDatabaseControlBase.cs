@@ -603,6 +603,11 @@ namespace ZalriLio.SQLTools.UI
             }
         }
 
+        /// <summary>
+        /// The name of the program the control serves (SQL Compare, SQL Packager, ...).
+        /// </summary>
+        public string SQLProductName { get; set; }
+
         
         #endregion
 

@@ -19,17 +19,15 @@ namespace ZalriLio.SQLTools.UI
 		private Button m_AddFile;
 		private Button m_AddFolder;
 		private Button m_Remove;
-		private ToolTip m_ToolTip;
 		private string m_Filter;
 		private bool m_SupportFiles = true;
 		private bool m_SupportFolders = true;
 
 		public SelectFilesFoldersControlBase()
 		{
-			m_ToolTip = new ToolTip();
 			m_ButtonPanel = new FlowLayoutPanel();
 			m_ButtonPanel.Dock = DockStyle.Top;
-			m_ButtonPanel.Height = 30;
+			m_ButtonPanel.AutoSize = true;
 			m_AddFile = AddButton(Visuals.Images.AddFile16, "SelectFilesFolders.AddFile", new EventHandler(this.OnAddFile));
 			m_AddFolder = AddButton(Visuals.Images.AddFolder16, "SelectFilesFolders.AddFolder", new EventHandler(this.OnAddFolder));
 			m_Remove = AddButton(Visuals.Images.RemoveFileOrFolder16, "SelectFilesFolders.Remove", new EventHandler(this.OnRemove));
@@ -46,9 +44,11 @@ namespace ZalriLio.SQLTools.UI
 		{
 			Button button = new Button();
 			button.Image = image;
-			button.Size = new Size(24, 24);
+			button.Text = Resources.GetString(textKey);
+			button.TextImageRelation = TextImageRelation.ImageBeforeText;
+			button.AutoSize = true;
+			button.AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			button.Click += click;
-			m_ToolTip.SetToolTip(button, Resources.GetString(textKey));
 			m_ButtonPanel.Controls.Add(button);
 			return button;
 		}
