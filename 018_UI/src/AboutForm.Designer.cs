@@ -22,7 +22,7 @@ internal class AboutForm : System.Windows.Forms.Form
 		InitializeComponent();
 
 		m_VersionLabel.Text = ZalriLio.SQLCompare.BuildInfo.Summary;
-		m_LicenseIdLabel.Text = ResourceStrings.Format(ZalriLio.SQLCompare.UI.RESOURCES.SERIAL_NUMBER, CompareSession.GetSerialNumber());
+		m_LicenseIdLabel.Text = ResourceStrings.Get(ZalriLio.SQLCompare.UI.RESOURCES.SERIAL_NUMBER, CompareSession.GetSerialNumber());
 	}
 
 	/// <summary>

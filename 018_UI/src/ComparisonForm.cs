@@ -6,6 +6,7 @@ using Microsoft.Win32;
 
 using ZalriLio.SQL.Controls;
 using ZalriLio.SQL.Grids;
+using Column = ZalriLio.SQL.Grids.Column;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLCompare.Engine;
 using ZalriLio.SQLCompare.UI;
@@ -108,7 +109,7 @@ internal class ComparisonRunner : MarshalByRefObject
 
 	private void DoRegister1()
 	{
-		_database1.Register(_project.ConnectionProperties1, CompareSession.GetCurrent());
+		_database1.Register(_project.ConnectionProperties1, CompareSession.CurrentOptions);
 	}
 	private void DoLoad1()
 	{
@@ -117,7 +118,7 @@ internal class ComparisonRunner : MarshalByRefObject
 
 	private void DoRegister2()
 	{
-		_database2.Register(_project.ConnectionProperties2, CompareSession.GetCurrent());
+		_database2.Register(_project.ConnectionProperties2, CompareSession.CurrentOptions);
 	}
 	private void DoLoad2()
 	{
@@ -163,24 +164,24 @@ internal class ComparisonRunner : MarshalByRefObject
 		// takes the load path.
 		if (_project.Database1FileName == string.Empty)
 		{
-			progDlg.ProgressTitle = ResourceStrings.GetString(RESOURCES.PERCENTAGE_REGISTERED, Name1);
-			progDlg.CancellingMessage = ResourceStrings.GetString(RESOURCES.CANCELLING_REGISTRATION);
+			progDlg.ProgressTitle = ResourceStrings.Get(RESOURCES.PERCENTAGE_REGISTERED, Name1);
+			progDlg.CancellingMessage = ResourceStrings.Get(RESOURCES.CANCELLING_REGISTRATION);
 			progDlg.ICancellable = _database1;
-			progDlg.CanceledMessage = ResourceStrings.GetString(RESOURCES.REGISTRATION_CANCELLED);
-			progDlg.Text = ResourceStrings.GetString(RESOURCES.REGISTERING_DATABASE, Name1);
+			progDlg.CanceledMessage = ResourceStrings.Get(RESOURCES.REGISTRATION_CANCELLED);
+			progDlg.Text = ResourceStrings.Get(RESOURCES.REGISTERING_DATABASE, Name1);
 			progDlg.TargetMethod = new ProgressDialogStart(DoRegister1);
-			progDlg.SucceededMessage = ResourceStrings.GetString(RESOURCES.DATABASE_REGISTERED, Name1);
+			progDlg.SucceededMessage = ResourceStrings.Get(RESOURCES.DATABASE_REGISTERED, Name1);
 			
 		}
 		else
 		{
-			progDlg.ProgressTitle = ResourceStrings.GetString(RESOURCES.PERCENTAGE_LOADED, Name1);
-			progDlg.CancellingMessage = ResourceStrings.GetString(RESOURCES.CANCELLING_LOADING);
+			progDlg.ProgressTitle = ResourceStrings.Get(RESOURCES.PERCENTAGE_LOADED, Name1);
+			progDlg.CancellingMessage = ResourceStrings.Get(RESOURCES.CANCELLING_LOADING);
 			progDlg.ICancellable = _database1;
-			progDlg.CanceledMessage = ResourceStrings.GetString(RESOURCES.LOADING_CANCELLED);
-			progDlg.Text = ResourceStrings.GetString(RESOURCES.LOADING_DATABASE, Name1);
+			progDlg.CanceledMessage = ResourceStrings.Get(RESOURCES.LOADING_CANCELLED);
+			progDlg.Text = ResourceStrings.Get(RESOURCES.LOADING_DATABASE, Name1);
 			progDlg.TargetMethod = new ProgressDialogStart(DoLoad1);
-			progDlg.SucceededMessage = ResourceStrings.GetString(RESOURCES.DATABASE_LOADED, Name1);
+			progDlg.SucceededMessage = ResourceStrings.Get(RESOURCES.DATABASE_LOADED, Name1);
 		}
 		DialogResult result = progDlg.Run();
 		progDlg.Dispose();
@@ -199,24 +200,24 @@ internal class ComparisonRunner : MarshalByRefObject
 		_database2.Status += new StatusEventHandler(progDlg.Update);
 		if (_project.Database2FileName == string.Empty)
 		{
-			progDlg.ProgressTitle = ResourceStrings.GetString(RESOURCES.PERCENTAGE_REGISTERED, Name2);
-			progDlg.CancellingMessage = ResourceStrings.GetString(RESOURCES.CANCELLING_REGISTRATION);
+			progDlg.ProgressTitle = ResourceStrings.Get(RESOURCES.PERCENTAGE_REGISTERED, Name2);
+			progDlg.CancellingMessage = ResourceStrings.Get(RESOURCES.CANCELLING_REGISTRATION);
 			progDlg.ICancellable = _database2;
-			progDlg.CanceledMessage = ResourceStrings.GetString(RESOURCES.REGISTRATION_CANCELLED);
-			progDlg.Text = ResourceStrings.GetString(RESOURCES.REGISTERING_DATABASE, Name2);
+			progDlg.CanceledMessage = ResourceStrings.Get(RESOURCES.REGISTRATION_CANCELLED);
+			progDlg.Text = ResourceStrings.Get(RESOURCES.REGISTERING_DATABASE, Name2);
 			progDlg.TargetMethod = new ProgressDialogStart(DoRegister2);
-			progDlg.SucceededMessage = ResourceStrings.GetString(RESOURCES.DATABASE_REGISTERED, Name2);
+			progDlg.SucceededMessage = ResourceStrings.Get(RESOURCES.DATABASE_REGISTERED, Name2);
 			
 		}
 		else
 		{
-			progDlg.ProgressTitle = ResourceStrings.GetString(RESOURCES.PERCENTAGE_LOADED, Name2);
-			progDlg.CancellingMessage = ResourceStrings.GetString(RESOURCES.CANCELLING_LOADING);
+			progDlg.ProgressTitle = ResourceStrings.Get(RESOURCES.PERCENTAGE_LOADED, Name2);
+			progDlg.CancellingMessage = ResourceStrings.Get(RESOURCES.CANCELLING_LOADING);
 			progDlg.ICancellable = _database2;
-			progDlg.CanceledMessage = ResourceStrings.GetString(RESOURCES.LOADING_CANCELLED);
-			progDlg.Text = ResourceStrings.GetString(RESOURCES.LOADING_DATABASE, Name2);
+			progDlg.CanceledMessage = ResourceStrings.Get(RESOURCES.LOADING_CANCELLED);
+			progDlg.Text = ResourceStrings.Get(RESOURCES.LOADING_DATABASE, Name2);
 			progDlg.TargetMethod = new ProgressDialogStart(DoLoad2);
-			progDlg.SucceededMessage = ResourceStrings.GetString(RESOURCES.DATABASE_LOADED, Name2);
+			progDlg.SucceededMessage = ResourceStrings.Get(RESOURCES.DATABASE_LOADED, Name2);
 		}
 		DialogResult result = progDlg.Run();
 		progDlg.Dispose();
@@ -231,15 +232,15 @@ internal class ComparisonRunner : MarshalByRefObject
 	{
 		ProgressDialogWrapper progDlg = new ProgressDialogWrapper();
 		progDlg.Product = Product.SqlCompare;
-		progDlg.Text = ResourceStrings.GetString(RESOURCES.COMPARING_DATABASES);
+		progDlg.Text = ResourceStrings.Get(RESOURCES.COMPARING_DATABASES);
 		progDlg.TargetMethod = new ProgressDialogStart(InternalCompare);
 		// Cancel goes to database 1 because the comparison runs on it through CompareWith, and its
 		// Status events report comparison progress too.
 		progDlg.ICancellable = _database1;
-		progDlg.ProgressTitle = ResourceStrings.GetString(RESOURCES.PERCENTAGE_COMPARISON_COMPLETE);
-		progDlg.CancellingMessage = ResourceStrings.GetString(RESOURCES.CANCELLING_COMPARISON);
-		progDlg.CanceledMessage = ResourceStrings.GetString(RESOURCES.COMPARISON_CANCELLED);
-		progDlg.SucceededMessage = ResourceStrings.GetString(RESOURCES.COMPARED_DATABASES);
+		progDlg.ProgressTitle = ResourceStrings.Get(RESOURCES.PERCENTAGE_COMPARISON_COMPLETE);
+		progDlg.CancellingMessage = ResourceStrings.Get(RESOURCES.CANCELLING_COMPARISON);
+		progDlg.CanceledMessage = ResourceStrings.Get(RESOURCES.COMPARISON_CANCELLED);
+		progDlg.SucceededMessage = ResourceStrings.Get(RESOURCES.COMPARED_DATABASES);
 
 		_database1.Status += new StatusEventHandler(progDlg.Update);
 		DialogResult result = progDlg.Run();
@@ -251,7 +252,7 @@ internal class ComparisonRunner : MarshalByRefObject
 	/// </summary>
 	private void InternalCompare()
 	{
-		_differences=_database1.CompareWith(_database2, CompareSession.GetCurrent());
+		_differences=_database1.CompareWith(_database2, CompareSession.CurrentOptions);
 	}
 }
 /// <summary>
@@ -587,15 +588,15 @@ internal class ComparisonGrid : GridControl
 
 		// columns
 		ColumnCollection columns = new ColumnCollection();
-		string sSync = ResourceStrings.GetString(RESOURCES.COLUMN_SYNCHRONIZE);
+		string sSync = ResourceStrings.Get(RESOURCES.COLUMN_SYNCHRONIZE);
 		// The synchronize column is just wide enough for its header text plus 32 pixels. Text
 		// measuring 70 pixels gives 102.
 		int nMinSyncWidth = (int)base.CreateGraphics().MeasureString(sSync, this.Font).Width + 32;
 
 		columns.Add(new Column(sSync, imageListSync.Images[0], nMinSyncWidth));
-		columns.Add(new Column(ResourceStrings.GetString(RESOURCES.COLUMN_TYPE), 150));
-		columns.Add(new Column(ResourceStrings.GetString(RESOURCES.COLUMN_NAME), 300));
-		columns.Add(new Column(ResourceStrings.GetString(RESOURCES.COLUMN_STATUS), 66));
+		columns.Add(new Column(ResourceStrings.Get(RESOURCES.COLUMN_TYPE), 150));
+		columns.Add(new Column(ResourceStrings.Get(RESOURCES.COLUMN_NAME), 300));
+		columns.Add(new Column(ResourceStrings.Get(RESOURCES.COLUMN_STATUS), 66));
 
 		FixedGrid newGrid = new FixedGrid(columns, displayableDifferences.Count);
 
@@ -628,11 +629,11 @@ internal class ComparisonGrid : GridControl
 			{
 				// The check state and Difference.Selected are both read from the session, so ticks
 				// made earlier survive a reload. Equal rows leave Selected as it was.
-				syncCell = new CheckBoxCell(CompareSession.GetCurrent().IsDatabaseObjectSelected(difference.Name));
+				syncCell = new CheckBoxCell(CompareSession.Instance.IsDatabaseObjectSelected(difference.Name));
 			}
 			if (difference.Type != DifferenceType.Equal)
 			{
-				difference.Selected = CompareSession.GetCurrent().IsDatabaseObjectSelected(difference.Name);
+				difference.Selected = CompareSession.Instance.IsDatabaseObjectSelected(difference.Name);
 			}
 			// Column 0's Tag is the only link from a row back to its Difference.
 			// GetDifferenceForRow and GetRowFromDifference cast it without a null check, so every
@@ -674,7 +675,7 @@ internal class ComparisonGrid : GridControl
 	/// <returns></returns>
 	private bool IsDifferenceToBeDisplayed(Difference difference)
 	{
-		if (CompareSession.GetCurrent().IsDatabaseObjectTypeDisplayable(difference.DatabaseObjectType) & CompareSession.GetCurrent().IsDifferenceTypeDisplayable(difference.Type))
+		if (CompareSession.Instance.IsShown(difference.DatabaseObjectType) & CompareSession.Instance.IsShown(difference.Type))
 		{
 			return true;
 		}
@@ -707,21 +708,21 @@ internal class ComparisonGrid : GridControl
 				}
 				// The session is updated and saved on every toggle, then the Difference is set to
 				// match, so grid, session and Difference agree.
-				CompareSession.GetCurrent().SetDatabaseObjectSelected(difference.Name, checkBox.Checked);
+				CompareSession.Instance.SetDatabaseObjectSelected(difference.Name, checkBox.Checked);
 
-				CompareSession.GetCurrent().SaveScriptOptions();
+				CompareSession.Instance.SaveScriptOptions();
 				difference.Selected = checkBox.Checked;
 			}
-			CompareSession.GetCurrent().RefreshDDLTextbox(difference);
+			CompareSession.Instance.RefreshDDLTextbox(difference);
 		}
 
 		else if (bChanging & !bSelectingNew)
 		{
-			CompareSession.GetCurrent().RefreshDDLTextbox(difference);
+			CompareSession.Instance.RefreshDDLTextbox(difference);
 		}
 		else
 		{
-			CompareSession.GetCurrent().SelectComparisonRow(difference);
+			CompareSession.Instance.SelectComparisonRow(difference);
 		}
 	}
 
@@ -787,13 +788,13 @@ internal class ComparisonGrid : GridControl
 			{
 				checkBoxCell.Checked = nValue;
 				Difference difference = (Difference)GridWithComparisonResults[0, nRow].Tag;
-				CompareSession.GetCurrent().SetDatabaseObjectSelected(difference.Name, nValue);
+				CompareSession.Instance.SetDatabaseObjectSelected(difference.Name, nValue);
 				difference.Selected = nValue;
 			}
 		}
 		// Options are saved once after the loop rather than per row. Invalidate redraws the
 		// checkboxes whose state was set directly.
-		CompareSession.GetCurrent().SaveScriptOptions();
+		CompareSession.Instance.SaveScriptOptions();
 		base.Invalidate();
 	}
 

@@ -229,7 +229,7 @@ internal class ScriptFromFileControl : System.Windows.Forms.UserControl
     {
         OpenFileDialog openScriptDlg = new OpenFileDialog();
 
-        openScriptDlg.Filter = ResourceStrings.GetString(RESOURCES.SNAPSHOT_FILESPEC);
+        openScriptDlg.Filter = ResourceStrings.Get(RESOURCES.SNAPSHOT_FILESPEC);
         openScriptDlg.FileName = m_FileNameTextBox.Text;
 
         try
@@ -260,7 +260,7 @@ internal class ScriptFromFileControl : System.Windows.Forms.UserControl
             FileName = openScriptDlg.FileName;
 
             // Add to MRU files list
-            CompareSession.GetMruList().Add(openScriptDlg.FileName);
+            CompareSession.GetMruList().MoveToFront(openScriptDlg.FileName);
         }
 
         openScriptDlg.Dispose();

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
-using ZalriLio.SQL.Controls;
+using ZalriLio.SQLCompare.UI;
+using ZalriLio.SQLTools.UI;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLCompare.Engine;
 
@@ -8,7 +9,7 @@ internal class SelectDatabaseControl : SelectDatabaseControlBase
 {
     public SelectDatabaseControl()
     {
-        this.SQLProductName = ProductInfo.ProductName(); 
+        this.SQLProductName = ProductInfo.ProductName; 
     }
 
     #region public methods and properties

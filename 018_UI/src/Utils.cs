@@ -244,7 +244,7 @@ internal class UiHelper
 	// Show a MessageBox
 	public static void ShowError(string strError)
 	{
-		MessageBox.Show(strError, ProductInfo.ProductName(), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+		MessageBox.Show(strError, ProductInfo.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
 	}	
 
 	/// <summary>
@@ -312,10 +312,10 @@ internal class UiHelper
 	/// </summary>
 	public static bool[] GetSelectionStates()
 	{			
-		bool[] Data = new bool[CompareSession.Instance.DifferenceCollection.Count];
-		for(int i=0; i<CompareSession.Instance.DifferenceCollection.Count; i++)
+		bool[] Data = new bool[CompareSession.Instance.Differences.Count];
+		for(int i=0; i<CompareSession.Instance.Differences.Count; i++)
 		{
-			Data[i] = CompareSession.Instance.DifferenceCollection[i].Selected;
+			Data[i] = CompareSession.Instance.Differences[i].Selected;
 		}
 		return Data;
 	}
@@ -361,8 +361,8 @@ internal class UiHelper
 		if(CompareSession.Instance.ShowComparedSuccesfullyDialog)
 		{
 			string sMessage = ResourceStrings.Get(RESOURCES.COMPARED_SUCCESSFULLY,
-				CompareSession.Instance.Database1Name,
-				CompareSession.Instance.Database2Name);
+				CompareSession.Instance.NameA,
+				CompareSession.Instance.NameB);
 			MessageDialog frmDialogSynchronize= new MessageDialog();
 			frmDialogSynchronize.MessageToDisplay = sMessage;
 			frmDialogSynchronize.AutoCloseTimeout = 30;

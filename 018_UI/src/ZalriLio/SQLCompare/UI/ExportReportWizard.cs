@@ -16,6 +16,8 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Text;
 using System.IO;
+using ReportDom = Brilezo.WordReports.ReportDom;
+using Column = ZalriLio.SQL.Grids.Column;
 
 namespace ZalriLio.SQLCompare.UI
 {
@@ -49,7 +51,7 @@ namespace ZalriLio.SQLCompare.UI
 			this.wizardPage1 = new ActiproSoftware.Wizard.WizardPage();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.gridControl1 = new ZalriLio.SQL.Grids.GridControl();
-			this.m_TitleLabel = new ZalriLio.SQLCompare.UI.ReportTitleLabel();
+			this.m_TitleLabel = new ReportTitleLabel();
 			this.toolBar1 = new System.Windows.Forms.ToolBar();
 			this.toolBarButton5 = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton6 = new System.Windows.Forms.ToolBarButton();
@@ -150,20 +152,19 @@ namespace ZalriLio.SQLCompare.UI
 			((System.Windows.Forms.Control)this.m_TitleLabel).Enabled = (bool)resources.GetObject("m_TitleLabel.Enabled");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Font = (System.Drawing.Font)resources.GetObject("m_TitleLabel.Font");
 			this.m_TitleLabel.Image = (Image)resources.GetObject("m_TitleLabel.Image");
-			this.m_TitleLabel.Image1 = (Image)resources.GetObject("m_TitleLabel.Image1");
-			this.m_TitleLabel.Image2 = (Image)resources.GetObject("m_TitleLabel.Image2");
+			this.m_TitleLabel.FirstImage = (Image)resources.GetObject("m_TitleLabel.Image1");
+			this.m_TitleLabel.SecondImage = (Image)resources.GetObject("m_TitleLabel.Image2");
 			this.m_TitleLabel.ImageAlign = (System.Drawing.ContentAlignment)resources.GetObject("m_TitleLabel.ImageAlign");
 			this.m_TitleLabel.ImageIndex = (int)resources.GetObject("m_TitleLabel.ImageIndex");
 			this.m_TitleLabel.ImeMode = (System.Windows.Forms.ImeMode)resources.GetObject("m_TitleLabel.ImeMode");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Location = (System.Drawing.Point)resources.GetObject("m_TitleLabel.Location");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Name = "m_TitleLabel";
-			this.m_TitleLabel.NbPictures = 10;
 			((System.Windows.Forms.Control)this.m_TitleLabel).RightToLeft = (System.Windows.Forms.RightToLeft)resources.GetObject("m_TitleLabel.RightToLeft");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Size = (System.Drawing.Size)resources.GetObject("m_TitleLabel.Size");
 			((System.Windows.Forms.Control)this.m_TitleLabel).TabIndex = (int)resources.GetObject("m_TitleLabel.TabIndex");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Text = resources.GetString("m_TitleLabel.Text");
-			this.m_TitleLabel.Text1 = "Text1";
-			this.m_TitleLabel.Text2 = "Text2";
+			this.m_TitleLabel.FirstText = "Text1";
+			this.m_TitleLabel.SecondText = "Text2";
 			this.m_TitleLabel.TextAlign = (System.Drawing.ContentAlignment)resources.GetObject("m_TitleLabel.TextAlign");
 			this.toolTip1.SetToolTip((Control)this.m_TitleLabel, resources.GetString("m_TitleLabel.ToolTip"));
 			((System.Windows.Forms.Control)this.m_TitleLabel).Visible = (bool)resources.GetObject("m_TitleLabel.Visible");
@@ -279,11 +280,11 @@ namespace ZalriLio.SQLCompare.UI
 			//
 			InitializeComponent();
 			
-			Wizard.BackButtonText = ResourceStrings.GetString(RESOURCES.WIZARD_BACK);
-			Wizard.CancelButtonText = ResourceStrings.GetString(RESOURCES.WIZARD_CANCEL);
-			Wizard.NextButtonText = ResourceStrings.GetString(RESOURCES.WIZARD_NEXT);
-			Wizard.FinishButtonText = ResourceStrings.GetString(RESOURCES.WIZARD_FINISH);
-			TitleBarText = ResourceStrings.GetString(RESOURCES.CREATE_SQL_COMPARE_REPORT);
+			Wizard.BackButtonText = ResourceStrings.Get(RESOURCES.WIZARD_BACK);
+			Wizard.CancelButtonText = ResourceStrings.Get(RESOURCES.WIZARD_CANCEL);
+			Wizard.NextButtonText = ResourceStrings.Get(RESOURCES.WIZARD_NEXT);
+			Wizard.FinishButtonText = ResourceStrings.Get(RESOURCES.WIZARD_FINISH);
+			TitleBarText = ResourceStrings.Get(RESOURCES.CREATE_SQL_COMPARE_REPORT);
 
 			CopyButtonImages();
 		}
@@ -384,11 +385,11 @@ namespace ZalriLio.SQLCompare.UI
 
 		public void LoadDifferences()
 		{
-			m_TitleLabel.Text1 = CompareSession.Current.NameA;
-			m_TitleLabel.Text2 = CompareSession.Current.NameB;
+			m_TitleLabel.FirstText = CompareSession.Instance.NameA;
+			m_TitleLabel.SecondText = CompareSession.Instance.NameB;
 
 			// First, cache the selected info. We're gonna use this when the grid is created.
-			Differences diffs = CompareSession.Current.Differences;
+			Differences diffs = CompareSession.Instance.Differences;
 
 			// The checked state of each difference is cached by name, so a row keeps its tick when
 			// the toolbar filters rebuild the grid.
@@ -414,10 +415,10 @@ namespace ZalriLio.SQLCompare.UI
 			// gives 600 - 16 - 120 - 66 - 66 = 332.
 			int widthAvailable = this.gridControl1.Width - SystemInformation.VerticalScrollBarWidth;
 
-			cols.Add(new Column(ResourceStrings.GetString(RESOURCES.COLUMN_TYPE),120)); // Type
-			cols.Add(new Column(ResourceStrings.GetString(RESOURCES.COLUMN_NAME), widthAvailable-120-66-66)); // Name
-			cols.Add(new Column(ResourceStrings.GetString(RESOURCES.COLUMN_STATUS), 66)); // Status
-			cols.Add(new Column(ResourceStrings.GetString(RESOURCES.COLUMN_REPORT), 66)); // Selected
+			cols.Add(new Column(ResourceStrings.Get(RESOURCES.COLUMN_TYPE),120)); // Type
+			cols.Add(new Column(ResourceStrings.Get(RESOURCES.COLUMN_NAME), widthAvailable-120-66-66)); // Name
+			cols.Add(new Column(ResourceStrings.Get(RESOURCES.COLUMN_STATUS), 66)); // Status
+			cols.Add(new Column(ResourceStrings.Get(RESOURCES.COLUMN_REPORT), 66)); // Selected
 
 			FixedGrid grid = new FixedGrid(cols, differenceArray.Count);
 
@@ -464,25 +465,25 @@ namespace ZalriLio.SQLCompare.UI
 		private bool IsFilteredIn(Difference diff)
 		{
 			// The selected cache is filled in LoadDifferences and updated whenever a checkbox is changed
-			return CompareSession.Current.IsShown(diff.DatabaseObjectType) && CompareSession.Current.IsShown(diff.Type) && (bool)selectedCache[diff.Name];
+			return CompareSession.Instance.IsShown(diff.DatabaseObjectType) && CompareSession.Instance.IsShown(diff.Type) && (bool)selectedCache[diff.Name];
 		}
 
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
 			SaveFileDialog saveFileDialog1 = new SaveFileDialog();
 
-			saveFileDialog1.Filter = ResourceStrings.GetString(RESOURCES.REPORT_FORMATS);
+			saveFileDialog1.Filter = ResourceStrings.Get(RESOURCES.REPORT_FORMATS);
 
 			bool useReducedFormats = false;
 			// The Japanese UI only offers the reduced format list, so an .rtf name never selects
 			// the formatted writer there.
 			if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "ja")
 			{
-				saveFileDialog1.Filter = ResourceStrings.GetString(RESOURCES.REDUCED_REPORT_FORMATS);
+				saveFileDialog1.Filter = ResourceStrings.Get(RESOURCES.REDUCED_REPORT_FORMATS);
 				useReducedFormats = true;
 			}
 
-			saveFileDialog1.FileName = ProductInfo.ReportTitle();
+			saveFileDialog1.FileName = ProductInfo.ReportTitle;
 			if(saveFileDialog1.ShowDialog() == DialogResult.OK)
 			{
 				// This function returns true if we succeed.
@@ -532,20 +533,20 @@ namespace ZalriLio.SQLCompare.UI
 
 		private string GetDescription1()
 		{
-			string description = ResourceStrings.GetString(RESOURCES.DATABASE1_DESCRIPTION, CompareSession.Current.NameA);
-			if (CompareSession.Current.Database1FileName != string.Empty)
+			string description = ResourceStrings.Get(RESOURCES.DATABASE1_DESCRIPTION, CompareSession.Instance.NameA);
+			if (CompareSession.Instance.Database1FileName != string.Empty)
 			{
-				description = ResourceStrings.GetString(RESOURCES.SNAPSHOT1_DESCRIPTION, description, CompareSession.Current.Database1.DateScripted.ToString());
+				description = ResourceStrings.Get(RESOURCES.SNAPSHOT1_DESCRIPTION, description, CompareSession.Instance.Database1.DateScripted.ToString());
 			}
 			return description;
 		}
 
 		private string GetDescription2()
 		{
-			string description = ResourceStrings.GetString(RESOURCES.DATABASE2_DESCRIPTION, CompareSession.Current.NameB);
-			if (CompareSession.Current.Database2FileName != string.Empty)
+			string description = ResourceStrings.Get(RESOURCES.DATABASE2_DESCRIPTION, CompareSession.Instance.NameB);
+			if (CompareSession.Instance.Database2FileName != string.Empty)
 			{
-				description = ResourceStrings.GetString(RESOURCES.SNAPSHOT2_DESCRIPTION, description, CompareSession.Current.Database2.DateScripted.ToString());
+				description = ResourceStrings.Get(RESOURCES.SNAPSHOT2_DESCRIPTION, description, CompareSession.Instance.Database2.DateScripted.ToString());
 			}
 			return description;
 		}
@@ -555,19 +556,19 @@ namespace ZalriLio.SQLCompare.UI
 		{
 			xmlWriter.WriteStartElement("root");
 				xmlWriter.WriteStartElement("databases");
-					string timestamp = string.Format(ResourceStrings.GetString(RESOURCES.REPORT_TIME), CompareSession.Current.DateA.ToString());
+					string timestamp = string.Format(ResourceStrings.Get(RESOURCES.REPORT_TIME), CompareSession.Instance.DateA.ToString());
 					xmlWriter.WriteElementString("timestamp",timestamp);
 					xmlWriter.WriteStartElement("database");
 						xmlWriter.WriteAttributeString("id","1");
-						xmlWriter.WriteElementString("servername",CompareSession.Current.Database1.ConnectionProperties.ServerName);
-						xmlWriter.WriteElementString("databasename",CompareSession.Current.Database1.ConnectionProperties.DatabaseName);
+						xmlWriter.WriteElementString("servername",CompareSession.Instance.Database1.ConnectionProperties.ServerName);
+						xmlWriter.WriteElementString("databasename",CompareSession.Instance.Database1.ConnectionProperties.DatabaseName);
 						string description = GetDescription1();
 						xmlWriter.WriteElementString("description", description);
 					xmlWriter.WriteEndElement();
 					xmlWriter.WriteStartElement("database");
 						xmlWriter.WriteAttributeString("id","2");
-						xmlWriter.WriteElementString("servername",CompareSession.Current.Database2.ConnectionProperties.ServerName);
-						xmlWriter.WriteElementString("databasename",CompareSession.Current.Database2.ConnectionProperties.DatabaseName);
+						xmlWriter.WriteElementString("servername",CompareSession.Instance.Database2.ConnectionProperties.ServerName);
+						xmlWriter.WriteElementString("databasename",CompareSession.Instance.Database2.ConnectionProperties.DatabaseName);
 						string description2 = GetDescription2();
 						xmlWriter.WriteElementString("description",description2);
 					xmlWriter.WriteEndElement();
@@ -693,13 +694,15 @@ namespace ZalriLio.SQLCompare.UI
 				cultureName = cultureName.Substring(0,dashLoc);
 			}
 
-			// Search for the file SqlCompareReportTemplate.xsl in the subdirectory cultureName.
-			string result = Application.StartupPath + "\\" + cultureName + "\\SqlCompareReportTemplate.xsl";
+			// Search for the file SqlCompareReportTemplate.xsl in the subdirectory cultureName of the
+			// program's folder, where the template ships.
+			string folder = Path.GetDirectoryName(typeof(ExportReportWizard).Assembly.Location);
+			string result = folder + "\\" + cultureName + "\\SqlCompareReportTemplate.xsl";
 
 			// Default to the non-directory name if we do not find the directory name
 			if (!File.Exists(result))
 			{
-				result = Application.StartupPath + "\\SqlCompareReportTemplate.xsl";
+				result = folder + "\\SqlCompareReportTemplate.xsl";
 			}
 
 			return result;
@@ -729,7 +732,7 @@ namespace ZalriLio.SQLCompare.UI
 			}
 			catch (Exception exception)
 			{
-				string strMessage = ResourceStrings.GetString(RESOURCES.REPORT_EXCEPTION, exception.Message);
+				string strMessage = ResourceStrings.Get(RESOURCES.REPORT_EXCEPTION, exception.Message);
 				UiHelper.ShowError(strMessage);
 				return false;
 			}
@@ -761,7 +764,7 @@ namespace ZalriLio.SQLCompare.UI
 			}
 			catch (Exception ex)
 			{
-				string strMessage = ResourceStrings.GetString(RESOURCES.REPORT_EXCEPTION, ex.Message);
+				string strMessage = ResourceStrings.Get(RESOURCES.REPORT_EXCEPTION, ex.Message);
 				UiHelper.ShowError(strMessage);
 				return false;
 			}
@@ -778,7 +781,7 @@ namespace ZalriLio.SQLCompare.UI
 			}
 			catch (Exception ex)
 			{
-				string strMessage = ResourceStrings.GetString(RESOURCES.REPORT_SAVE_EXCEPTION, ex.Message);
+				string strMessage = ResourceStrings.Get(RESOURCES.REPORT_SAVE_EXCEPTION, ex.Message);
 				UiHelper.ShowError(strMessage);
 				return false;
 			}
@@ -809,7 +812,7 @@ namespace ZalriLio.SQLCompare.UI
 			}
 			catch (Exception ex)
 			{
-				string strMessage = ResourceStrings.GetString(RESOURCES.REPORT_SAVE_EXCEPTION, ex.Message);
+				string strMessage = ResourceStrings.Get(RESOURCES.REPORT_SAVE_EXCEPTION, ex.Message);
 				UiHelper.ShowError(strMessage);
 				return true;
 			}
@@ -828,12 +831,12 @@ namespace ZalriLio.SQLCompare.UI
 		{
 			w.Clear();
 			w.SetFont(FontFace.Arial, 22);
-			w.StartParagraph(AlignmentType.Centered);
+			w.StartParagraph(AlignmentType.Center);
 			w.Bold = true;
-			w.WriteLine(ProductInfo.ReportTitle());
+			w.WriteLine(ProductInfo.ReportTitle);
 			w.EndParagraph();
 			w.FontSize = 14;
-			w.WriteLine(ResourceStrings.GetString(RESOURCES.REPORT_DATABASES));
+			w.WriteLine(ResourceStrings.Get(RESOURCES.REPORT_DATABASES));
 			w.FontSize = 12;
 			w.Break();
 
@@ -842,12 +845,12 @@ namespace ZalriLio.SQLCompare.UI
 
 			string description2 = GetDescription2();
 			w.WriteLine(description2);
-			string csTime = ResourceStrings.GetString(RESOURCES.REPORT_TIME, CompareSession.Current.DateA.ToString());
+			string csTime = ResourceStrings.Get(RESOURCES.REPORT_TIME, CompareSession.Instance.DateA.ToString());
 			w.WriteLine(csTime);
 			w.Break();
 
 			w.FontSize = 14;
-			w.WriteLine(ResourceStrings.GetString(RESOURCES.COMPARISON_SUMMARY));
+			w.WriteLine(ResourceStrings.Get(RESOURCES.COMPARISON_SUMMARY));
 			w.Break();
 			w.Bold = false;
 			w.FontSize = 12;
@@ -868,9 +871,9 @@ namespace ZalriLio.SQLCompare.UI
 			w.Bold = false;
 			ReportDom.FontStyle normalText = w.CurrentFont;
 			
-			atable.Cell(0, 0).AddLabel(ResourceStrings.GetString(RESOURCES.COLUMN_TYPE), headingFontStyle);
-			atable.Cell(0, 1).AddLabel(ResourceStrings.GetString(RESOURCES.COLUMN_NAME), headingFontStyle);
-			atable.Cell(0, 2).AddLabel(ResourceStrings.GetString(RESOURCES.COLUMN_STATUS), headingFontStyle);
+			atable.Cell(0, 0).AddLabel(ResourceStrings.Get(RESOURCES.COLUMN_TYPE), headingFontStyle);
+			atable.Cell(0, 1).AddLabel(ResourceStrings.Get(RESOURCES.COLUMN_NAME), headingFontStyle);
+			atable.Cell(0, 2).AddLabel(ResourceStrings.Get(RESOURCES.COLUMN_STATUS), headingFontStyle);
 
 			int r = 1;
 			for (int i = 0 ; i < grid.RowCount ; i++)
@@ -886,7 +889,7 @@ namespace ZalriLio.SQLCompare.UI
 				// Bookmark names use the grid row index rather than the summary row, so they match
 				// the bookmarks written in the per-object loop below, which skips the same
 				// unchecked rows.
-				atable.Cell(r, 1).AddHyperlink(("Object" + (i+1)), diff.Name, HyperlinkType.BookmarkForPageRef, normalText);
+				atable.Cell(r, 1).AddHyperlink(("Object" + (i+1)), diff.Name, HyperlinkType.Bookmark, normalText);
 				atable.Cell(r, 2).AddImage(GetDifferenceIcon(diff.Type));
 				++r;
 			}
@@ -896,7 +899,7 @@ namespace ZalriLio.SQLCompare.UI
 			w.Break();
 			w.FontSize = 14;
 			w.Bold = true;
-			w.WriteLine(ResourceStrings.GetString(RESOURCES.REPORT_OBJECTS));
+			w.WriteLine(ResourceStrings.Get(RESOURCES.REPORT_OBJECTS));
 			w.Bold = false;
 			w.FontSize = 12;
 
@@ -1249,7 +1252,7 @@ namespace ZalriLio.SQLCompare.UI
 					// Store the sorting order and reset it, to make the sorting take over all rows
 					// when having multiple sorting columns
 					SortingObject so = gridControl1.SortingObject;
-					PopulateGrid(FilterDifferences(CompareSession.Current.Differences));
+					PopulateGrid(FilterDifferences(CompareSession.Instance.Differences));
 					gridControl1.SortingObject = so;
 					break;
 				default:

@@ -15,9 +15,9 @@ namespace ZalriLio.SQLCompare.UI
 			"SQL Compare";
 
 		public static String TrialTitle => 
-			ResourceStrings._1(RESOURCES.PRODUCT_TRIAL);
+			ResourceStrings.Get(RESOURCES.PRODUCT_TRIAL);
 
 		public static String ReportTitle => 
-			ResourceStrings._1(RESOURCES.PRODUCT_REPORT);
+			ResourceStrings.Get(RESOURCES.PRODUCT_REPORT);
 	}
 }

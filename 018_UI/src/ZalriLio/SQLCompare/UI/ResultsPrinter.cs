@@ -59,19 +59,19 @@ namespace ZalriLio.SQLCompare.UI
 			ZalriLio.SQL.Grids.ColumnCollection xtraSqlReport_Clms = new ZalriLio.SQL.Grids.ColumnCollection();
 			// Column order sets the grid indexes: 0 is Type, 1 is Name, 2 is Status. The rows
 			// filled below depend on this order.
-			ZalriLio.SQL.Grids.Column rcColumn2 = new ZalriLio.SQL.Grids.Column(ResourceStrings._1(RESOURCES.COLUMN_TYPE), 100);
+			ZalriLio.SQL.Grids.Column rcColumn2 = new ZalriLio.SQL.Grids.Column(ResourceStrings.Get(RESOURCES.COLUMN_TYPE), 100);
 			// MeasureColumnWidth matches on these tag strings. Any other tag is sized from its
 			// caption alone.
 			rcColumn2.Tag = "Type";
 			xtraSqlReport_Clms.Add(rcColumn2);
-			rcColumn2 = new ZalriLio.SQL.Grids.Column(ResourceStrings._1(RESOURCES.COLUMN_NAME), 100);
+			rcColumn2 = new ZalriLio.SQL.Grids.Column(ResourceStrings.Get(RESOURCES.COLUMN_NAME), 100);
 			rcColumn2.Tag = "Name";
 			xtraSqlReport_Clms.Add(rcColumn2);
-			rcColumn2 = new ZalriLio.SQL.Grids.Column(ResourceStrings._1(RESOURCES.COLUMN_STATUS), 100);
+			rcColumn2 = new ZalriLio.SQL.Grids.Column(ResourceStrings.Get(RESOURCES.COLUMN_STATUS), 100);
 			rcColumn2.Tag = "Status";
 			xtraSqlReport_Clms.Add(rcColumn2);
 
-			ArrayList differences = UiHelper.GetFilteredDifferences(CompareSession._1()._1());
+			ArrayList differences = UiHelper.GetFilteredDifferences(CompareSession.Instance.Differences);
 			results = new ZalriLio.SQL.Grids.FixedGrid(xtraSqlReport_Clms, differences.Count);
 			
 			Difference difference;
@@ -117,18 +117,18 @@ namespace ZalriLio.SQLCompare.UI
 
 			// Print database details on the first page
 			// Assume connections exist
-			ConnectionProperties sourceConnection = CompareSession._1().ConnectionProperties1;
-			ConnectionProperties destinationConnection = CompareSession._1().ConnectionProperties2;
+			ConnectionProperties sourceConnection = CompareSession.Instance.ConnectionProperties1;
+			ConnectionProperties destinationConnection = CompareSession.Instance.ConnectionProperties2;
 			if (this.pageCount == 0)
 			{
-				ResourceStrings._1(RESOURCES.PRINT_COMPARISON, sourceConnection.ServerName, sourceConnection.DatabaseName, destinationConnection.ServerName, destinationConnection.DatabaseName);
-				yPos += DrawWrappedText(ResourceStrings._1(RESOURCES.PRINT_COMPARED), headerFont, yPos, prnArea, g, leftTab);
+				ResourceStrings.Get(RESOURCES.PRINT_COMPARISON, sourceConnection.ServerName, sourceConnection.DatabaseName, destinationConnection.ServerName, destinationConnection.DatabaseName);
+				yPos += DrawWrappedText(ResourceStrings.Get(RESOURCES.PRINT_COMPARED), headerFont, yPos, prnArea, g, leftTab);
 				yPos += this.smallLineHeight;
 
-				String date1 = ResourceStrings._1(RESOURCES.PRINT_DATABASE1, CompareSession._1()._1(), CompareSession._1()._1().DateScripted);
+				String date1 = ResourceStrings.Get(RESOURCES.PRINT_DATABASE1, UiHelper.DescribeDatabase(CompareSession.Instance.Database1), CompareSession.Instance.Database1.DateScripted);
 				yPos += DrawWrappedText(date1, headerFont, yPos, prnArea, g, leftTab);
 
-				String date2 = ResourceStrings._1(RESOURCES.PRINT_DATABASE2, CompareSession._1()._2(), CompareSession._1()._2().DateScripted);
+				String date2 = ResourceStrings.Get(RESOURCES.PRINT_DATABASE2, UiHelper.DescribeDatabase(CompareSession.Instance.Database2), CompareSession.Instance.Database2.DateScripted);
 				yPos += DrawWrappedText(date2, headerFont, yPos, prnArea, g, leftTab);
 
 				yPos += this.smallLineHeight;
@@ -173,7 +173,7 @@ namespace ZalriLio.SQLCompare.UI
 			this.rowsPrinted += print_whichrows;
 
 			// Print page number
-			String msg_page = ResourceStrings._1(RESOURCES.PRINT_PAGE,this.pageCount + 1); 
+			String msg_page = ResourceStrings.Get(RESOURCES.PRINT_PAGE,this.pageCount + 1); 
 			StringFormat strFormat = new StringFormat();
 			strFormat.LineAlignment = StringAlignment.Near;
 			// The page number sits at the right margin, halfway between the bottom margin and the
@@ -262,7 +262,7 @@ namespace ZalriLio.SQLCompare.UI
 
 			// Then each instance of contents for clm, remember first arg of function
 			//  is the clm type string, second is the title
-			ArrayList differences = UiHelper.GetFilteredDifferences(CompareSession._1()._1());
+			ArrayList differences = UiHelper.GetFilteredDifferences(CompareSession.Instance.Differences);
 			// Cells are measured from the same filtered differences and the same text the
 			// constructor puts in the grid. This keeps every cell within its column.
 			if (clm_type == "Name")
@@ -318,13 +318,13 @@ namespace ZalriLio.SQLCompare.UI
 			switch (difftype)
 			{
 				case DifferenceType.Equal:
-					return ResourceStrings._1(RESOURCES.PRINT_IDENTICAL);
+					return ResourceStrings.Get(RESOURCES.PRINT_IDENTICAL);
 				case DifferenceType.Different:
-					return ResourceStrings._1(RESOURCES.PRINT_DIFFERENT);
+					return ResourceStrings.Get(RESOURCES.PRINT_DIFFERENT);
 				case DifferenceType.OnlyIn1:
-					return ResourceStrings._1(RESOURCES.PRINT_ONLY_IN_1);
+					return ResourceStrings.Get(RESOURCES.PRINT_ONLY_IN_1);
 				case DifferenceType.OnlyIn2:
-					return ResourceStrings._1(RESOURCES.PRINT_ONLY_IN_2);
+					return ResourceStrings.Get(RESOURCES.PRINT_ONLY_IN_2);
 				default:
 					return string.Empty;
 			}

@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using ZalriLio.SQL.Grids;
+using ZalriLio.SQLCompare.Engine;
+using ZalriLio.SQLCompare.UI;
+using Xunit;
+
+// The jobs of the SQL Compare window, through its own classes, under Xvfb and against the PostgreSQL
+// stand-in. The notices that close themselves are turned off except where a test is about them.
+public class ProgramTests : IClassFixture<Databases>
+{
+	readonly Databases databases;
+
+	public ProgramTests(Databases databases)
+	{
+		this.databases = databases;
+		CompareSession.Instance.ShowComparedSuccesfullyDialog = false;
+		CompareSession.Instance.ShowOptionsChangedDialog = false;
+	}
+
+	static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
+	static object Call(object owner, string name, params object[] args)
+	{
+		try
+		{
+			return owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+		}
+		catch (TargetInvocationException e)
+		{
+			throw e.InnerException;
+		}
+	}
+
+	MainForm Compare(bool snapshots)
+	{
+		CompareSession.Instance.Project = databases.Project(snapshots);
+		MainForm form = CompareSession.CreateMainForm();
+		form.Show();
+		Assert.Equal(DialogResult.OK, form.Compare());
+		return form;
+	}
+
+	static List<Difference> Rows(ComparisonGrid grid)
+	{
+		List<Difference> rows = new List<Difference>();
+		for (int r = 0; r < grid.Grid.RowCount; r++)
+		{
+			rows.Add((Difference)grid.Grid[0, r].Tag);
+		}
+		return rows;
+	}
+
+	static Difference Find(string name)
+	{
+		foreach (Difference difference in CompareSession.Instance.Differences)
+		{
+			if (difference.Name == name)
+			{
+				return difference;
+			}
+		}
+		return null;
+	}
+
+	// Pixels of the left SQL pane in the colour that marks a changed word.
+	static int HighlightedPixels(MainForm form)
+	{
+		ComparisonView view = Field<ComparisonView>(form, "comparisonView");
+		Control pane = view.Controls["rtfLeft"];
+		int count = 0;
+		using (Bitmap bitmap = new Bitmap(pane.Width, pane.Height))
+		{
+			pane.DrawToBitmap(bitmap, new Rectangle(0, 0, pane.Width, pane.Height));
+			for (int y = 0; y < bitmap.Height; y++)
+				for (int x = 0; x < bitmap.Width; x++)
+					if (bitmap.GetPixel(x, y).ToArgb() == Color.LightSteelBlue.ToArgb())
+						count++;
+		}
+		return count;
+	}
+
+	[Fact]
+	public void StartOpensTheComparisonsFileGivenAsArgument()
+	{
+		string file = Path.GetTempFileName();
+		databases.Project(true).SaveToDisk(file);
+		new SplashForm().Initialize();
+		MainForm form = CompareSession.CreateMainForm();
+		form.AddComparisonsFromFile(file);
+		form.Show();
+		form.LoadComparisons(CompareSession.GetSession());
+		Assert.Equal(databases.Snapshot2, form.GetProject().Database2FileName);
+		Assert.NotNull(Find("[public].[only2]"));
+		form.Close();
+		File.Delete(file);
+	}
+
+	[Fact]
+	public void LiveComparisonListsEachObjectSortedByNameWithItsStatusAndFilter()
+	{
+		MainForm form = Compare(false);
+		List<Difference> rows = Rows(form.ComparisonGrid);
+		Assert.Equal(new string[] { "[public].[customers]", "[public].[only1]", "[public].[only2]", "[public].[orders]", "[public]" },
+			rows.ConvertAll(d => d.Name).ToArray());
+		Assert.Equal(new DifferenceType[] { DifferenceType.Different, DifferenceType.OnlyIn1, DifferenceType.OnlyIn2, DifferenceType.Equal, DifferenceType.Equal },
+			rows.ConvertAll(d => d.Type).ToArray());
+		CompareSession.Instance.SetShown(DifferenceType.Equal, false);
+		form.ComparisonGrid.LoadDifferences(CompareSession.Instance.Differences);
+		CompareSession.Instance.SetShown(DifferenceType.Equal, true);
+		Assert.Equal(3, Rows(form.ComparisonGrid).Count);
+		form.Close();
+	}
+
+	[Fact]
+	public void ACancelledRegistrationReturnsCancel()
+	{
+		ComparisonRunner runner = new ComparisonRunner(databases.Project(false));
+		Database database1 = Field<Database>(runner, "_database1");
+		database1.Status += (sender, e) => database1.CancelOperation();
+		Assert.Equal(DialogResult.Cancel, runner.Run());
+		Assert.Null(runner.Result.Differences);
+	}
+
+	[Fact]
+	public void SelectNoneUnticksEveryObjectAndCopyGivesTheGridAsCsv()
+	{
+		MainForm form = Compare(true);
+		form.ComparisonGrid.UncheckAll();
+		Assert.False(Find("[public].[only1]").Selected);
+		Assert.False(CompareSession.Instance.IsDatabaseObjectSelected("[public].[customers]"));
+		form.ComparisonGrid.CheckAll();
+		Assert.True(Find("[public].[only1]").Selected);
+		form.ComparisonGrid.CopyToClipboard();
+		Assert.Contains("[public].[only2]", Clipboard.GetText());
+		form.Close();
+	}
+
+	[Fact]
+	public void TheSelectedObjectsSqlIsShownSideBySideWithItsDifferencesMarked()
+	{
+		MainForm form = Compare(true);
+		form.ShowDifference(Find("[public].[customers]"));
+		Assert.True(HighlightedPixels(form) > 0);
+		form.ShowDifference(Find("[public].[orders]"));
+		Assert.Equal(0, HighlightedPixels(form));
+		form.Close();
+	}
+
+	[Fact]
+	public void TheReportWizardWritesTheReportThroughTheTemplate()
+	{
+		MainForm form = Compare(true);
+		ExportReportWizard wizard = new ExportReportWizard();
+		wizard.LoadDifferences();
+		string file = Path.GetTempFileName() + ".html";
+		Assert.True((bool)Call(wizard, "SaveReport", file));
+		string html = File.ReadAllText(file);
+		Assert.Contains("[public].[customers]", html);
+		Assert.Contains("varchar(80)", html);
+		File.Delete(file);
+		wizard.Dispose();
+		form.Close();
+	}
+
+	[Fact]
+	public void TheRtfReportStopsAtTheWordReportsLicenceCheck()
+	{
+		MainForm form = Compare(true);
+		ExportReportWizard wizard = new ExportReportWizard();
+		wizard.LoadDifferences();
+		Assert.Throws<Brilezo.WordReports.LicenseException>(() => Call(wizard, "SaveFormattedReport", Path.GetTempFileName() + ".rtf"));
+		wizard.Dispose();
+		form.Close();
+	}
+
+	[Fact]
+	public void PrintingDrawsTheDifferencesListOnOnePage()
+	{
+		MainForm form = Compare(true);
+		Assert.Single(form.DrawPages());
+		form.Close();
+	}
+
+	[Fact]
+	public void TheAboutBoxShowsVersionAndSerialNumber()
+	{
+		AboutForm about = new AboutForm();
+		Assert.Equal("SQL Compare Version 1.0.0", Field<Label>(about, "m_VersionLabel").Text);
+		Assert.Equal("Serial number: ", Field<Label>(about, "m_LicenseIdLabel").Text);
+		about.Dispose();
+	}
+
+	[Fact]
+	public void TheOptionsChangedMessageIsNotShownAgainOnceTheUserSaysSo()
+	{
+		Timer timer = new Timer();
+		timer.Interval = 200;
+		timer.Tick += delegate
+		{
+			foreach (Form open in Application.OpenForms)
+			{
+				MessageDialog dialog = open as MessageDialog;
+				if (dialog != null)
+				{
+					timer.Stop();
+					dialog.DoNotShowAgain = true;
+					dialog.Close();
+					return;
+				}
+			}
+		};
+		CompareSession.Instance.ShowOptionsChangedDialog = true;
+		timer.Start();
+		UiHelper.ShowOptionsChanged();
+		Assert.False(CompareSession.Instance.ShowOptionsChangedDialog);
+		Assert.False(DialogSettings.Load(CompareSession.RegistryKey + "\\Dialogs").ShowOptionsChangedDialog);
+	}
+
+	[Fact]
+	public void AMessageClosesItselfAfterItsTimeout()
+	{
+		MessageDialog dialog = new MessageDialog();
+		dialog.AutoCloseTimeout = 1;
+		Stopwatch watch = Stopwatch.StartNew();
+		Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+		Assert.InRange(watch.Elapsed.TotalSeconds, 0.5, 10);
+		dialog.Dispose();
+	}
+
+	[Fact]
+	public void ARecentSnapshotFileIsOfferedAgainAfterARestart()
+	{
+		CompareSession.GetMruList().MoveToFront(databases.Snapshot1);
+		CompareSession.Instance.Save();
+		List<string> files = new List<string>();
+		foreach (string file in RecentFilesList.LoadFromRegistry(CompareSession.RegistryKey + "\\RecentFiles"))
+		{
+			files.Add(file);
+		}
+		Assert.Equal(databases.Snapshot1, files[0]);
+		Assert.True(Field<ComboBox>(new ScriptFromFileControl(), "m_FileNameTextBox").Items.Contains(databases.Snapshot1));
+	}
+
+	[Fact]
+	public void TheWindowLayoutIsKeptBetweenRuns()
+	{
+		MainForm form = CompareSession.CreateMainForm();
+		form.Show();
+		form.WindowState = FormWindowState.Normal;
+		form.Bounds = new Rectangle(30, 40, 900, 700);
+		form.Close();
+		MainForm again = CompareSession.CreateMainForm();
+		Assert.Equal(new Rectangle(30, 40, 900, 700), again.Bounds);
+		again.Dispose();
+	}
+}
