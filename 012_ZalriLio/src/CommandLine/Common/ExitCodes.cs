@@ -18,6 +18,8 @@ namespace ZalriLio.CommandLine.Common
 		ZalriLio_ValueOverflow = 33,
 		ZalriLio_InvalidValue = 34,
 		ZalriLio_InvalidLicence = 35,
+		NoDifferences = 36,
+		DependencyError = 37,
 		Usage = 64,
 		_Base = 64,
 		DataError = 65,

@@ -3,6 +3,7 @@ namespace ZalriLio.CommandLine.Common
 	public enum RuleType
 	{
 		Include,
-		Exclude
+		Exclude,
+		Keep
 	}
 }
