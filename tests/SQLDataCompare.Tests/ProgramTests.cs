@@ -87,7 +87,7 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
-	public void SqlTabScriptsOnlyTheCheckedRowsAndTheColumnSortsTheRows()
+	public void SqlTabsScriptOnlyTheCheckedRowsAndCopyTheScript()
 	{
 		using (MainForm form = Compare())
 		{
@@ -100,6 +100,8 @@ public class ProgramTests : IClassFixture<Databases>
 			Assert.DoesNotContain("INSERT", script);
 			SelectTab(view, 7);
 			Assert.Contains("INSERT INTO [public].[items] ([id], [name], [data]) VALUES (4, N'only in 2', NULL)", Field<LargeTextBox>(view, "largeSQLTextBox1").ExecutionBlock.ToString());
+			Call(view, "OnCopyAllSql", null, EventArgs.Empty);
+			Assert.Contains("VALUES (4, N'only in 2', NULL)", Clipboard.GetText());
 
 			SelectTab(view, 2);
 			ResultsGrid identical = (ResultsGrid)Field<GridControl>(view, "gridControl1").Grid;
