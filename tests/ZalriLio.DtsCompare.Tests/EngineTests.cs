@@ -223,6 +223,7 @@ namespace ZalriLio.DtsCompare.Tests
 				server.LoadMetaDataServicesPackages = false;
 				server.LoadPackageInformation();
 				Assert.Equal(4, server.Packages["Load"].Versions.Count + server.Packages["Other"].Versions.Count);
+				Assert.Equal("sa", server.Packages["Load"].LatestVersion.PackageInfo.Owner);
 
 				string snapshotFile = Path.Combine(packages.Folder, "srv.snp");
 				Sql2000Snapshot cancelled = engine.CreateSqlServer2000Snapshot(snapshotFile);
