@@ -27,7 +27,7 @@ namespace ZalriLio.SQLCompare.CommandLine {
                 processor.Run();
 			}
 			catch (Exception unhandledException) {
-                ExitCode.Value = ExitCodes.FrameworkException;
+                ExitCode.Value = ExitCodes.Software;
 			    Logger.UnhandledException(unhandledException);
 			}
 			finally {

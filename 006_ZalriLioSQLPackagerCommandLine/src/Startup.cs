@@ -28,7 +28,7 @@ namespace ZalriLio.SQLPackager.CommandLine
             {
                 // Any exception from parsing or the run ends here, so the process reports the
                 // generic failure code instead of crashing.
-                ExitCode.Value = ExitCodes.Generic_Exception_Thrown;
+                ExitCode.Value = ExitCodes.Software;
                 Logger.UnhandledException(x);
             }
             finally

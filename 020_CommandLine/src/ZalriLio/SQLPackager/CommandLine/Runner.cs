@@ -74,37 +74,37 @@ namespace ZalriLio.SQLPackager.CommandLine {
             }
             catch (ArgumentException cse)
             {
-                ExitCode.Value = ExitCodes.UserError;
+                ExitCode.Value = ExitCodes.Usage;
                 throw new FatalExecutionException(cse.Message, cse);
             }
             catch (System.Xml.Schema.XmlSchemaException xse)
             {
-                ExitCode.Value = ExitCodes.SchemaError;
+                ExitCode.Value = ExitCodes.DataError;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_LOADINGPROJECT"), _inputParameters["project"], xse.Message), xse);
             }
             catch (System.Xml.XmlException xe)
             {
-                ExitCode.Value = ExitCodes.SchemaError;
+                ExitCode.Value = ExitCodes.DataError;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_LOADINGPROJECT"), _inputParameters["project"], xe.Message), xe);
             }
             catch (UnauthorizedAccessException uae)
             {
-                ExitCode.Value = ExitCodes.AccessDenied;
+                ExitCode.Value = ExitCodes.NoPermission;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_ACCESSDENIED"), _inputParameters["project"], uae.Message), uae);
             }
             catch (System.Security.SecurityException se)
             {
-                ExitCode.Value = ExitCodes.AccessDenied;
+                ExitCode.Value = ExitCodes.NoPermission;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_ACCESSDENIED"), _inputParameters["project"], se.Message), se);
             }
             catch (FileNotFoundException fnfe)
             {
-                ExitCode.Value = ExitCodes.FileNotFound;
+                ExitCode.Value = ExitCodes.NoInput;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_PROJECTNOTFOUND"), _inputParameters["project"]), fnfe);
             }
             catch (IOException ioe)
             {
-                ExitCode.Value = ExitCodes.FileNotFound;
+                ExitCode.Value = ExitCodes.NoInput;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_PROJECTIOERROR"), _inputParameters["project"], ioe.Message));
             }
         }
@@ -239,7 +239,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
                     break;
                 // Any other package type cannot be built, so the run stops with its own exit code.
                 default:
-                    ExitCode.Value = ExitCodes.UnexpectedProjectConfiguration;
+                    ExitCode.Value = ExitCodes.Configuration;
                     throw new SystemException();
             }
             if (!(StringUtils.IsBlankOrNull(_sourceProject.PackageInfoDefaultDatabaseName)))
@@ -276,7 +276,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
         {
             if (_sourceProject == null)
             {
-                ExitCode.Value = ExitCodes.UnexpectedProjectConfiguration;
+                ExitCode.Value = ExitCodes.Configuration;
                 throw new InvalidOperationException();
             }
             // Works on a copy so the project's settings do not change _inputParameters. "project"
@@ -487,7 +487,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
             var name = _inputParameters["name"] as string;
             if (StringUtils.IsBlankOrNull(name))
             {
-                ExitCode.Value = ExitCodes.UserError;
+                ExitCode.Value = ExitCodes.Usage;
                 throw new FatalExecutionException(ResourceManager.GetString("ERR_NONAME"));
             }
             name = name.Trim();
@@ -503,7 +503,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
             var location = _inputParameters["location"] as string;
             if (StringUtils.IsBlankOrNull(location))
             {
-                ExitCode.Value = ExitCodes.UserError;
+                ExitCode.Value = ExitCodes.Usage;
                 throw new FatalExecutionException(ResourceManager.GetString("ERR_NOLOCATION"));
             }
             if (!(Path.IsPathRooted(location)))
@@ -514,7 +514,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
             {
                 if (_inputParameters["force"] == null)
                 {
-                    ExitCode.Value = ExitCodes.FileNotFound;
+                    ExitCode.Value = ExitCodes.NoInput;
                     throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_LOCATIONNOTEXIST"), location));
                 }
                 try
@@ -523,7 +523,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
                 }
                 catch (Exception e)
                 {
-                    ExitCode.Value = ExitCodes.FileNotFound;
+                    ExitCode.Value = ExitCodes.NoInput;
                     throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_CANNOTCREATELOCATION"), location, e.Message), e);
                 }
             }
@@ -639,12 +639,12 @@ namespace ZalriLio.SQLPackager.CommandLine {
             }
             catch (PackagerException epackage)
             {
-                ExitCode.Value = ExitCodes.UnknownError;
+                ExitCode.Value = ExitCodes.GeneralError;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_PACKAGECREATION"), mPackageName, packageLocation, epackage.Message), epackage);
             }
             catch (DirectoryNotFoundException dnfe)
             {
-                ExitCode.Value = ExitCodes.ResourceUnavailable;
+                ExitCode.Value = ExitCodes.Unavailable;
                 throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_NOTEMPLATESDIR"), dnfe.Message), dnfe);
             }
         }
