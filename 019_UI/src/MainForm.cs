@@ -186,6 +186,7 @@ internal class MainForm : Form
         }
         m_Tables.Grid = grid;
         m_DetailView.ApplySessionTabs();
+        m_DetailView.Enabled = false;
         if (differences.Count > 0)
             ShowTable(differences[0].Name);
     }
