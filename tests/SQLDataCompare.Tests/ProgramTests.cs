@@ -123,6 +123,9 @@ public class ProgramTests : IClassFixture<Databases>
 			string csv = Clipboard.GetText();
 			Assert.StartsWith("[public].[items]: 1 additional records\r\n", csv);
 			Assert.Contains("only in 2", csv);
+			Field<GridControl>(view, "gridControl4").SelectedCell = new SelectedCell(2, 0);
+			Call(view, "copyDataMenu_Click", null, EventArgs.Empty);
+			Assert.Equal("only in 2", Clipboard.GetText());
 		}
 	}
 
