@@ -20,7 +20,6 @@ namespace ZalriLio.CommandLine.Common
 		ZalriLio_InvalidLicence = 35,
 		NoDifferences = 36,
 		DependencyError = 37,
-		FrameworkException = 38,
 		Usage = 64,
 		_Base = 64,
 		DataError = 65,
