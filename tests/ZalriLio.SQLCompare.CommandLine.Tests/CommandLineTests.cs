@@ -159,6 +159,38 @@ public class CommandLineTests : IClassFixture<Databases>, IDisposable
 	}
 
 	[Fact]
+	public void CaseSensitiveOptionsMatchNamesWithCase()
+	{
+		string output;
+		Run(Both("/options:CaseSensitiveObjectDefinition", "/include:Table:ONLY1", "/include:Table:changed"), out output);
+		Assert.Contains("[changed]", output);
+		Assert.DoesNotContain("[only1]", output);
+	}
+
+	[Fact]
+	public void ThePackagerGetsTheScriptOfTheObjectsItsRulesKeep()
+	{
+		Parameters parameters = new Parameters();
+		foreach (string arg in Both())
+		{
+			parameters[arg.Substring(1, arg.IndexOf(':') - 1)] = arg.Substring(arg.IndexOf(':') + 1);
+		}
+		DBObjectTypeRuleMatcherFactory matchers = new DBObjectTypeRuleMatcherFactory(false);
+		parameters.InitRules(new DBObjectTypeRuleFactory(), matchers);
+		foreach (Rule rule in parameters.Rules.RuleFactory.CreateRule(RuleType.Exclude, new System.Collections.ArrayList { "Table", "public.only1" }))
+		{
+			rule.Matcher = matchers.CreateMatcher(rule);
+			parameters.Rules.AddRule(rule);
+		}
+		using (CommandProcessor processor = new CommandProcessor(parameters) { ForceExecutionBlock = true })
+		{
+			string sql = processor.GetComparisonExecutionBlock().ToString();
+			Assert.Contains("DROP TABLE [public].[only2]", sql);
+			Assert.DoesNotContain("CREATE TABLE [public].[only1]", sql);
+		}
+	}
+
+	[Fact]
 	public void ABadSwitchEndsWithUsage()
 	{
 		string output;
