@@ -83,9 +83,9 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 		includeCheckBox.Checked = packageProject.UpgradeExistingDatabase;
 
 		// Output type.
-		if (packageProject.PackageType == PackageType.Executable)
+		if (packageProject.PackageType == PackageType.DotNetExecutable)
 			dotNetExeRadio.Checked = true;
-		else if (packageProject.PackageType == PackageType.SemiIntegratedSetup)
+		else if (packageProject.PackageType == PackageType.DotNetCSharpLibrary)
 			csharpProjectRadio.Checked = true;
 
 		dotNetExeNameTextBox.Text = packageProject.DotNetExeName;
@@ -400,9 +400,9 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 			{
                 errWP = outputTypePage;
 				if (dotNetExeRadio.Checked)
-					packageProject.PackageType = PackageType.Executable;
+					packageProject.PackageType = PackageType.DotNetExecutable;
 				else if (csharpProjectRadio.Checked)
-					packageProject.PackageType = PackageType.SemiIntegratedSetup;
+					packageProject.PackageType = PackageType.DotNetCSharpLibrary;
 			}
 			else if (pageIndex == 6)	// Save Locations.
 			{
@@ -724,7 +724,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 		{
 			foreach (DatabaseObject dbObj in packageProject.DatabaseObjects)
 			{
-				if (dbObj.DifferenceType != DifferenceType.Equivalent)
+				if (dbObj.DifferenceType != DifferenceType.Equal)
 					rowCount++;
 			}
 		}
@@ -741,7 +741,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 			int c = 0;
 			foreach (DatabaseObject dbObj in packageProject.DatabaseObjects)
 			{
-				if (dbObj.DifferenceType != DifferenceType.Equivalent)
+				if (dbObj.DifferenceType != DifferenceType.Equal)
 				{
 					GridCell image = new ImageTextCell(HelpUtilities.GetObjectTypeImage(dbObj.ObjectType), HelpUtilities.GetObjectTypeName(dbObj.ObjectType));
 					image.CustomComparisonObject = HelpUtilities.GetObjectTypeSortOrder(dbObj.ObjectType);
@@ -774,7 +774,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 				// stay identical.
 				if (dbObj.ObjectType == ObjectType.Table)
 				{ 
-					if ((dbObj.DifferenceType == DifferenceType.NotInInstall && dbObj.IncludeInPackage) || (dbObj.DifferenceType == DifferenceType.Equivalent && dbObj.IsDataCopyAllowed))
+					if ((dbObj.DifferenceType == DifferenceType.Create && dbObj.IncludeInPackage) || (dbObj.DifferenceType == DifferenceType.Equal && dbObj.IsDataCopyAllowed))
 						rowCount++;
 				}
 			}
@@ -792,7 +792,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 			{
 				if (dbObj.ObjectType == ObjectType.Table)
                 {
-                    if ((dbObj.DifferenceType == DifferenceType.NotInInstall && dbObj.IncludeInPackage) || ( dbObj.DifferenceType == DifferenceType.Equivalent && dbObj.IsDataCopyAllowed))
+                    if ((dbObj.DifferenceType == DifferenceType.Create && dbObj.IncludeInPackage) || ( dbObj.DifferenceType == DifferenceType.Equal && dbObj.IsDataCopyAllowed))
                     {
                         grid.SetGridCell(0, c, new GridCell(dbObj.Name));
 
