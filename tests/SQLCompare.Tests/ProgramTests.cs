@@ -130,6 +130,43 @@ public class ProgramTests : IClassFixture<Databases>
 		Assert.Null(runner.Result.Differences);
 	}
 
+	static Button FindButton(Control parent, string text)
+	{
+		foreach (Control control in parent.Controls)
+		{
+			Button button = control as Button ?? FindButton(control, text);
+			if (button != null && button.Text == text)
+			{
+				return button;
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void AComparisonThatCannotLogInEndsWithAbortOnceItsErrorIsClosed()
+	{
+		Project project = databases.Project(false);
+		project.ConnectionProperties2.Password = "wrong";
+		Timer timer = new Timer();
+		timer.Interval = 200;
+		timer.Tick += delegate
+		{
+			foreach (Form open in Application.OpenForms)
+			{
+				Button close = FindButton(open, "Close");
+				if (close != null)
+				{
+					timer.Stop();
+					close.PerformClick();
+					return;
+				}
+			}
+		};
+		timer.Start();
+		Assert.Equal(DialogResult.Abort, new ComparisonRunner(project).Run());
+	}
+
 	[Fact]
 	public void SelectNoneUnticksEveryObjectAndCopyGivesTheGridAsCsv()
 	{
