@@ -96,11 +96,6 @@ internal class CompareSession : IWin32Window
 		get { return mainForm == null || mainForm.IsDisposed ? IntPtr.Zero : mainForm.Handle; }
 	}
 
-	public MainForm MainForm
-	{
-		get { return mainForm; }
-	}
-
 	public Project Project
 	{
 		get { return project; }

@@ -240,11 +240,6 @@ internal class MainForm : Form
 			work.ScriptObject(difference.ObjectIn2, CompareSession.CurrentOptions));
 	}
 
-	public ComparisonGrid ComparisonGrid
-	{
-		get { return this.comparisonGrid; }
-	}
-
 	public void ShowReport()
 	{
 		if (CompareSession.Instance.Differences == null)

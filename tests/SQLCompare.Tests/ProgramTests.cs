@@ -108,15 +108,15 @@ public class ProgramTests : IClassFixture<Databases>
 	public void LiveComparisonListsEachObjectSortedByNameWithItsStatusAndFilter()
 	{
 		MainForm form = Compare(false);
-		List<Difference> rows = Rows(form.ComparisonGrid);
+		List<Difference> rows = Rows(Field<ComparisonGrid>(form, "comparisonGrid"));
 		Assert.Equal(new string[] { "[public].[customers]", "[public].[only1]", "[public].[only2]", "[public].[orders]", "[public]" },
 			rows.ConvertAll(d => d.Name).ToArray());
 		Assert.Equal(new DifferenceType[] { DifferenceType.Different, DifferenceType.OnlyIn1, DifferenceType.OnlyIn2, DifferenceType.Equal, DifferenceType.Equal },
 			rows.ConvertAll(d => d.Type).ToArray());
 		CompareSession.Instance.SetShown(DifferenceType.Equal, false);
-		form.ComparisonGrid.LoadDifferences(CompareSession.Instance.Differences);
+		Field<ComparisonGrid>(form, "comparisonGrid").LoadDifferences(CompareSession.Instance.Differences);
 		CompareSession.Instance.SetShown(DifferenceType.Equal, true);
-		Assert.Equal(3, Rows(form.ComparisonGrid).Count);
+		Assert.Equal(3, Rows(Field<ComparisonGrid>(form, "comparisonGrid")).Count);
 		form.Close();
 	}
 
@@ -171,12 +171,12 @@ public class ProgramTests : IClassFixture<Databases>
 	public void SelectNoneUnticksEveryObjectAndCopyGivesTheGridAsCsv()
 	{
 		MainForm form = Compare(true);
-		form.ComparisonGrid.UncheckAll();
+		Field<ComparisonGrid>(form, "comparisonGrid").UncheckAll();
 		Assert.False(Find("[public].[only1]").Selected);
 		Assert.False(CompareSession.Instance.IsDatabaseObjectSelected("[public].[customers]"));
-		form.ComparisonGrid.CheckAll();
+		Field<ComparisonGrid>(form, "comparisonGrid").CheckAll();
 		Assert.True(Find("[public].[only1]").Selected);
-		form.ComparisonGrid.CopyToClipboard();
+		Field<ComparisonGrid>(form, "comparisonGrid").CopyToClipboard();
 		Assert.Contains("[public].[only2]", Clipboard.GetText());
 		form.Close();
 	}
