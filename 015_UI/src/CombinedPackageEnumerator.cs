@@ -15,8 +15,8 @@ internal class CombinedPackageEnumerator : IEnumerator
     {
         // Both enumerators are taken at construction, so changing either source's packages
         // afterwards affects this enumeration.
-        sourceEnumerator = ((IEnumerable)ComparisonApp.Instance.LeftSource.Packages).GetEnumerator();
-        targetEnumerator = ((IEnumerable)ComparisonApp.Instance.RightSource.Packages).GetEnumerator();
+        sourceEnumerator = ((IEnumerable)ComparisonApp.GetActivityLog().GetLeftPackageSource().Packages).GetEnumerator();
+        targetEnumerator = ((IEnumerable)ComparisonApp.GetActivityLog().GetRightPackageSource().Packages).GetEnumerator();
         onTarget = false;
     }
 

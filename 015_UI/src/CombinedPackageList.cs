@@ -49,7 +49,7 @@ internal class CombinedPackageList : System.ComponentModel.IBindingList,System.C
         {
             // Counts both sides with no merge by name, so a package present on both sides is
             // counted twice. Example: 3 left and 2 right give 5.
-            return ComparisonApp.Instance.LeftSource.Packages.Count+ComparisonApp.Instance.RightSource.Packages.Count;
+            return ComparisonApp.GetActivityLog().GetLeftPackageSource().Packages.Count+ComparisonApp.GetActivityLog().GetRightPackageSource().Packages.Count;
         }
     }
 
@@ -164,17 +164,17 @@ internal class CombinedPackageList : System.ComponentModel.IBindingList,System.C
             // left packages, index 4 maps to right index 1.
             int sourcePackageCount;
 
-            sourcePackageCount = ComparisonApp.Instance.LeftSource.Packages.Count;
+            sourcePackageCount = ComparisonApp.GetActivityLog().GetLeftPackageSource().Packages.Count;
 
             // An index past both sides, or a negative one, is left to the underlying collections
             // to reject.
             if (i < sourcePackageCount)
             {
-                return ComparisonApp.Instance.LeftSource.Packages[i];
+                return ComparisonApp.GetActivityLog().GetLeftPackageSource().Packages[i];
             }
             else
             {
-                return ComparisonApp.Instance.RightSource.Packages[i - sourcePackageCount];
+                return ComparisonApp.GetActivityLog().GetRightPackageSource().Packages[i - sourcePackageCount];
             }
         }
         set

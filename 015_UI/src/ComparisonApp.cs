@@ -12,14 +12,14 @@ using ZalriLio.SQL.Shared;
 using ZalriLio.SQLTools.UI.MyComparisonProjects;
 using ZalriLio.DtsCompare.Engine;
 using ZalriLio.DtsCompare.Comparison;
-using ZalriLio.DtsCompare.UI.SQLControls;
+using ZalriLio.DtsCompare.UI.SqlControls;
 
 /// <summary>
 /// Static hub for the app: holds the open project, the selected packages and versions, the current
 /// result, and the events that tie the forms to the engine. All state lives in static fields, so
 /// there is one instance per process.
 /// </summary>
-internal class ComparisonApp
+internal partial class ComparisonApp
 {
 	//types
 	public delegate void ComparisonStateHandler(object sender, BoolPairEventArgs e);
@@ -247,6 +247,7 @@ internal class ComparisonApp
 
 		//create the engine
 		activityLog = new SnapshotStatistics();
+		themeResources = new ThemeResources();
 
 		//get the UI thread
 		uiThread = Thread.CurrentThread;
@@ -297,7 +298,7 @@ internal class ComparisonApp
 		
 		//save settings
 		settings.SaveSettings();
-		host.Shutdown();
+		host.Dispose();
 		
 		//release theme resources
 		themeResources.Dispose();
@@ -332,7 +333,7 @@ internal class ComparisonApp
 		{
 			projectFactory.OpenProject(sFile, dataSourceFactory, projects);
 		}
-		else if(sExt.ToUpper() == DataSource.IsFileSystem.ToUpper())
+		else if(sExt.ToUpper() == DataSource.SnapshotFileExtension.ToUpper())
 		{
 			projectFactory.CreateProject(sFile, projects);
 		}
@@ -452,7 +453,7 @@ internal class ComparisonApp
 		// SelectedIndex is reset before the per-package caches are cleared. This throws if no
 		// result has been set yet.
 		currentResult.SelectedIndex = 0;
-		foreach(ComparisonItem y in GetPackageList())
+		foreach(ComparisonItem y in GetCurrentResult())
 		{
 			// Cached results and alert counts must be wiped, otherwise HandleRightSelection sees a
 			// non-null cache and keeps the stale result.
@@ -528,7 +529,7 @@ internal class ComparisonApp
 					// Every time a project is set, its filter gets a new SelectComparisonResult
 					// handler for option changes. Reopening the same project object adds another
 					// subscription.
-					GetCurrentProject().Filter.AddOptionsChanged(new OptionsChangedHandler(SelectComparisonResult));
+					GetCurrentProject().Filter.AddOptionsChanged(delegate(object sender, OptionsChangedEventArgs e) { SelectComparisonResult(-1); });
 				}
 				if(currentProjectChanged != null)
 				{
@@ -824,7 +825,7 @@ internal class ComparisonApp
 		}
 		else
 		{
-			GetActivityLog().ReportMessage(MessageCategory.Debug, MessageSeverity.Info, resources.GetString("Debug.Info.ComparisonResultSelectionMismatch"), null);
+			GetActivityLog().ReportMessage(MessageCategory.Custom2, MessageSeverity.Information, resources.GetString("Debug.Info.ComparisonResultSelectionMismatch"), null);
 		}
 	}
 
@@ -1130,7 +1131,7 @@ internal class ComparisonApp
 	private static SnapshotOperation snapshotOperation = new SnapshotOperation();
 
 	//*icon fields
-	private static ThemeResources themeResources = new ThemeResources();
+	private static ThemeResources themeResources;
 	private static Icons icons = new Icons();
 
 	//*settings

@@ -77,9 +77,9 @@ internal class DataSource : IPersistDataSourceXML, IDataSource, IFileSystemSourc
         switch (type)
         {
             case DataSourceType.Server:
-                return ComparisonApp.Instance.CreateServerSource(connection);
+                return ComparisonApp.GetActivityLog().CreateServerSource(connection);
             case DataSourceType.Snapshot:
-                return ComparisonApp.Instance.CreateSnapshotSource(location);
+                return ComparisonApp.GetActivityLog().CreateSnapshotSource(location);
             case DataSourceType.FileSystem:
                 return LoadFileSystemSource();
             default:
@@ -115,7 +115,7 @@ internal class DataSource : IPersistDataSourceXML, IDataSource, IFileSystemSourc
                 // whose only matches are dropped gives no warning.
                 if (fileNames.Length == 0)
                 {
-                    ComparisonApp.Instance.ShowWarning(string.Format(resources.GetString("Storage.Warning.NoDtsFilesInFolder"), path));
+                    ComparisonApp.ShowWarning(string.Format(resources.GetString("Storage.Warning.NoDtsFilesInFolder"), path));
                 }
             }
             else if (File.Exists(path))
@@ -129,11 +129,11 @@ internal class DataSource : IPersistDataSourceXML, IDataSource, IFileSystemSourc
             else
             {
                 // A missing path only raises a notice, and the other paths are still loaded.
-                ComparisonApp.Instance.ShowNotice(string.Format(resources.GetString("Storage.Warning.DoesNotExist"), path));
+                ComparisonApp.ShowWarning(string.Format(resources.GetString("Storage.Warning.DoesNotExist"), path));
             }
         }
 
-        return ComparisonApp.Instance.CreateFileSource(files);
+        return ComparisonApp.GetActivityLog().CreateFileSource(files);
     }
 
     private StructuredStorageFile ExamineFile(string fileName)
@@ -144,7 +144,7 @@ internal class DataSource : IPersistDataSourceXML, IDataSource, IFileSystemSourc
         // Errors are reported but not thrown, so one bad file never stops the load.
         if ((object) file.LastError != null)
         {
-            ComparisonApp.Instance.ShowError(file.LastError);
+            ComparisonApp.ShowError(file.LastError.Message);
         }
 
         // Only a file that was examined successfully and is structured storage is kept and marked
@@ -448,7 +448,7 @@ internal class DataSource : IPersistDataSourceXML, IDataSource, IFileSystemSourc
     {
         // Resources and the DTS file pattern are set once per type, before any instance or static
         // member is used.
-        resources = new ResourceManager(ComparisonApp.GetResourceName("Project_Resources"), ComparisonApp.ResourceAssembly);
+        resources = new ResourceManager(ComparisonApp.GetResourceName("Project_Resources"), ComparisonApp.GetAssembly());
         dtsFilePattern = "*.dts";
         dtsFileExtension = ".dts";
     }

@@ -11,7 +11,7 @@ using ZalriLio.DtsCompare.Engine;
 
 
 using ZalriLio.DtsCompare.UI;
-using ZalriLio.DtsCompare.UI.SQLControls;
+using ZalriLio.DtsCompare.UI.SqlControls;
 using ZalriLio.SQL.Shared;
 
 using Message = ZalriLio.DtsCompare.Engine.Message;
@@ -406,7 +406,7 @@ internal partial class EngineHost : IDisposable
         // as informational and the inner exception at the requested severity.
         if (e != null && e is TargetInvocationException)
         {
-            LogMessageSystem(t, MessageSeverity.mInformational, txt, e);
+            LogMessageSystem(t, MessageSeverity.Information, txt, e);
             LogMessageSystem(t, s, txt, e.InnerException);
         }
         else
@@ -469,7 +469,7 @@ internal partial class EngineHost : IDisposable
             }
 
             // Finally work out the highest event severity
-            MessageSeverity s = MessageSeverity.mInformational;
+            MessageSeverity s = MessageSeverity.Information;
 
             // Starting from informational means normal-severity messages never lower the summary;
             // with an empty list the result is informational.
@@ -502,15 +502,15 @@ internal partial class EngineHost : IDisposable
     {
         switch (s)
         {
-            case MessageSeverity.mNormal:
+            case MessageSeverity.ExtraInformation:
                 return 0;
-            case MessageSeverity.mInformational:
+            case MessageSeverity.Information:
                 return 1;
-            case MessageSeverity.mWarning:
+            case MessageSeverity.Warning:
                 return 2;
-            case MessageSeverity.mUserAction:
+            case MessageSeverity.NonCriticalError:
                 return 3;
-            case MessageSeverity.mError:
+            case MessageSeverity.CriticalError:
                 return 4;
         }
 

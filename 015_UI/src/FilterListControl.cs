@@ -39,7 +39,7 @@ internal partial class FilterListControl : DevExpress.XtraEditors.XtraUserContro
     /// Shared by the static text/code conversions and the nested classes, so captions and action
     /// texts come from the same resource set.
     /// </summary>
-    private static ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("FilterList_Resources"), ComparisonApp.ResourceAssembly); 
+    private static ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("FilterList_Resources"), ComparisonApp.GetAssembly()); 
     private Label lblFiltering; 
     private Button btnApply; 
     private Button btnRevert; 
@@ -163,14 +163,14 @@ internal partial class FilterListControl : DevExpress.XtraEditors.XtraUserContro
     private void LoadNodes()
     {
         // With no project the tree stays empty, because the nodes were cleared before this call.
-        if (ComparisonApp.CurrentProject == null) return;
+        if (ComparisonApp.GetCurrentProject() == null) return;
 
         // bind the nodes to the data
         TreeListNode rootParent = null;
-        IList types = ComparisonApp.CurrentProject.GetFilterableTypes();
+        IList types = ComparisonApp.GetCurrentProject().GetFilterableTypes();
         foreach (Type type in types)
         {
-            ZalriLio.DtsCompare.Comparison.Filter.TypeFilterableProperties properties = ComparisonApp.CurrentProject.GetFilterableProperties(type);
+            ZalriLio.DtsCompare.Comparison.Filter.TypeFilterableProperties properties = ComparisonApp.GetCurrentProject().GetFilterableProperties(type);
             // Types without filterable properties get no node at all.
             if (properties.Count == 0)
                 continue;
@@ -475,16 +475,16 @@ internal partial class FilterListControl : DevExpress.XtraEditors.XtraUserContro
             if (ApplyChanges(treeList.Nodes))
             {
                 ComparisonApp.ClearSelection();
-                if (ComparisonApp.CurrentProject != null)
+                if (ComparisonApp.GetCurrentProject() != null)
                 {
                     // A recompare happens only if the project was already compared and
                     // auto-recompare is on. Filters are then saved and results refreshed.
-                    if (ComparisonApp.CurrentProject.Options.IsCompared && ComparisonApp.CurrentProject.Options.AutoRecompare)
+                    if (ComparisonApp.GetCurrentProject().Options.IsCompared && ComparisonApp.GetCurrentProject().Options.AutoRecompare)
                     {
                         ComparisonApp.RecompareAll();
                     }
-                    ComparisonApp.CurrentProject.SaveFilters();
-                    ComparisonApp.CurrentProject.RefreshResults();
+                    ComparisonApp.GetCurrentProject().SaveFilters();
+                    ComparisonApp.GetCurrentProject().RefreshResults();
                 }
             }
         }
@@ -558,7 +558,7 @@ internal partial class FilterListControl : DevExpress.XtraEditors.XtraUserContro
             item.kind = FilterItemKind.Member;
             item.itemType = parent.ItemType;
             item.memberName = memberName;
-            item.actionValue = new FilterListControl.FilterActionValue(ComparisonApp.CurrentProject.GetFilterAction(item.itemType, item.memberName));
+            item.actionValue = new FilterListControl.FilterActionValue(ComparisonApp.GetCurrentProject().GetFilterAction(item.itemType, item.memberName));
             return item;
         }
 
@@ -725,7 +725,7 @@ internal partial class FilterListControl : DevExpress.XtraEditors.XtraUserContro
         /// </summary>
         public void Apply()
         {
-            ComparisonApp.CurrentProject.SetFilterAction(ItemType, Name, ActionValue.Action);
+            ComparisonApp.GetCurrentProject().SetFilterAction(ItemType, Name, ActionValue.Action);
             isModified = false;
         }
 

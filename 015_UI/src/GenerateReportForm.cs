@@ -52,7 +52,7 @@ internal partial class GenerateReportForm : Form
 		cboReportType.Enabled = false;
 
 		// Setup the export buttons
-		bool comparisonsEnabled = (ComparisonApp.ComparisonList != null);
+		bool comparisonsEnabled = (ComparisonApp.GetCurrentResult() != null);
 		// HTML and Excel need a comparison list, while XML stays available so package-only reports
 		// can still be made.
 		rdoHTMLReport.Enabled = comparisonsEnabled;
@@ -69,7 +69,7 @@ internal partial class GenerateReportForm : Form
 
 		// Package scopes are offered when either packages or jobs are loaded, even with no
 		// comparison list.
-		if ((ComparisonApp.CurrentPackages != null) || (ComparisonApp.CurrentJobs != null)) 
+		if ((ComparisonApp.GetLeftPackage() != null) || (ComparisonApp.GetRightPackage() != null)) 
 		{
 			cboReportType.Items.Add(
 				new ReportTypeItem(ReportWriterBase.ReportScope.CurrentPackages, resources.GetString("ReportType.CurrentPackages")));
@@ -77,7 +77,7 @@ internal partial class GenerateReportForm : Form
 
 		// An empty comparison list adds neither "all" scope, so a combo with only the current
 		// comparison is possible.
-		if ((ComparisonApp.ComparisonList != null) && (ComparisonApp.ComparisonList.Count > 0))
+		if ((ComparisonApp.GetCurrentResult() != null) && (ComparisonApp.GetCurrentResult().Count > 0))
 		{
 			cboReportType.Items.Add(
 				new ReportTypeItem(ReportWriterBase.ReportScope.AllComparisons, resources.GetString("ReportType.AllComparisons")));
@@ -388,7 +388,7 @@ internal partial class GenerateReportForm : Form
 
 	private void btnHelp_Click(object sender, System.EventArgs e)
 	{
-		ComparisonApp.Instance.ShowHelp(this, HelpTopics.SaveReport);
+		ComparisonApp.ShowHelp(this);
 	}
 
 	/// <summary>
@@ -496,7 +496,7 @@ internal partial class ReportRunner : ICancellable
 		dialog.TitleRunning = resources.GetString("Reporting.TitleRunning");
 		dialog.TitleSuccess = resources.GetString("Reporting.TitleSuccess");
 		dialog.MinimizeBox = false;
-		dialog.AutoQuitDialogBox = ComparisonApp.Instance.PersistentData.AutoCloseProgressDialogs;
+		dialog.AutoQuitDialogBox = ComparisonApp.GetCurrentProject().Options.HideReportingProgress;
 
 		// Build the task list
 		BuildTaskList();
@@ -539,7 +539,7 @@ internal partial class ReportRunner : ICancellable
 	private void dialog_Closed(object sender, EventArgs e)
 	{
 		// Save the autoclose setting on a persistent level
-		ComparisonApp.Instance.PersistentData.AutoCloseProgressDialogs = dialog.AutoQuitDialogBox;
+		ComparisonApp.GetCurrentProject().Options.HideReportingProgress = dialog.AutoQuitDialogBox;
 
 		// Tidy up
 		dialog.Dispose();
@@ -650,7 +650,7 @@ internal partial class ReportRunner : ICancellable
 	private StatusEventHandler status;
 	private ProgressDialogEx dialog = null;
 	private Form parentForm = null;
-	private ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("DtsCompare_Resources"), ComparisonApp.ResourceAssembly);
+	private ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("DtsCompare_Resources"), ComparisonApp.GetAssembly());
 	private string filename;
 	private bool deleteFileWhenDone;
 	private bool completed = false;

@@ -26,7 +26,7 @@ internal partial class PackageList : System.Windows.Forms.UserControl
     private DevExpress.XtraGrid.Columns.GridColumn colCompare;
     private DevExpress.XtraGrid.Columns.GridColumn colGroup;
     
-    private ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("PackageList_Resources"), ComparisonApp.GetResourceAssembly());
+    private ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("PackageList_Resources"), ComparisonApp.GetAssembly());
 
     private ViewItem currentToolTip = null;
     private int iHitTestRowMouseIsAt = -999999;
@@ -151,7 +151,7 @@ internal partial class PackageList : System.Windows.Forms.UserControl
         colCompare.OptionsColumn.ShowInCustomizationForm = false;
         // The compare column is fixed at 64 plus the skin's compare size plus 5. With a skin width
         // of 40 that gives 109 pixels.
-        colCompare.Width = 64 + ComparisonApp.GetSkin().CompareColumnSize.Width + 5;
+        colCompare.Width = 64 + ComparisonApp.GetThemeResources().CompareColumnSize.Width + 5;
 
         ComparisonApp.AddResultsUpdated(new EventHandler(this.ComparisonApp_ResultsUpdated));
         ComparisonApp.AddPackageSelected(new ComparisonApp.PackageSelectedHandler(this.ComparisonApp_PackageSelected));
@@ -175,12 +175,12 @@ internal partial class PackageList : System.Windows.Forms.UserControl
     /// </summary>
     private void RefreshList()
     {
-        if (ComparisonApp.GetPackages() != null)
+        if (ComparisonApp.GetCurrentResult() != null)
         {
-            PackageBindingList packages = PackageBindingList.CreateFromList(ComparisonApp.GetPackages(), ComparisonApp.GetProject().GetOptions().GetObjectType());
+            PackageBindingList packages = PackageBindingList.CreateFromList(ComparisonApp.GetCurrentResult(), ComparisonApp.GetCurrentProject().Filter.GetObjectType());
             foreach (ComparisonItem packageListItem in packages)
             {
-                packageListItem.CompareType.UpdateCompareSummary(packageListItem, ComparisonApp.GetProject().GetOptions().GetObjectType());
+                packageListItem.CompareType.UpdateCompareSummary(packageListItem, ComparisonApp.GetCurrentProject().Filter.GetObjectType());
             }
             gridPackageList.DataSource = packages;
         }
@@ -238,11 +238,11 @@ internal partial class PackageList : System.Windows.Forms.UserControl
                 }
                 else if (packageListItem.InOrigin)
                 {
-                    e.Value = string.Format(resources.GetString("Group.PackagesInOne"), (ComparisonApp.GetProject() != null ? ComparisonApp.GetProject().GetLeftName() : string.Empty));
+                    e.Value = string.Format(resources.GetString("Group.PackagesInOne"), (ComparisonApp.GetCurrentProject() != null ? ComparisonApp.GetCurrentProject().GetLeftName() : string.Empty));
                 }
                 else if (packageListItem.InModified)
                 {
-                    e.Value = string.Format(resources.GetString("Group.PackagesInOne"), (ComparisonApp.GetProject() != null ? ComparisonApp.GetProject().GetRightName() : string.Empty));
+                    e.Value = string.Format(resources.GetString("Group.PackagesInOne"), (ComparisonApp.GetCurrentProject() != null ? ComparisonApp.GetCurrentProject().GetRightName() : string.Empty));
                 }
             }
             else
@@ -258,22 +258,22 @@ internal partial class PackageList : System.Windows.Forms.UserControl
     /// </summary>
     private void gridView_CalcRowHeight(object sender, RowHeightEventArgs e)
     {
-        if (ComparisonApp.GetPackages() != null && ComparisonApp.GetPackages().Count > 0)
+        if (ComparisonApp.GetCurrentResult() != null && ComparisonApp.GetCurrentResult().Count > 0)
         {
-            e.RowHeight = ((ComparisonItem)ComparisonApp.GetPackages()[0]).CompareType.Display.GetHeight(2);
+            e.RowHeight = ((ComparisonItem)ComparisonApp.GetCurrentResult()[0]).CompareType.Display.GetHeight(2);
         }
     }
     
     private void gridView_CustomDrawGroupRow(object sender, DevExpress.XtraGrid.Views.Base.RowObjectCustomDrawEventArgs e)
     {
         GridGroupRowInfo ggrInfo = (GridGroupRowInfo) e.Info;
-        Brush bBackground = ComparisonApp.GetSkin().LineBackground;
-        Brush bText = ComparisonApp.GetSkin().LineForeground;
+        Brush bBackground = ComparisonApp.GetThemeResources().LineBackground;
+        Brush bText = ComparisonApp.GetThemeResources().LineForeground;
 
         if (e.RowHandle == gridView.FocusedRowHandle)
         {
-            bBackground = ComparisonApp.GetSkin().FocusedLineBackground;
-            bText = ComparisonApp.GetSkin().FocusedLineForeground;
+            bBackground = ComparisonApp.GetThemeResources().FocusedLineBackground;
+            bText = ComparisonApp.GetThemeResources().FocusedLineForeground;
         }
 
         e.Graphics.FillRectangle(bBackground, ggrInfo.DataBounds);
@@ -284,15 +284,15 @@ internal partial class PackageList : System.Windows.Forms.UserControl
         if (o is string)
         {
             string sName = (string) o;
-            e.Graphics.DrawString(sName, ComparisonApp.GetSkin().LineFont, bText, rText, ComparisonApp.GetSkin().StringFormat);
+            e.Graphics.DrawString(sName, ComparisonApp.GetThemeResources().LineFont, bText, rText, ComparisonApp.GetThemeResources().StringFormat);
         }
 
-        e.Graphics.DrawLine(ComparisonApp.GetSkin().LineIndenterPen, e.Bounds.Left, e.Bounds.Bottom, e.Bounds.Right, e.Bounds.Bottom);
+        e.Graphics.DrawLine(ComparisonApp.GetThemeResources().LineIndenterPen, e.Bounds.Left, e.Bounds.Bottom, e.Bounds.Right, e.Bounds.Bottom);
 
         // The Graphics object cannot be used while its HDC is held. The handle must be released
         // before the focus rectangle below is drawn.
         IntPtr hGraphics = e.Graphics.GetHdc();
-        ComparisonApp.GetSkin().GetMinusButton().Draw(hGraphics, ggrInfo.ButtonBounds, ggrInfo.GroupExpanded);
+        ComparisonApp.GetThemeResources().GetMinusButton().Draw(hGraphics, ggrInfo.ButtonBounds, ggrInfo.GroupExpanded);
         e.Graphics.ReleaseHdc(hGraphics);
 
         // Overwrite the focus rectangle, so it justs activates the group region, and not the scrollbar next to
@@ -301,7 +301,7 @@ internal partial class PackageList : System.Windows.Forms.UserControl
         {
             // The pen width is cast to int before halving. A pen 3 wide and a row 20 high give 20
             // - 1 - 1 = 18.
-            Rectangle r = new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height - 1 - (int) ComparisonApp.GetSkin().LineIndenterPen.Width / 2);
+            Rectangle r = new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height - 1 - (int) ComparisonApp.GetThemeResources().LineIndenterPen.Width / 2);
             ControlPaint.DrawFocusRectangle(e.Graphics, r);
         }
         // We get a trail of little black dots appearing if we don't set this to true
@@ -310,7 +310,7 @@ internal partial class PackageList : System.Windows.Forms.UserControl
 
     private void gridView_GroupLevelStyle(object sender, GroupLevelStyleEventArgs e)
     {
-        e.LevelAppearance.BackColor = ComparisonApp.GetSkin().GroupBackColor; 
+        e.LevelAppearance.BackColor = ComparisonApp.GetThemeResources().GroupBackColor; 
     }
     
     /// <summary>
@@ -617,11 +617,11 @@ internal partial class PackageList : System.Windows.Forms.UserControl
     
     private void ComparisonApp_PackageSelected(object sender, PackageEventArgs e)
     {
-        if (ComparisonApp.GetPackages() != null)
+        if (ComparisonApp.GetCurrentResult() != null)
         {
             // The summary is refreshed before the matching rows are invalidated, so they repaint
             // with the new data.
-            e.GetPackage().CompareType.UpdateCompareSummary(e.GetPackage(), ComparisonApp.GetProject().GetOptions().GetObjectType());
+            e.GetPackage().CompareType.UpdateCompareSummary(e.GetPackage(), ComparisonApp.GetCurrentProject().Filter.GetObjectType());
         }
 
         for (int iRowHandle = 0; iRowHandle <= this.gridView.RowCount; iRowHandle++)
@@ -636,9 +636,9 @@ internal partial class PackageList : System.Windows.Forms.UserControl
 
     private void ComparisonApp_CurrentProjectChanged(object sender, EventArgs e)
     {
-        if (ComparisonApp.GetProject() != null)
+        if (ComparisonApp.GetCurrentProject() != null)
         {
-            ComparisonApp.GetProject().GetOptions().ForEachPackage(new OptionsChangedHandler(this.UpdateCompareSummary));
+            ComparisonApp.GetCurrentProject().Filter.ForEachPackage(new OptionsChangedHandler(this.UpdateCompareSummary));
         }
     }
     

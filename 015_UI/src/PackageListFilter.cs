@@ -15,7 +15,7 @@ internal partial class PackageListFilter : System.Windows.Forms.UserControl
 	/// </summary>
 	private int iDisabled_ = 0;
 	private System.ComponentModel.Container components = null;
-	private ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("PackageListFilter_Resources"), ComparisonApp.GetResourceAssembly());
+	private ResourceManager resources = new ResourceManager(ComparisonApp.GetResourceName("PackageListFilter_Resources"), ComparisonApp.GetAssembly());
 
 	public PackageListFilter()
 	{
@@ -30,9 +30,9 @@ internal partial class PackageListFilter : System.Windows.Forms.UserControl
 	{
 		this.lblDescription_.Text = resources.GetString("lblDescription.Caption");
 		
-		comboBox_.Items.AddRange(new object[] { new FilterItem(21, ComparisonApp.GetSkin().FirstFilterImage),
-												  new FilterItem(38, ComparisonApp.GetSkin().SecondFilterImage),
-												  new FilterItem(55, ComparisonApp.GetSkin().ThirdFilterImage) });
+		comboBox_.Items.AddRange(new object[] { new FilterItem(21, ComparisonApp.GetThemeResources().FirstFilterImage),
+												  new FilterItem(38, ComparisonApp.GetThemeResources().SecondFilterImage),
+												  new FilterItem(55, ComparisonApp.GetThemeResources().ThirdFilterImage) });
 		// Nothing is selected at start, so no filter is written until the user picks one.
 		comboBox_.SelectedIndex = -1;
 		// This height must agree with MeasureItem, since OwnerDrawVariable asks each item for its
@@ -144,7 +144,7 @@ internal partial class PackageListFilter : System.Windows.Forms.UserControl
 		{
 			bBrush = SystemBrushes.HighlightText;
 		}
-		e.Graphics.DrawString(packageListFilterItem.Text, ComparisonApp.GetSkin().LabeledFont, bBrush, new System.Drawing.Rectangle(e.Bounds.X + iSpacingX, e.Bounds.Y, e.Bounds.Width - iSpacingX, e.Bounds.Height), ComparisonApp.GetSkin().StringFormat);
+		e.Graphics.DrawString(packageListFilterItem.Text, ComparisonApp.GetThemeResources().LabeledFont, bBrush, new System.Drawing.Rectangle(e.Bounds.X + iSpacingX, e.Bounds.Y, e.Bounds.Width - iSpacingX, e.Bounds.Height), ComparisonApp.GetThemeResources().StringFormat);
 	}
 
 	private void PackageListFilter_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -156,9 +156,9 @@ internal partial class PackageListFilter : System.Windows.Forms.UserControl
 
 	private void ComparisonApp_CurrentProjectChanged(object sender, EventArgs e)
 	{
-		if (ComparisonApp.GetProject() != null)
+		if (ComparisonApp.GetCurrentProject() != null)
 		{
-			ComparisonApp.GetProject().GetOptions().ForEachPackage(new OptionsChangedHandler(this.UpdateCompareSummary));
+			ComparisonApp.GetCurrentProject().Filter.ForEachPackage(new OptionsChangedHandler(this.UpdateCompareSummary));
 		}
 		this.UpdateFilterDisplay();
 	}
@@ -171,10 +171,10 @@ internal partial class PackageListFilter : System.Windows.Forms.UserControl
 		}
 		// The filter is stored only with a selection and a project. The results notification is
 		// always raised so the list refreshes either way.
-		if (comboBox_.SelectedIndex != -1 && ComparisonApp.GetProject() != null)
+		if (comboBox_.SelectedIndex != -1 && ComparisonApp.GetCurrentProject() != null)
 		{
 			FilterItem packageListFilterItem = (FilterItem)comboBox_.SelectedItem;
-			ComparisonApp.GetProject().GetOptions().SetFiltering(packageListFilterItem.Enum);
+			ComparisonApp.GetCurrentProject().Filter.SetFiltering(packageListFilterItem.Enum);
 		}
 		ComparisonApp.NotifyResultsUpdated();
 	}

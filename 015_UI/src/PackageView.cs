@@ -11,13 +11,13 @@ using System.Windows.Forms;
 internal class PackageView : System.Windows.Forms.UserControl
 {
 	private System.ComponentModel.Container components = null;
-	private PackageHeaderControl headerControl;
+	private PackageHeaderControl2 headerControl;
 	private SearchingPane searchingPane;
 	private PackageContentsView packageContents;
 
 	private void InitializeComponent()
 	{
-		this.headerControl = new PackageHeaderControl();
+		this.headerControl = new PackageHeaderControl2();
 		this.packageContents = new PackageContentsView();
 		this.searchingPane = new ZalriLio.DtsCompare.UI.SearchingPane();
 		this.SuspendLayout();
@@ -61,7 +61,7 @@ internal class PackageView : System.Windows.Forms.UserControl
 	{
 		InitializeComponent();
 
-		headerControl.SelectAll += new PackageHeaderControl.HeaderChangedHandler(HeaderControl_SelectAll);
+		headerControl.SelectAll += new PackageHeaderControl2.HeaderChangedHandler(HeaderControl_SelectAll);
 		headerControl.PrintClicked += new EventHandler(HeaderControl_PrintClicked);
 
 		// Both comparison and package state changes show the searching overlay; only a comparison

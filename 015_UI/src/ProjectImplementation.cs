@@ -17,7 +17,7 @@ using ZalriLio.DtsCompare.Engine;
 /// <summary>
 /// To only implementation of an IProjectOptions that we have
 /// </summary>
-class ComparisonProject : ProjectBase, IProjectOptions
+partial class ComparisonProject : ProjectBase, IProjectOptions
 {
 	/// <summary>
 	/// Marked Unclonable so the base clone does not copy these references. Each copy instead gets
@@ -48,7 +48,7 @@ class ComparisonProject : ProjectBase, IProjectOptions
 		// Only a new project is given a generated file name. An existing project is saved over its
 		// current file.
 		if (IsNewProject)
-			FileName = factory.GetNewProjectFileName(this);
+			FileName = ComparisonApp.GetProjectFactory().GetNewProjectFileName(this);
 		SaveToDisk(FileName);
 	}
 
@@ -61,7 +61,7 @@ class ComparisonProject : ProjectBase, IProjectOptions
 		} 
 		catch (Exception e)
 		{
-			Associate.Current.OutputMessage(MessageCategory.UnexpectedFailure, MessageSeverity.Error, null, e);
+			Associate.Current.OutputMessage(MessageCategory.Custom1, MessageSeverity.NonCriticalError, null, e);
 		}
 	}
 
@@ -87,7 +87,7 @@ class ComparisonProject : ProjectBase, IProjectOptions
 		} 
 		catch (Exception e)
 		{
-			Associate.Current.OutputMessage(MessageCategory.UnexpectedFailure, MessageSeverity.Error, null, e);
+			Associate.Current.OutputMessage(MessageCategory.Custom1, MessageSeverity.NonCriticalError, null, e);
 		}
 	}
 
@@ -210,7 +210,7 @@ class ComparisonProject : ProjectBase, IProjectOptions
 			}
 			catch (Exception e)
 			{
-				Associate.Current.OutputMessage(MessageCategory.UnexpectedFailure, MessageSeverity.Error, null, e);
+				Associate.Current.OutputMessage(MessageCategory.Custom1, MessageSeverity.NonCriticalError, null, e);
 			}
 
 		}
@@ -315,7 +315,7 @@ class ComparisonProjectFactory : ProjectFactoryBase
 		} 
 		catch (Exception e)
 		{
-			Associate.Current.OutputMessage(MessageCategory.UnexpectedFailure, MessageSeverity.Error, null, e);
+			Associate.Current.OutputMessage(MessageCategory.Custom1, MessageSeverity.NonCriticalError, null, e);
 		}
 	}
 
@@ -327,10 +327,10 @@ class ComparisonProjectFactory : ProjectFactoryBase
 		// Both sides point at the same data source file, so the new project starts by comparing
 		// the file against itself.
 		ComparisonProject proj = new ComparisonProject();
-		proj.DataSource1 = new DataSource(DataSourceType.DataSourceFile);
-		((DataSource)proj.DataSource1).Connection = filename;
-		proj.DataSource2 = new DataSource(DataSourceType.DataSourceFile);
-		((DataSource)proj.DataSource2).Connection = filename;
+		proj.DataSource1 = new DataSource(DataSourceType.Snapshot);
+		((DataSource)proj.DataSource1).Location = filename;
+		proj.DataSource2 = new DataSource(DataSourceType.Snapshot);
+		((DataSource)proj.DataSource2).Location = filename;
 		list.Add(proj);
 		// The project is added to the list before saving. If the save throws, it stays in the list
 		// but is not made current.
@@ -340,7 +340,7 @@ class ComparisonProjectFactory : ProjectFactoryBase
 		}
 		catch (Exception e)
 		{
-			Associate.Current.OutputMessage(MessageCategory.UnexpectedFailure, MessageSeverity.Error, null, e);
+			Associate.Current.OutputMessage(MessageCategory.Custom1, MessageSeverity.NonCriticalError, null, e);
 		}
 
 
@@ -354,9 +354,9 @@ class ComparisonDataSourceFactory : DataSourceFactoryBase
 {
 	public ComparisonDataSourceFactory()
 	{
-		SetSupportDataSource(DataSourceType.Database, true);  //always supported
-		SetSupportDataSource(DataSourceType.DataSourceFile, true);  //always supported
-		SetSupportDataSource(DataSourceType.Registered, true);	//always supported
+		SetSupportDataSource(DataSourceType.Server, true);  //always supported
+		SetSupportDataSource(DataSourceType.Snapshot, true);  //always supported
+		SetSupportDataSource(DataSourceType.FileSystem, true);	//always supported
 	}
 
 	public override IDataSource CreateDataSource(DataSourceType typ)

@@ -9,7 +9,7 @@ using ZalriLio.SQL.Shared;
 /// an object model which can write itself to disk and respond to 
 /// events which can be handled by the UI
 /// </summary>
-class ProjectOptions
+partial class ProjectOptions
 {
 	[ZalriLio.SQLTools.UI.MyComparisonProjects.OptionDescriptionAttribute(true, "m_bPerformBackgroundCompare")] private bool performBackgroundCompare;
 	[ZalriLio.SQLTools.UI.MyComparisonProjects.OptionDescriptionAttribute(false, "m_bHideComparisonProgressDialog")] private bool hideComparisonProgressDialog;

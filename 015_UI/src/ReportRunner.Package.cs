@@ -20,13 +20,13 @@ internal partial class PackageXmlReportWriter : ReportWriterBase
 		xmlTextWriter.Formatting = Formatting.Indented;
 
 		// Stick a few comments in
-		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Credits"), ComparisonApp.ApplicationName));
-		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Locations"), ComparisonApp.Instance.Source1Description, ComparisonApp.Instance.Source2Description));
+		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Credits"), ComparisonApp.GetApplicationName()));
+		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Locations"), ComparisonApp.GetCurrentProject().LeftLocation, ComparisonApp.GetCurrentProject().RightLocation));
 		xmlTextWriter.WriteComment(DateTime.Now.ToString());
 
 		// Put the opening report tag in
 		xmlTextWriter.WriteStartElement("report");
-		xmlTextWriter.WriteAttributeString("application", ComparisonApp.ApplicationName);
+		xmlTextWriter.WriteAttributeString("application", ComparisonApp.GetApplicationName());
 		xmlTextWriter.WriteAttributeString("reportVersion", "1");
 		xmlTextWriter.WriteStartElement("packages");
 	}
@@ -61,7 +61,7 @@ internal partial class PackageXmlReportWriter : ReportWriterBase
 			}
 			// The right-hand package is written only when the two source descriptions differ
 			// ignoring case; identical sources give one package element.
-			if (ComparisonApp.Instance.Source1Description.ToUpper() != ComparisonApp.Instance.Source2Description.ToUpper())
+			if (ComparisonApp.GetCurrentProject().LeftLocation.ToUpper() != ComparisonApp.GetCurrentProject().RightLocation.ToUpper())
 			{
 				// We report both packages, not 1 + comparison
 				xmlSpitter = GetPackage(comparison, false);
@@ -97,9 +97,9 @@ internal partial class PackageXmlReportWriter : ReportWriterBase
 		IXmlSpitter result = null;
 		if (isLeft) 
 		{
-			if (comparison.CanLoadSource1) 
+			if (comparison.HasLeftVersion()) 
 			{
-				IPackageVersion version = comparison.Source1Package(ComparisonApp.Instance.DtsApplication.Database);
+				IPackageVersion version = comparison.GetLeftVersion(ComparisonApp.GetCurrentProject().Filter.GetOptions());
 				if (version != null) 
 				{
 					result = GetPackage(version);
@@ -108,9 +108,9 @@ internal partial class PackageXmlReportWriter : ReportWriterBase
 		} 
 		else 
 		{
-			if (comparison.CanLoadSource2) 
+			if (comparison.HasRightVersion()) 
 			{
-				IPackageVersion version = comparison.Source2Package(ComparisonApp.Instance.DtsApplication.Database);
+				IPackageVersion version = comparison.GetRightVersion(ComparisonApp.GetCurrentProject().Filter.GetOptions());
 				if (version != null) 
 				{
 					result = GetPackage(version);
@@ -160,7 +160,7 @@ internal partial class PackageXmlReportWriter : ReportWriterBase
 	{
 		xmlTextWriter.WriteStartElement("package");
 		// Each package element records which source it came from.
-		xmlTextWriter.WriteAttributeString("location", isLeft ? ComparisonApp.Instance.Source1Description : ComparisonApp.Instance.Source2Description);
+		xmlTextWriter.WriteAttributeString("location", isLeft ? ComparisonApp.GetCurrentProject().LeftLocation : ComparisonApp.GetCurrentProject().RightLocation);
 		xmlSpitter.ToXml(xmlTextWriter);
 		xmlTextWriter.WriteEndElement();
 	}
@@ -172,7 +172,7 @@ internal partial class PackageXmlReportWriter : ReportWriterBase
 			// Closes packages, adds the created-with line, then closes report; errors are
 			// swallowed so cleanup in DoReport always runs.
 			xmlTextWriter.WriteEndElement();
-			ComparisonApp.Instance.AddXmlCreatedWithLine(xmlTextWriter, 1);
+			ComparisonApp.AddXmlCreatedWithLine(xmlTextWriter, 1);
 			xmlTextWriter.WriteEndElement();
 			xmlTextWriter.Close();
 		} 

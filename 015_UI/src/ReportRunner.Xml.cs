@@ -19,13 +19,13 @@ internal partial class ComparisonXmlReportWriter : ReportWriterBase
 		xmlTextWriter.Formatting = Formatting.Indented;
 
 		// Stick a few comments in
-		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Credits"), ComparisonApp.ApplicationName));
-		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Locations"), ComparisonApp.Instance.Source1Name, ComparisonApp.Instance.Source2Name));
+		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Credits"), ComparisonApp.GetApplicationName()));
+		xmlTextWriter.WriteComment(string.Format(reportResources.GetString("Reporting.Comment.Locations"), ComparisonApp.GetCurrentProject().LeftDisplayName, ComparisonApp.GetCurrentProject().RightDisplayName));
 		xmlTextWriter.WriteComment(DateTime.Now.ToString());
 
 		// Put the opening report tag in
 		xmlTextWriter.WriteStartElement("report");
-		xmlTextWriter.WriteAttributeString("application", ComparisonApp.ApplicationName);
+		xmlTextWriter.WriteAttributeString("application", ComparisonApp.GetApplicationName());
 		xmlTextWriter.WriteAttributeString("reportVersion", "1");
 		// The comparisons element stays open for each comparison and is closed by CloseReport.
 		xmlTextWriter.WriteStartElement("comparisons");
@@ -45,7 +45,7 @@ internal partial class ComparisonXmlReportWriter : ReportWriterBase
 			// Closes comparisons, adds the created-with line, then closes report; errors are
 			// swallowed so the finally in DoReport never throws.
 			xmlTextWriter.WriteEndElement();
-			ComparisonApp.Instance.AddXmlCreatedWithLine(xmlTextWriter, 1);
+			ComparisonApp.AddXmlCreatedWithLine(xmlTextWriter, 1);
 			xmlTextWriter.WriteEndElement();
 			xmlTextWriter.Close();
 		} 

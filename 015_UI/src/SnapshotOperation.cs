@@ -84,7 +84,7 @@ internal class SnapshotOperation : ICancellable
 		m_pd.MinimizeBox = false;
 		// The auto-quit choice is read from the project options here and written back in
 		// OperationHasFinished, so the user's toggle persists.
-		m_pd.AutoQuitDialogBox = ComparisonApp.GetCurrentProject().GetOptions().GetAutoQuitDialogBox();
+		m_pd.AutoQuitDialogBox = ComparisonApp.GetCurrentProject().Options.HideSnapshotProgress;
 
 		// Set up the progress bar control with the three tasks that it's doing.
 		this.InitializeProgressBarControl();
@@ -153,7 +153,7 @@ internal class SnapshotOperation : ICancellable
 	/// Called when the snapshot has finished
 	/// </summary>
 	private void OperationHasFinished(object sender, EventArgs e) {
-		ComparisonApp.GetCurrentProject().GetOptions().SetAutoQuitDialogBox(m_pd.AutoQuitDialogBox);
+		ComparisonApp.GetCurrentProject().Options.HideSnapshotProgress = m_pd.AutoQuitDialogBox;
 		m_pd.Dispose();
 		m_pd = null;
 

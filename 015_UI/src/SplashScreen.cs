@@ -46,9 +46,9 @@ internal partial class SplashScreen : Form
 	private void InitializeLabelContent() {
 		// Version and build text appear only when details are enabled; otherwise the labels are
 		// blanked.
-		versionLabel.Text = (m_enabled ? ComparisonApp.GetMinorVersion() : string.Empty);
+		versionLabel.Text = (m_enabled ? ComparisonApp.GetVersionText() : string.Empty);
 		statusLabel.Text = string.Empty;
-		copyrightLabel.Text = (m_enabled ? ComparisonApp.GetBuildVersion() : string.Empty);
+		copyrightLabel.Text = (m_enabled ? ComparisonApp.GetCopyright() : string.Empty);
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.IO;
 
-internal class ThemeResources : ThemeBase
+internal partial class ThemeResources : ThemeBase
 {
 	private static Font regularFont;
 	private static Font boldFont;

@@ -41,9 +41,9 @@ internal class TrialForm : Form
     private void InitializeCaptions()
     {
         Text = string.Format(m_ResourceManager.GetString("Form.Caption"),
-            ComparisonApp.GetActivityLog());
+            ComparisonApp.GetApplicationName());
         m_ThankyouLabel.Text = string.Format(m_ResourceManager.GetString("Caption"),
-            ComparisonApp.GetActivityLog());
+            ComparisonApp.GetApplicationName());
         m_DescriptionLabel.Text = m_ResourceManager.GetString("Slogan");
         string findOutMoreText = m_ResourceManager.GetString("FindOutMore");
         string findOutMoreLink = m_ResourceManager.GetString("ZalriLioWebsite");
@@ -322,7 +322,7 @@ internal class TrialForm : Form
         {
             m_ContinueButton.Text = m_ResourceManager.GetString("Continue");
             m_ContinueButton.ToolTip = string.Format(m_ResourceManager.GetString("Continue.Tip"),
-                ComparisonApp.GetActivityLog());
+                ComparisonApp.GetApplicationName());
         }
     }
 

@@ -18,7 +18,7 @@ internal class PackageContentsView : System.Windows.Forms.UserControl
 
 	public PackageContentsView()
 	{
-        resources = new System.Resources.ResourceManager(ComparisonApp.GetResourceName("PackageList_Resources"), ComparisonApp.GetResourceAssembly());
+        resources = new System.Resources.ResourceManager(ComparisonApp.GetResourceName("PackageList_Resources"), ComparisonApp.GetAssembly());
 
 		// This call is required by the Windows.Forms Designer.
         InitializeComponent();
@@ -40,8 +40,8 @@ internal class PackageContentsView : System.Windows.Forms.UserControl
         ComparisonApp.AddComparisonStateChanged(new ComparisonApp.ComparisonStateHandler(this.OnDisconnect));
         ComparisonApp.AddComparisonCompleted(new EventHandler(this.OnComparisonCompleted));
         mainTree.OnSelectedItemChanged += new EventHandler(this.OnSelectedItemChanged);
-        mainTree.NodeImage = ComparisonApp.GetStyles().TreeNodeImage;
-        mainTree.SelectedNodeImage = ComparisonApp.GetStyles().SelectedTreeNodeImage;
+        mainTree.NodeImage = ComparisonApp.GetThemeResources().TreeNodeImage;
+        mainTree.SelectedNodeImage = ComparisonApp.GetThemeResources().SelectedTreeNodeImage;
 	}
 
     private void InitializeComponent()
@@ -262,13 +262,13 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
     // Basic constructor.
     public PackageHeaderControl2()
     {
-        resources = new System.Resources.ResourceManager(ComparisonApp.GetResourceName("PackageHeaderControl_Resources"), ComparisonApp.GetResourceAssembly());
+        resources = new System.Resources.ResourceManager(ComparisonApp.GetResourceName("PackageHeaderControl_Resources"), ComparisonApp.GetAssembly());
         imageRectangle = new Rectangle();
 
         // This call is required by the Windows.Forms Designer.
         InitializeComponent();
 
-        subtitleComponent.Font = ComparisonApp.GetStyles().NormalMenuFont;
+        subtitleComponent.Font = ComparisonApp.GetThemeResources().NormalMenuFont;
         subtitleComponent.AddLinkClicked(new EventHandler(PackageHeaderControl__UrlClicked));
         // ItemHeight is overridden again by MeasureItem because the combo box draws items with
         // variable height.
@@ -288,8 +288,8 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
         {
             // Sized to the larger of the two header images so that layout does not change when the
             // icon side is switched; stays empty if styles or images are unavailable.
-            imageRectangle.Width = Math.Max(ComparisonApp.GetStyles().LeftHeaderImage.Width, ComparisonApp.GetStyles().RightHeaderImage.Width);
-            imageRectangle.Height = Math.Max(ComparisonApp.GetStyles().LeftHeaderImage.Height, ComparisonApp.GetStyles().RightHeaderImage.Height);
+            imageRectangle.Width = Math.Max(ComparisonApp.GetThemeResources().LeftHeaderImage.Width, ComparisonApp.GetThemeResources().RightHeaderImage.Width);
+            imageRectangle.Height = Math.Max(ComparisonApp.GetThemeResources().LeftHeaderImage.Height, ComparisonApp.GetThemeResources().RightHeaderImage.Height);
         }
         catch
         {
@@ -444,7 +444,7 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
         if (e.Bounds.Width > 0)
             backBrush = new System.Drawing.Drawing2D.LinearGradientBrush(new Point(0, 0), new Point(e.Bounds.Width + 10, 0), this.colorStart, this.colorEnd);
         else
-            backBrush = ComparisonApp.GetStyles().TransparentBrush;
+            backBrush = ComparisonApp.GetThemeResources().TransparentBrush;
 
         // Fill background.
         e.Graphics.FillRectangle(backBrush, e.Bounds);
@@ -452,7 +452,7 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
         // Draw over the white "hilight" area if selected.
         if (showSelected == true)
         {
-            SolidBrush transparentBrush = ComparisonApp.GetStyles().TransparentWhiteBrush;
+            SolidBrush transparentBrush = ComparisonApp.GetThemeResources().TransparentWhiteBrush;
             e.Graphics.FillRectangle(transparentBrush, e.Bounds);
         }
 
@@ -467,7 +467,7 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
     private void ShowItem(PackageVersionItem item, Graphics g, Rectangle itemRectangle, bool selected, bool justShowText)
     {
         // Return if no styles are set.
-        if (ComparisonApp.GetStyles() == null)
+        if (ComparisonApp.GetThemeResources() == null)
             return;
 
         // Skip empty rectangles.
@@ -475,8 +475,8 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
             return;
 
         // Work out brush to use for drawing the text.
-        Brush textBrush = ComparisonApp.GetStyles().UnselectedPackageTitleColorText;
-        if (selected == true) textBrush = ComparisonApp.GetStyles().SelectedColorText;
+        Brush textBrush = ComparisonApp.GetThemeResources().UnselectedPackageTitleColorText;
+        if (selected == true) textBrush = ComparisonApp.GetThemeResources().SelectedColorText;
 
         string caption = "";
         if (item != null)
@@ -499,11 +499,11 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
 
         StringFormat textFormat;
         if (rightHandSide == false)
-            textFormat = ComparisonApp.GetStyles().LeftDrawFormat;
+            textFormat = ComparisonApp.GetThemeResources().LeftDrawFormat;
         else
-            textFormat = ComparisonApp.GetStyles().RightDrawFormat;
+            textFormat = ComparisonApp.GetThemeResources().RightDrawFormat;
 
-        g.DrawString(caption, ComparisonApp.GetStyles().TextBoldMenuFont, textBrush, itemRectangle, textFormat);
+        g.DrawString(caption, ComparisonApp.GetThemeResources().TextBoldMenuFont, textBrush, itemRectangle, textFormat);
 
         Image indexingImage;
         if (justShowText == true)
