@@ -32,7 +32,7 @@ internal class AboutForm : System.Windows.Forms.Form
 		m_VersionLabel.Text = BuildInfo.Summary;
 		// The serial number is read each time the form is built, so it reflects the current
 		// project state.
-		m_LicenseIdLabel.Text = Localizer.Format(RESOURCES.SERIAL_NUMBER, CurrentProject.GetSerialNumber());
+		m_LicenseIdLabel.Text = Localizer.GetString(RESOURCES.SERIAL_NUMBER, CurrentProject.GetSerialNumber());
 	}
 
 	/// <summary>

@@ -9,7 +9,7 @@ using ZalriLio.SQLCompare.Engine;
 /// Control that selects the server, database and credentials of a connection.
 /// </summary>
 internal class ConnectionPanel:	
-    ZalriLio.SQL.Controls.SelectDatabaseControlBase
+    ZalriLio.SQLTools.UI.SelectDatabaseControlBase
 {
     #region constructor
     public ConnectionPanel()

@@ -6,6 +6,7 @@ using ZalriLio.SQL.Controls;
 using ZalriLio.SQLCompare.Engine;
 using ZalriLio.SQLDataCompare.Engine;
 using ZalriLio.SQLPackager.Common;
+using ZalriLio.SQLPackager.UI;
 using Project = ZalriLio.SQLPackager.Common.Project;
 
 /// <summary>
@@ -345,6 +346,19 @@ internal class CurrentProject
         } 
     } 
 
+    /// <summary>
+    /// The serial number of the licence the wizard opened; empty while none is activated.
+    /// </summary>
+    public static string GetSerialNumber()
+    {
+        return _serialNumber;
+    }
+
+    public static void SetSerialNumber(string serialNumber)
+    {
+        _serialNumber=serialNumber;
+    }
+
     public static Font DefaultFont
     {
         get
@@ -377,6 +391,7 @@ internal class CurrentProject
     /// Static, but assigned only by the instance constructor.
     /// </summary>
     private static Font _defaultFont;
+    private static string _serialNumber=string.Empty;
 
     #endregion
 }

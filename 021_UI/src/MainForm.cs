@@ -74,7 +74,7 @@ internal class MainForm : System.Windows.Forms.Form
 
         // This runs after InitializeComponent has set Maximized, so a stored state replaces that
         // default.
-        RestoreWindowState(CurrentProject.MainWindowState);
+        RestoreWindowState(CurrentProject.AppLayout);
 
         this.startPageForm.LoadPage();
 
@@ -558,7 +558,7 @@ internal class MainForm : System.Windows.Forms.Form
     {
         //set up the version name: a string which appears in the title
         //bar.
-        this.versionName = AppInfo.GetApplicationTitle();
+        this.versionName = AppInfo.ProductName;
 
         //Set the main form titles	
         this.Text = versionName;
@@ -604,6 +604,9 @@ internal class MainForm : System.Windows.Forms.Form
     /// </summary>
     public void AfterEditorClosed()
     {
+        // The wizard may have changed the project and opened or saved files.
+        UpdateTitle();
+        UpdatePackagesMenu();
     }
 
 
@@ -650,7 +653,7 @@ internal class MainForm : System.Windows.Forms.Form
     /// </summary>
     private void UpdatePackagesMenu()
     {
-        string[] recentProjects = CurrentProject.Instance.GetRecentProjects();
+        string[] recentProjects = CurrentProject.MyRecentFileList.DisplayNames;
         barListItemRecentFiles.Strings.Clear();
         barListItemRecentFiles.Strings.AddRange(recentProjects);
     }
@@ -698,7 +701,7 @@ internal class MainForm : System.Windows.Forms.Form
         }
 
         string message = Localizer.GetString(RESOURCES.SAVE_CHANGES, CurrentProject.Project.Name);
-        DialogResult result = MessageBox.Show(message, AppInfo.GetApplicationTitle(),
+        DialogResult result = MessageBox.Show(message, AppInfo.ProductName,
             MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
 
         switch (result)
@@ -804,12 +807,12 @@ internal class MainForm : System.Windows.Forms.Form
 
             //Project has loaded - let's update our information
             this.UpdateTitle();
-            CurrentProject.Instance.SetRecentFile(fileName);
+            CurrentProject.MyRecentFileList.AddRecent(fileName);
         } 
         catch (System.IO.FileNotFoundException)
         {
             // A missing file gets a warning box rather than the general error dialog.
-            CurrentProject.Instance.RemoveRecentProject(fileName);
+            CurrentProject.MyRecentFileList.Remove(fileName);
 
             string message = Localizer.GetString(RESOURCES.PATH_NOT_FOUND, fileName);
             MessageBox.Show(message, Localizer.GetString(RESOURCES.PROJECT_NOT_FOUND), MessageBoxButtons.OK,
@@ -817,7 +820,7 @@ internal class MainForm : System.Windows.Forms.Form
         }            
         catch (Exception exc)
         {
-            CurrentProject.Instance.RemoveRecentProject(fileName);
+            CurrentProject.MyRecentFileList.Remove(fileName);
             HelpUtilities.ShowError(exc, Localizer.GetString(RESOURCES.OPEN_FAILED, System.IO.Path.GetFileName(fileName)));
         }
         finally
@@ -845,7 +848,7 @@ internal class MainForm : System.Windows.Forms.Form
 
             //Saved - let's update the title and the recent files
             this.UpdateTitle();
-            CurrentProject.Instance.SetRecentFile(fileName);
+            CurrentProject.MyRecentFileList.AddRecent(fileName);
             // The recent list is rebuilt so a new or renamed file appears at once.
             UpdatePackagesMenu();
         } 
@@ -941,7 +944,7 @@ internal class MainForm : System.Windows.Forms.Form
 
             ZalriLio.Update.Client update = new ZalriLio.Update.Client();
 
-            update.CheckForUpdates("SQL Bundle", AppInfo.GetApplicationTitle());
+            update.CheckForUpdates("SQL Bundle", AppInfo.ProductName);
         }
         catch (Exception exc)
         {
@@ -1001,7 +1004,7 @@ internal class MainForm : System.Windows.Forms.Form
                 BarListItem item = (BarListItem)e.Item;
                 
                 //This was an item from the recent files list, so open it.
-                string newProject = CurrentProject.Instance.GetRecentProject(item.ItemIndex);
+                string newProject = CurrentProject.MyRecentFileList[item.ItemIndex];
                 OpenNewFileFromMenu(newProject);
                 break;
 
@@ -1037,7 +1040,7 @@ internal class MainForm : System.Windows.Forms.Form
         {
             // Application state is persisted after the window has closed. A failure can only be
             // reported, not used to keep the window open.
-            CurrentProject.Save();
+            CurrentProject.SaveSettings();
         }
         catch (Exception exc)
         {
@@ -1069,8 +1072,7 @@ internal class MainForm : System.Windows.Forms.Form
             // Values are applied only on OK; closing the dialog any other way discards the edits.
             if (result == DialogResult.OK)
             {
-                //Apply the values chosen in the dialog
-                frm.UpdateValues();
+                // The dialog's OK has applied the values chosen already (SettingsForm.buttonOk_Click).
             }
         }
         //Handle errors

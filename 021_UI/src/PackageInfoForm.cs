@@ -1587,7 +1587,7 @@ internal class PackageInfoForm : Form
 		if(keyData == Keys.F1)
 		{
 			// After the help topic is shown, F1 still goes on to the base handler.
-			HelpUtilities.ShowHelpTopic(1090);
+			HelpUtilities.ShowHelpTopic(HelpTopic.PackageInfo);
 		}
 		return base.ProcessDialogKey(keyData);
 	}

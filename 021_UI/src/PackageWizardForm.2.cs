@@ -11,6 +11,7 @@ using ZalriLio.SQL.Controls;
 using ZalriLio.SQLCompare.Engine;
 using ZalriLio.SQLPackager.Engine;
 using ZalriLio.SQLPackager.UI;
+using ZalriLio.SQLTools.UI;
 using ZalriLio.Licensing.Client;
 using Microsoft.Win32;
 using ActiproSoftware.Wizard;
@@ -34,7 +35,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 		}
 		else
 		{
-			packageProject = (Project) CurrentProject.GetInstance().Clone();
+			packageProject = (Project) CurrentProject.Project.Clone();
 			// A cloned project that matches a freshly constructed one has no real settings, so it
 			// is treated as new. This matters later, when the Finish button is disabled and when
 			// the project is marked dirty on save.
@@ -67,18 +68,18 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 		dotNetExeLocationComboBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 		// The Personal folder is added to the root history before the list is copied, so it is
 		// always one of the offered locations.
-		CurrentProject.GetLocationHistory().AddToRootHistory(dotNetExeLocationComboBox.Text);
-		for (int i = 0; i < CurrentProject.GetLocationHistory().Count; i++)
-			dotNetExeLocationComboBox.Items.Add(CurrentProject.GetLocationHistory().GetEntry(i));
+		CurrentProject.RecentPackageNames.AddIfMissing(dotNetExeLocationComboBox.Text);
+		for (int i = 0; i < CurrentProject.RecentPackageNames.Count; i++)
+			dotNetExeLocationComboBox.Items.Add(CurrentProject.RecentPackageNames[i]);
 
 		csharpProjectLocationComboBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-		CurrentProject.GetLocationHistory().AddToRootHistory(csharpProjectLocationComboBox.Text);
-		for (int i = 0; i < CurrentProject.GetLocationHistory().Count; i++)
-			csharpProjectLocationComboBox.Items.Add(CurrentProject.GetLocationHistory().GetEntry(i));
+		CurrentProject.RecentPackageNames.AddIfMissing(csharpProjectLocationComboBox.Text);
+		for (int i = 0; i < CurrentProject.RecentPackageNames.Count; i++)
+			csharpProjectLocationComboBox.Items.Add(CurrentProject.RecentPackageNames[i]);
 
 		// Connection settings.
-		sourceConnectionPanel.SetConnectionProperties(packageProject.ConnectionProperties1);
-		targetConnectionPanel.SetConnectionProperties(packageProject.ConnectionProperties2);
+		sourceConnectionPanel.LoadFrom(packageProject.ConnectionProperties1);
+		targetConnectionPanel.LoadFrom(packageProject.ConnectionProperties2);
 		excludeGroup.Enabled = packageProject.UpgradeExistingDatabase;
 		includeCheckBox.Checked = packageProject.UpgradeExistingDatabase;
 
@@ -104,24 +105,27 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 		ValidState sourceState = sourceConnectionPanel.State;
 		ValidState targetState = targetConnectionPanel.State;
 
-		if (sourceState == ValidState.InvalidServer)
+		if (sourceState == ValidState.InvalidServerName)
 			throw new PackagerExceptionWarning(Localizer.GetString(RESOURCES.INVALID_SERVER));
-		if (sourceState == ValidState.InvalidUser)
+		if (sourceState == ValidState.InvalidUsernamePassword)
 			throw new PackagerExceptionWarning(Localizer.GetString(RESOURCES.INVALID_USER));
 
 		// Target connection errors matter only when upgrading an existing database. While the
 		// group is disabled, an invalid target is ignored.
 		if (excludeGroup.Enabled)
 		{
-			if (targetState == ValidState.InvalidServer)
+			if (targetState == ValidState.InvalidServerName)
 				throw new PackagerExceptionWarning(Localizer.GetString(RESOURCES.INVALID_SERVER_2));
-			if (targetState == ValidState.InvalidUser)
+			if (targetState == ValidState.InvalidUsernamePassword)
 				throw new PackagerExceptionWarning(Localizer.GetString(RESOURCES.INVALID_USER_2));
 		}
 	}
 
 	private void OnOkClicked(object sender, EventArgs e)
 	{
+		// A Finish that failed keeps the wizard open.
+		if (finishFailed)
+			return;
 		DialogResult = DialogResult.OK;
 		Close();
 	}
@@ -129,10 +133,10 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 	// Stores the wizard's project as the current project.
 	private void SaveProject()
 	{
-		CurrentProject.SetInstance(packageProject);
+		CurrentProject.Project = packageProject;
 		if (isNewProject)
-			CurrentProject.GetInstance().Dirty = true;
-		CurrentProject.GetInstance().NotifyChanged();
+			CurrentProject.Project.Dirty = true;
+		CurrentProject.Project.NotifyChanged();
 	}
 
 	// Copies the 'include in package' ticks from the objects grid into the project.
@@ -236,14 +240,14 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 	private ConnectionProperties ReadSourceConnection()
 	{
 		ConnectionProperties connectionProperties = new ConnectionProperties();
-		sourceConnectionPanel.FillConnectionProperties(connectionProperties);
+		sourceConnectionPanel.ApplyTo(connectionProperties);
 		return connectionProperties;
 	}
 
 	private ConnectionProperties ReadTargetConnection()
 	{
 		ConnectionProperties connectionProperties = new ConnectionProperties();
-		targetConnectionPanel.FillConnectionProperties(connectionProperties);
+		targetConnectionPanel.ApplyTo(connectionProperties);
 		return connectionProperties;
 	}
 
@@ -341,7 +345,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
                 }
                 finally
                 {
-                    CurrentProject.GetInstance().HideNow();
+                    CurrentProject.MyProgDlg.HideNow();
                 }
 
 				// If server info has been retrieved, re-populate the select objects page with the retrieved objects.
@@ -388,7 +392,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
                     }
                     finally
                     {
-                        CurrentProject.GetInstance().HideNow();
+                        CurrentProject.MyProgDlg.HideNow();
                     }
 			    }
 			}
@@ -428,13 +432,13 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 					packageProject.DotNetExeRun = overwriteCheckBox.Checked;
 
 					// Save history after successful OK button.
-					CurrentProject.GetLocationHistory().SaveRootHistory();	// save the MRU list for the root
+					CurrentProject.RecentPackageNames.RemoveAll();	// save the MRU list for the root
 					// The saved root history is rebuilt from the combo box entries, plus the typed
 					// location, so a new location is remembered.
 					foreach (object o in dotNetExeLocationComboBox.Items)
-						CurrentProject.GetLocationHistory().AddToRootHistory(o.ToString());
+						CurrentProject.RecentPackageNames.AddIfMissing(o.ToString());
 					if (dotNetExeLocationComboBox.Text != String.Empty)
-						CurrentProject.GetLocationHistory().AddToRootHistory(dotNetExeLocationComboBox.Text.Trim());
+						CurrentProject.RecentPackageNames.AddIfMissing(dotNetExeLocationComboBox.Text.Trim());
 
 					// Check if the installation is a new one.
                     CheckExistenceOfInstallerAndExit(errWP);
@@ -459,11 +463,11 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 					packageProject.CSharpProjectOpen = openProjectCheckBox.Checked;
                          
 					// Save history after successful OK button.
-					CurrentProject.GetLocationHistory().SaveRootHistory();	// save the MRU list for the root
+					CurrentProject.RecentPackageNames.RemoveAll();	// save the MRU list for the root
 					foreach (object o in csharpProjectLocationComboBox.Items)
-						CurrentProject.GetLocationHistory().AddToRootHistory(o.ToString());
+						CurrentProject.RecentPackageNames.AddIfMissing(o.ToString());
 					if (csharpProjectLocationComboBox.Text != String.Empty)
-						CurrentProject.GetLocationHistory().AddToRootHistory(csharpProjectLocationComboBox.Text.Trim());
+						CurrentProject.RecentPackageNames.AddIfMissing(csharpProjectLocationComboBox.Text.Trim());
 					
 					// Check if the installation is a new one.
 					CheckExistenceOfIntegratedInstallerAndExit();
@@ -580,16 +584,16 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 				if (differentTarget)
 				{
 					BDAord = new Database();
-					SourceDatabaseLoader dataObj = new SourceDatabaseLoader(BDAord, connPropOrig, CurrentProject.GetInstance());
-					dataObj.Retrieve();
+					SourceDatabaseLoader dataObj = new SourceDatabaseLoader(BDAord, connPropOrig, CurrentProject.SchemaOptions);
+					dataObj.RegisterWithProgress();
 				}
 
 				// Refresh upgrade database.
 				if (differentUpgrade)
 				{
 					BDAtar = new Database();
-					SourceDatabaseLoader dataObj = new SourceDatabaseLoader(BDAtar, connPropDest, CurrentProject.GetInstance());
-					dataObj.Retrieve();
+					SourceDatabaseLoader dataObj = new SourceDatabaseLoader(BDAtar, connPropDest, CurrentProject.SchemaOptions);
+					dataObj.RegisterWithProgress();
 				}
 
 				if (differentUpgradeExisting)
@@ -683,13 +687,14 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
 	{
 		DatabaseObjects objs = new DatabaseObjects();
 
-		// Both databases are required. When either is missing, the result is empty and both grids
-		// show no rows.
-		if (differences != null && differences.Database1 != null && differences.Database2 != null)
+		// The source database is required; without it the result is empty and both grids show no
+		// rows. Without a database to upgrade (Database2) every object is created.
+		if (differences != null && differences.Database1 != null)
 		{
 			Hashtable viewTable = new Hashtable();
 			// Hashtable.Add throws on a duplicate key, so two views with the same fully qualified
 			// name abort the build.
+			if (differences.Database2 != null)
 			foreach (View view in differences.Database2.Views)
 				viewTable.Add(view.FullyQualifiedName, null);
 
@@ -901,7 +906,7 @@ internal partial class PackageWizardForm : ActiproSoftware.Wizard.WizardDialogFo
             }
             finally
             {
-                CurrentProject.GetInstance().HideNow();
+                CurrentProject.MyProgDlg.HideNow();
             }
 
 			if (canProceed)

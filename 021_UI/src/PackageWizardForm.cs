@@ -14,6 +14,7 @@ using ZalriLio.SQL.Grids;
 using ZalriLio.SQLPackager.Common;
 using ZalriLio.SQLPackager.Engine;
 using ZalriLio.SQL.Controls;
+using ZalriLio.SQLPackager.UI;
 using RESOURCES=ZalriLio.SQLPackager.UI.RESOURCES;
 using Project = ZalriLio.SQLPackager.Common.Project;
 
@@ -41,7 +42,7 @@ internal partial class PackageWizardForm : WizardDialogForm
     private WizardPage comparePage;
     private GridControl dataGrid;
     private ZalriLio.Licensing.Client.Licence licence;
-    private readonly string defaultTitle = AppInfo.GetTrialTitle();
+    private readonly string defaultTitle = AppInfo.TrialText;
     private WizardSettings settings;
     private Project packageProject = null;
     private Database sourceDatabase;
@@ -122,11 +123,11 @@ internal partial class PackageWizardForm : WizardDialogForm
         // is final.
         PopulateControls();
 
-        sourceConnectionPanel.SQLProductName = AppInfo.GetProductName();
-        targetConnectionPanel.SQLProductName = AppInfo.GetProductName();
+        sourceConnectionPanel.SQLProductName = AppInfo.ProductName;
+        targetConnectionPanel.SQLProductName = AppInfo.ProductName;
 
-        outputTextBox.Font = CurrentProject.GetDisplayFont();
-        previewTextBox.Font = CurrentProject.GetDisplayFont();
+        outputTextBox.Font = CurrentProject.DefaultFont;
+        previewTextBox.Font = CurrentProject.DefaultFont;
     }
 
     #region Interface
@@ -152,7 +153,7 @@ internal partial class PackageWizardForm : WizardDialogForm
 
     private void CheckLicence()
     {
-        licence = Licence.GetLicence(9, AppInfo.GetProductName(), 4, 0);
+        licence = Licence.GetLicence(9, AppInfo.ProductName, 4, 0);
 
         // is the license valid
         CurrentProject.SetSerialNumber(licence.SerialNumber);
@@ -161,13 +162,14 @@ internal partial class PackageWizardForm : WizardDialogForm
             // An unactivated licence replaces the localized title set in the constructor with the
             // trial title, so this call must stay after that assignment.
             TitleBarText = defaultTitle;
-            welcomeIntroPage.PageTitleBarText = AppInfo.GetTrialTitle();
-            // Both of these trial states show the expired text, hide the warning label and leave
-            // Next enabled on the welcome page.
-            if (licence.TrialStatus == TrialStatus.TrialHasStarted || licence.TrialStatus == TrialStatus.TrialExpired)
+            welcomeIntroPage.PageTitleBarText = AppInfo.TrialText;
+            // A running trial shows the days left; any other state (expired, or a first-use record
+            // that can't be trusted) shows the expired text, hides the warning label and disables
+            // Next on the welcome page, so that only activation leads on.
+            if (licence.TrialStatus != TrialStatus.TrialHasStarted)
             {
                 trialStatusLabel.Text = Localizer.GetString(RESOURCES.TRIAL_EXPIRED);
-                welcomeIntroPage.NextButtonEnabled = WizardButtonEnabledDefault.True;
+                welcomeIntroPage.NextButtonEnabled = WizardButtonEnabledDefault.False;
                 trialWarningLabel.Visible = false;
             }
             else

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Microsoft.Win32;
 using System.Text;
+using ZalriLio.SQLPackager.UI;
 
 #region RecentFileList class
 /// <summary>
@@ -243,8 +244,17 @@ internal class RecentFileList:System.Collections.CollectionBase
             // Ampersands are doubled so menu captions show them literally instead of as mnemonics.
             // The fallback keeps the undoubled name.
             string fileName=_originalName.Replace("&","&&");
-            bool result=HelpUtilities.PathCompactPathEx(buffer,
-                fileName,40,0);
+            bool result;
+            // shlwapi is a Windows library; where it is missing the full name is shown.
+            try
+            {
+                result=HelpUtilities.PathCompactPathEx(buffer,
+                    fileName,40,0);
+            }
+            catch(DllNotFoundException)
+            {
+                result=false;
+            }
 
             if(result)
             {

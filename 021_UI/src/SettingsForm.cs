@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ActiproSoftware.TabStripPanel;
 using ZalriLio.SQLCompare.Engine;
 using ZalriLio.SQLDataCompare.Engine;
+using ZalriLio.SQLPackager.UI;
 
 /// <summary>
 /// Lets the user choose the schema and data comparison options
@@ -85,8 +86,8 @@ internal class SettingsForm : Form
         optionsChanged = false;
         // Both sets must be loaded before populating, because the populate methods tick items from
         // these fields.
-        compareOptions = CurrentProject.CompareOptions;
-        dataCompareOptions = CurrentProject.DataCompareOptions;
+        compareOptions = CurrentProject.SchemaOptions;
+        dataCompareOptions = CurrentProject.DataOptions;
         // -1 means no item is hovered, which matches what IndexFromPoint returns off the items.
         toolTipOldItem = -1;
         PopulateSchemaCheckBoxList();
@@ -427,12 +428,12 @@ internal class SettingsForm : Form
         dataCompareOptions = this.ReadDataCheckBoxes() | SqlOptions.RunAtClientSide;
         // OptionsChanged and the project are only updated when either set differs from the stored
         // values. Cancel leaves both untouched.
-        if (CurrentProject.CompareOptions != compareOptions || 
-            CurrentProject.DataCompareOptions !=dataCompareOptions)
+        if (CurrentProject.SchemaOptions != compareOptions || 
+            CurrentProject.DataOptions !=dataCompareOptions)
         {
             optionsChanged = true;
-            CurrentProject.CompareOptions = compareOptions;
-            CurrentProject.DataCompareOptions = dataCompareOptions;
+            CurrentProject.SchemaOptions = compareOptions;
+            CurrentProject.DataOptions = dataCompareOptions;
         }
         this.DialogResult = DialogResult.OK;
         this.Close();

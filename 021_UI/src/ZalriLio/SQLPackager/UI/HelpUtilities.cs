@@ -95,7 +95,7 @@ namespace ZalriLio.SQLPackager.UI
 			/// </summary>
 			public void RunWithProgress()
 			{
-				ProgressDialog oProgressDialog = CurrentProject.CreateProgressDialog();
+				ProgressDialog oProgressDialog = CurrentProject.MyProgDlg;
 				try
 				{
 					oProgressDialog.StartedText = Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.SAVING_SCRIPT);
@@ -182,7 +182,7 @@ namespace ZalriLio.SQLPackager.UI
 
 				// Only null picks the default title; an empty string is used as given.
 				if (title == null)
-					strMessageTitle = AppInfo.GetApplicationName();
+					strMessageTitle = AppInfo.ProductName;
 				else
 					strMessageTitle = title;
 
@@ -230,7 +230,7 @@ namespace ZalriLio.SQLPackager.UI
 				// to overwrite it. This is also what happens when the save dialog is set to
 				// prompt for overwrite when saving.
 				lsMessage = Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.FILE_EXISTS);
-				ldrMessageResponse = MessageBox.Show(lsMessage, AppInfo.GetApplicationName(), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+				ldrMessageResponse = MessageBox.Show(lsMessage, AppInfo.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 				if ((ldrMessageResponse != DialogResult.Yes))
 				{
 					return;
@@ -258,7 +258,7 @@ namespace ZalriLio.SQLPackager.UI
 			{
 				// Reads the form's own resources so the wizard icon and header stay the same as
 				// those set in the designer; a new manager is built on each call.
-				System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ZalriLio.SQLPackager.UI.PackageWizardForm));
+				System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(PackageWizardForm));
 				return (Icon)resources.GetObject("$this.Icon");
 			}
 		}
@@ -267,7 +267,7 @@ namespace ZalriLio.SQLPackager.UI
 		{
 			get
 			{
-				System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ZalriLio.SQLPackager.UI.PackageWizardForm));
+				System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(PackageWizardForm));
 				// Returns null if the form's resources have no "Wizard.HeaderImage" entry.
 				return (Image)resources.GetObject("Wizard.HeaderImage");
 			}
@@ -279,7 +279,7 @@ namespace ZalriLio.SQLPackager.UI
 			// logging.
 			if ((ex != null) && (Environment.OSVersion.Platform == PlatformID.Win32NT))
 			{
-				HelpUtilities.WriteEventLog(AppInfo.GetApplicationName(), ex.Message + "\r\n" + ex.StackTrace, EventLogEntryType.Error);
+				HelpUtilities.WriteEventLog(AppInfo.ProductName, ex.Message + "\r\n" + ex.StackTrace, EventLogEntryType.Error);
 			}
 		}
 

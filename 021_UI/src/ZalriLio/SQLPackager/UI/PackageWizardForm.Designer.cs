@@ -11,7 +11,6 @@ using ZalriLio.SQLPackager.Engine;
 using System.Security.Policy;
 
 
-namespace ZalriLio.SQLPackager.UI {
     internal partial class PackageWizardForm : WizardDialogForm {
 
         private void InitializeComponent() {
@@ -1393,4 +1392,3 @@ namespace ZalriLio.SQLPackager.UI {
             this.csharpProjectPage.ResumeLayout(false);
         }
     }
-}

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using ZalriLio.Licensing.Client;
-using ZalriLio.SQLPackager.BuildInfo;
+using ZalriLio.SQLPackager;
 using ZalriLio.SQLPackager.Engine;
 using ZalriLio.SQLCompare.Engine;
 using ZalriLio.SQLPackager.UI;
