@@ -93,7 +93,8 @@ public class ProgramTests : IClassFixture<Databases>
 	{
 		string file = Path.GetTempFileName();
 		databases.Project(true).SaveToDisk(file);
-		new SplashForm().Initialize();
+		CompareSession.GetMruList();
+		CompareSession.Instance.LoadScriptOptions();
 		MainForm form = CompareSession.CreateMainForm();
 		form.AddComparisonsFromFile(file);
 		form.Show();
