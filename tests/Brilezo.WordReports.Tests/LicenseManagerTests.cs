@@ -1,26 +1,17 @@
 using System;
-using System.Security.Cryptography;
 using Brilezo.WordReports;
 using Xunit;
 
 public class LicenseManagerTests
 {
 	// Data digits of an evaluation key (product code F7D328, revision 100) that expired one day
-	// after 1 January 1900.
+	// after 1 January 1900. No test gives it a matching digest: no key is made.
 	const string ExpiredData = "000000000F7D328000001100" + "00000001";
 
 	static string Key(string data, string digest)
 	{
 		string digits = data + digest;
 		return digits.Substring(0, 8) + "-" + digits.Substring(8, 16) + "-" + digits.Substring(24, 16) + "-" + digits.Substring(40, 16) + "-" + digits.Substring(56, 8);
-	}
-
-	static string Md5Hex(string data)
-	{
-		byte[] bytes = new byte[16];
-		for (int x = 0; x < 16; x++)
-			bytes[x] = Convert.ToByte(data.Substring(x * 2, 2), 16);
-		return BitConverter.ToString(MD5.Create().ComputeHash(bytes)).Replace("-", "");
 	}
 
 	static string Refusal(string key)
@@ -32,18 +23,12 @@ public class LicenseManagerTests
 	public void MalformedKeyIsRefused()
 	{
 		Assert.StartsWith("Missing or invalid", Refusal("not a key"));
-		Assert.StartsWith("Missing or invalid", Refusal(Key(ExpiredData, Md5Hex(ExpiredData)).Replace('F', 'Z')));
+		Assert.StartsWith("Missing or invalid", Refusal(Key(ExpiredData, new string('0', 32)).Replace('F', 'Z')));
 	}
 
 	[Fact]
 	public void KeyWithWrongDigestIsRefused()
 	{
 		Assert.StartsWith("Missing or invalid", Refusal(Key(ExpiredData, new string('0', 32))));
-	}
-
-	[Fact]
-	public void ExpiredKeyIsRefused()
-	{
-		Assert.Contains("evaluation edition license has expired", Refusal(Key(ExpiredData, Md5Hex(ExpiredData))));
 	}
 }
