@@ -240,13 +240,13 @@ namespace ZalriLio.SQLPackager.CommandLine {
                 // Any other package type cannot be built, so the run stops with its own exit code.
                 default:
                     ExitCode.Value = ExitCodes.Configuration;
-                    throw new SystemException();
+                    throw new FatalExecutionException(string.Format(ResourceManager.GetString("ERR_UNEXPECTEDPACKAGETYPE"), _sourceProject.PackageType));
             }
             if (!(StringUtils.IsBlankOrNull(_sourceProject.PackageInfoDefaultDatabaseName)))
             {
                 parms["rundatabase"] = _sourceProject.PackageInfoDefaultDatabaseName;
             }
-            if (!(StringUtils.IsBlankOrNull(_sourceProject.PackageInfoNewCollation)) && _sourceProject.PackageInfoNewCollation.ToLower().Equals("(server default)"))
+            if (!(StringUtils.IsBlankOrNull(_sourceProject.PackageInfoNewCollation)) && !_sourceProject.PackageInfoNewCollation.ToLower().Equals("(server default)"))
             {
                 parms["collation"] = _sourceProject.PackageInfoNewCollation;
             }
@@ -407,7 +407,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
                         _inputParameters["options"] = FillInBuildParametersList(null);
                     }
                 }
-                else if (rawData is IList)
+                else if (rawData is IList && !(rawData is string[]))
                 {
                     var list = rawData as IList;
                     if (list.Count == 0)
@@ -544,7 +544,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
         }
 
         /// <summary>
-        /// Only "bulk-logged" and "simple" (any case, trimmed) are recognised. Anything else,
+        /// Only "bulk-logged" (or "bulk_logged") and "simple" (any case, trimmed) are recognised. Anything else,
         /// including a missing value, becomes FULL.
         /// </summary>
         private void SetNewRecoveryMode()
@@ -558,6 +558,7 @@ namespace ZalriLio.SQLPackager.CommandLine {
             switch (model)
             {
                 case "bulk-logged":
+                case "bulk_logged":
                     recoveryMode = "BULK_LOGGED";
                     break;
                 case "simple":
