@@ -25,7 +25,7 @@ public class RunnerTests : IClassFixture<Databases>
 		parameters["database2"] = databases.Name2;
 		parameters["username2"] = Databases.Login;
 		parameters["password2"] = Databases.Password;
-		parameters["exclude"] = "table:public\\.other";
+		parameters["exclude"] = "Table:public\\.other";
 		parameters["options"] = new ArrayList { "IgnoreFillFactor", "DisableKeys", "DisableTriggers", "UseTransactions" };
 
 		using (Runner runner = new Runner(parameters) { ForceExecutionBlock = true })

@@ -11,8 +11,9 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 	/// The data comparison of a command line: compares the tables of /database1 on /server1 with
 	/// those of /database2 on /server2 (with /username1, /password1, /username2, /password2; no user
 	/// name means integrated security) and gives the script that makes database 2's rows like
-	/// database 1's. /include and /exclude choose tables ("[table:]regular expression" on
-	/// schema.table or the table's name), unless the parameters already hold rules; /options names
+	/// database 1's. /include and /exclude choose tables as the schema command line does ("Table"
+	/// or "Table:regular expression" on [schema].[table], schema.table or table), unless the
+	/// parameters already hold rules; rules on other object types leave tables alone. /options names
 	/// SqlOptions (other names are left to other tools); /scriptfile saves the script.
 	/// </summary>
 	public class Runner : IDisposable
@@ -51,7 +52,9 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 			{
 				session.TableFilter = delegate(string name)
 				{
-					return parameters.Rules.IsIncluded("Table", name, name.Substring(name.IndexOf('.') + 1));
+					string table = name.Substring(name.IndexOf('.') + 1);
+					string schema = name.Substring(0, name.Length - table.Length - 1);
+					return parameters.Rules.IsIncluded("Table", "[" + schema + "].[" + table + "]", name, table);
 				};
 			}
 			SqlProvider provider = new SqlProvider();
@@ -134,8 +137,8 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 		}
 
 		/// <summary>
-		/// Rules on tables from /include and /exclude values: "[table:]regular expression", or a list
-		/// [object type, name] that names one object.
+		/// Rules from /include and /exclude values: "type" (every object of that type), "type:regular
+		/// expression", or a list [type, name] that names one object.
 		/// </summary>
 		private class TableRules : IRuleFactory, IRuleMatcherFactory, IRuleMatcher
 		{
@@ -147,11 +150,12 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 					return new Rule[] { new Rule(type, pair[0].ToString(), RuleConstraintType.Equals, pair[1].ToString()) };
 				}
 				string text = descriptor.ToString();
-				if (text.StartsWith("table:", StringComparison.OrdinalIgnoreCase))
+				int colon = text.IndexOf(':');
+				if (colon < 0)
 				{
-					text = text.Substring(6);
+					return new Rule[] { new Rule(type, text.Trim(), RuleConstraintType.Matches, ".*") };
 				}
-				return new Rule[] { new Rule(type, "Table", RuleConstraintType.Matches, text) };
+				return new Rule[] { new Rule(type, text.Substring(0, colon).Trim(), RuleConstraintType.Matches, text.Substring(colon + 1)) };
 			}
 
 			public IRuleMatcher CreateMatcher(Rule rule)
