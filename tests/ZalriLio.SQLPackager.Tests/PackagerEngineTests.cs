@@ -85,7 +85,7 @@ public class PackagerEngineTests : IDisposable
 		Assert.Contains("PACKAGE_NOTES = \"Say \\\"hi\\\"\\u000d\\u000aC:\\\\x\";", program);
 		Assert.Contains("PACKAGE_COMPRESSED = \"True\";", program);
 
-		ProcessResult build = Start("dotnet", "build \"" + Path.Combine(folder, "Shop.csproj") + "\" -nologo -v:q",
+		ProcessResult build = Start("dotnet", "build \"" + Path.Combine(folder, "Shop.csproj") + "\" -nologo -v:q -nodeReuse:false -p:UseSharedCompilation=false",
 			"MSBuildExtensionsPath", "MSBuildSDKsPath", "MSBUILD_EXE_PATH", "MSBuildLoadMicrosoftTargetsReadOnly", "VSTEST_HOST_DEBUG");
 		Assert.True(build.ExitCode == 0, build.Output + build.Error);
 		Assert.True(File.Exists(Path.Combine(folder, "bin", "Debug", "net48", "Shop.exe")));
