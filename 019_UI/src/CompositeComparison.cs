@@ -168,7 +168,7 @@ internal partial class CompositeComparison : UserControl
     }
 
     /// <summary>
-    /// The picture panel is shown even when SetData returns false. The caller gets that result and
+    /// The picture panel is shown even when LoadImages returns false. The caller gets that result and
     /// decides what to do with it.
     /// </summary>
     private bool displayImage()
