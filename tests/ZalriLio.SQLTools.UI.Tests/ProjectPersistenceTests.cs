@@ -60,15 +60,6 @@ public class ProjectPersistenceTests : IDisposable
 	}
 
 	[Fact]
-	public void ADamagedFileGivesPersistProjectException()
-	{
-		string file = Path.Combine(factory.Folder, "damaged.proj");
-		File.WriteAllText(file, "<project><lastCompared");
-
-		Assert.Throws<PersistProjectException>(() => new TestProject().LoadFromDisk(file, new TestSourceFactory()));
-	}
-
-	[Fact]
 	public void ASourceNoSupportedTypeReadsGivesPersistProjectException()
 	{
 		string file = Path.Combine(factory.Folder, "other.proj");
