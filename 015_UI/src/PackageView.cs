@@ -103,13 +103,13 @@ internal class PackageView : System.Windows.Forms.UserControl
 
 	private void PackageView_ShowSearching(object sender, BoolPairEventArgs e)
 	{
-		searchingPane.Visible = true;
+		searchingPane.Visible = ComparisonApp.GetLeftVersion() != null || ComparisonApp.GetRightVersion() != null;
 		searchingPane.BringToFront();
 	}
 
 	private void PackageView_ShowResults(object sender, BoolPairEventArgs e)
 	{
-		searchingPane.Visible = true;
+		searchingPane.Visible = ComparisonApp.GetLeftVersion() != null || ComparisonApp.GetRightVersion() != null;
 		searchingPane.BringToFront();
 	}
 

@@ -205,7 +205,9 @@ partial class ComparisonProject : ProjectBase, IProjectOptions
 				XmlDocument doc = new XmlDocument();
 				doc.LoadXml(projectFilterXml);
 				XmlNodeReader r = new XmlNodeReader( doc.DocumentElement );
+				writer.WriteStartElement("filtering");
 				writer.WriteNode( r, true );
+				writer.WriteEndElement();
 				r.Close();
 			}
 			catch (Exception e)
@@ -253,7 +255,7 @@ partial class ComparisonProject : ProjectBase, IProjectOptions
 		// element clears the filter.
 		if (filtering.ChildNodes.Count > 0)
 		{
-			projectFilterXml = filtering.Inner.OuterXml;
+			projectFilterXml = filtering.Inner.FirstChild.OuterXml;
 		}
 		else
 		{

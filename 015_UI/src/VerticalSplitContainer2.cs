@@ -179,7 +179,7 @@ internal class PackageContentsView : System.Windows.Forms.UserControl
 
     private void OnReconnect(object sender, EventArgs e)
     {
-        mainTree.Result = ComparisonApp.GetCurrentResult();
+        mainTree.Result = ComparisonApp.GetSelectedResult();
     }
 
     private void OnDisconnect(object sender, BoolPairEventArgs e)

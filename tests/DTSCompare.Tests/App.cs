@@ -1,0 +1,178 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Resources;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// The program's hub is static and its windows live on one thread, so the tests run one by one.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the program as its Main does, up to the licence check and the message loop, on a thread
+/// of its own that runs the loop; tests run their steps on that thread.
+/// </summary>
+internal static class App
+{
+	private static MainForm form;
+
+	public static MainForm Form
+	{
+		get
+		{
+			if (form == null)
+			{
+				Start();
+			}
+			return form;
+		}
+	}
+
+	private static void Set(string field, object value)
+	{
+		typeof(ComparisonApp).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+	}
+
+	private static void Start()
+	{
+		ManualResetEvent ready = new ManualResetEvent(false);
+		Thread thread = new Thread(delegate()
+		{
+			Set("resources", new ResourceManager(ComparisonApp.GetResourceName("DtsCompare_Resources"), ComparisonApp.GetAssembly()));
+			Set("versionInfo", FileVersionInfo.GetVersionInfo(ComparisonApp.GetAssembly().Location));
+			SnapshotStatistics host = new SnapshotStatistics();
+			Set("activityLog", host);
+			Set("themeResources", new ThemeResources());
+			Set("uiThread", Thread.CurrentThread);
+			host.Initialize();
+			MainForm main = new MainForm();
+			IntPtr handle = main.Handle;
+			host.SetTargetControl(main);
+			Set("mainForm", main);
+			form = main;
+			ready.Set();
+			Application.Run();
+		});
+		thread.IsBackground = true;
+		thread.Start();
+		ready.WaitOne();
+	}
+
+	/// <summary>
+	/// Runs the step on the program's thread.
+	/// </summary>
+	public static T Do<T>(Func<T> step)
+	{
+		return (T)Form.Invoke(step);
+	}
+
+	public static void Do(MethodInvoker step)
+	{
+		Form.Invoke(step);
+	}
+
+	/// <summary>
+	/// Waits (up to a minute) until the condition, asked on the program's thread, holds.
+	/// </summary>
+	public static void WaitFor(Func<bool> condition)
+	{
+		DateTime end = DateTime.Now.AddMinutes(1);
+		while (!Do(condition))
+		{
+			Assert.True(DateTime.Now < end, "timed out");
+			Thread.Sleep(100);
+		}
+	}
+
+	/// <summary>
+	/// A folder with two sub-folders of package files of the DTS stand-in: "Load" differs (a step
+	/// changed, one added, a task's SQL changed, one removed), "Same" does not, "OnlyLeft" is on the
+	/// left only.
+	/// </summary>
+	public static string WritePackages()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "dtscompare-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(folder, "left"));
+		Directory.CreateDirectory(Path.Combine(folder, "right"));
+		Guid load = Guid.NewGuid(), same = Guid.NewGuid();
+		string connection = "<Connection Name=\"C1\"><Property Name=\"DataSource\" Value=\"srv\" /></Connection>";
+		Write(folder, "left/load.dts", Package("Load", load, "2020-01-02T03:04:05", Step("S1", "first") + Task("T1", "select a,&#10;  b&#10;from t&#10;where x = 1") + Task("T2", "select 2") + connection));
+		Write(folder, "right/load.dts", Package("Load", load, "2020-02-02T03:04:05", Step("S1", "changed") + Step("S2", "new") + Task("T1", "select a,&#10;  b, c&#10;from t&#10;where x = 2") + connection));
+		Write(folder, "left/same.dts", Package("Same", same, "2020-01-02T03:04:05", Step("S1", "one") + connection));
+		Write(folder, "right/same.dts", Package("Same", same, "2020-01-03T03:04:05", Step("S1", "one") + connection));
+		Write(folder, "left/old.dts", Package("OnlyLeft", Guid.NewGuid(), "2019-01-02T03:04:05", Step("X", "x")));
+		return folder;
+	}
+
+	private static void Write(string folder, string name, string package)
+	{
+		File.WriteAllText(Path.Combine(folder, name), "<DtsPackageFile>" + package + "</DtsPackageFile>", Encoding.UTF8);
+	}
+
+	private static string Package(string name, Guid id, string saved, string content)
+	{
+		return string.Format("<Package Name=\"{0}\" ID=\"{1:B}\" Description=\"{0} package\" Owner=\"sa\" CreationDate=\"2020-01-01T00:00:00\"><Version ID=\"{2:B}\" SaveDate=\"{3}\">{4}</Version></Package>", name, id, Guid.NewGuid(), saved, content);
+	}
+
+	private static string Step(string name, string description)
+	{
+		return string.Format("<Step Name=\"{0}\"><Property Name=\"Description\" Value=\"{1}\" /></Step>", name, description);
+	}
+
+	private static string Task(string name, string sql)
+	{
+		return string.Format("<Task Name=\"{0}\" Type=\"ExecuteSQLTask\"><Property Name=\"SQLStatement\" Value=\"{1}\" /></Task>", name, sql);
+	}
+
+	/// <summary>
+	/// A project of the two package folders, saved in the folder.
+	/// </summary>
+	public static string SaveProject(string folder)
+	{
+		ComparisonProject project = new ComparisonProject();
+		DataSource left = new DataSource(ZalriLio.SQLTools.UI.MyComparisonProjects.DataSourceType.FileSystem);
+		left.Paths.Add(Path.Combine(folder, "left"));
+		DataSource right = new DataSource(ZalriLio.SQLTools.UI.MyComparisonProjects.DataSourceType.FileSystem);
+		right.Paths.Add(Path.Combine(folder, "right"));
+		project.LeftSource = left;
+		project.RightSource = right;
+		string file = Path.Combine(folder, "test.dtscproj");
+		Do(delegate { project.SaveToDisk(file); });
+		return file;
+	}
+
+	/// <summary>
+	/// Opens the project file in the main window and compares it; returns when every pair is compared.
+	/// </summary>
+	public static void OpenAndCompare(string projectFile)
+	{
+		bool completed = false;
+		EventHandler done = delegate { completed = true; };
+		Do(delegate
+		{
+			ComparisonApp.AddComparisonCompleted(done);
+			Form.OpenProjectFile(projectFile);
+			Form.OnCompare(null, EventArgs.Empty);
+		});
+		WaitFor(delegate { return completed; });
+		Do(delegate { ComparisonApp.RemoveComparisonCompleted(done); });
+	}
+
+	public static ComparisonItem Pair(string name)
+	{
+		return Do(delegate
+		{
+			foreach (ComparisonItem item in ComparisonApp.GetCurrentResult())
+			{
+				if (item.Name == name)
+				{
+					return item;
+				}
+			}
+			return (ComparisonItem)null;
+		});
+	}
+}
