@@ -33,6 +33,14 @@ internal class ComparisonItem
 		get { return leftPackage != null ? leftPackage.Name : rightPackage.Name; }
 	}
 
+	public IPackage GetSourcePackage() { return leftPackage; }
+	public IPackage GetTargetPackage() { return rightPackage; }
+
+	/// <summary>
+	/// The name the pair's passwords are kept under.
+	/// </summary>
+	public string SourceName { get { return Name; } }
+
 	public bool InOrigin { get { return leftPackage != null; } }
 	public bool InModified { get { return rightPackage != null; } }
 

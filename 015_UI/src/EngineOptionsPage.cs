@@ -48,8 +48,8 @@ internal class EngineOptionsPage : UserOptionsPage
 
 
         // Runs after InitializeComponent so the app fonts replace the designer defaults.
-        Font = ComparisonApp.GetApp().DefaultFont;
-        m_lblNotProjectSpecific.Font = ComparisonApp.GetApp().SmallFont;
+        Font = ComparisonApp.GetThemeResources().GetRegularFont();
+        m_lblNotProjectSpecific.Font = ComparisonApp.GetThemeResources().GetRegularFont();
         // Localise must come before LoadOptions only because both need the controls; LoadOptions
         // does not depend on the captions.
         Localise();
@@ -78,7 +78,7 @@ internal class EngineOptionsPage : UserOptionsPage
     {
         // Holds the app's options object itself, so ResetOptions and the checkbox saves change it
         // even before SetOptions runs.
-        engineOptions = ComparisonApp.GetApp().Options;
+        engineOptions = ComparisonApp.GetActivityLog().GetEngineOptions();
         ShowOptions(engineOptions);
     }
 
@@ -151,7 +151,7 @@ internal class EngineOptionsPage : UserOptionsPage
         }
 
         // Runs even when some fields were rejected, so valid edits are still saved.
-        ComparisonApp.GetApp().SetOptions(engineOptions);
+        ComparisonApp.GetActivityLog().SetEngineOptions(engineOptions);
     }
 
 
@@ -405,6 +405,6 @@ internal class EngineOptionsPage : UserOptionsPage
 
     private void btnHelp_Click(object sender, System.EventArgs e)
     {
-        ComparisonApp.GetApp().ShowHelp(this, HelpTopic.OptionsEngine);
+        ComparisonApp.ShowHelp(this);
     }
 }

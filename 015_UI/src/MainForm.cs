@@ -338,11 +338,9 @@ internal class MainForm : Form
 
 	private void OnReport(object sender, EventArgs e)
 	{
-#if ISSUE20
 		GenerateReportForm form = new GenerateReportForm();
 		form.ShowDialog(this);
 		form.Dispose();
-#endif
 	}
 
 	/// <summary>
@@ -350,7 +348,6 @@ internal class MainForm : Form
 	/// </summary>
 	private void OnPrint(object sender, EventArgs e)
 	{
-#if ISSUE20
 		if (ComparisonApp.GetSelectedResult() != null)
 		{
 			DocumentPrinter.PrintComparison(ComparisonApp.GetLeftPackage(), ComparisonApp.GetRightPackage(), ComparisonApp.GetLeftVersion(), ComparisonApp.GetRightVersion(), ComparisonApp.GetSelectedResult(), new PrintSettings(), this);
@@ -359,14 +356,11 @@ internal class MainForm : Form
 		{
 			DocumentPrinter.PrintPackage(ComparisonApp.GetCurrentResult(), new PrintSettings(), this);
 		}
-#endif
 	}
 
 	private void OnPageSetup(object sender, EventArgs e)
 	{
-#if ISSUE20
 		DocumentPrinter.ShowPageSetup(this);
-#endif
 	}
 
 	private void OnFilters(object sender, EventArgs e)

@@ -502,7 +502,7 @@ internal partial class PackagePasswordForm : System.Windows.Forms.Form
 	{
 		// Windows can ask to draw with index -1, for example for an empty edit area, and there is
 		// no item to draw then.
-		if (e.Index == ComboBox.NoMatches) {
+		if (e.Index == ListBox.NoMatches) {
 			return;
 		}
 
@@ -655,7 +655,7 @@ internal partial class PackagePasswordForm : System.Windows.Forms.Form
 
 	private void btnHelp_Click(object sender, System.EventArgs e)
 	{
-		Help.GetNetHelp().LaunchTopic(this, Help.Topic.Passwords);	
+		ComparisonApp.ShowHelp(this);
 	}
 
 	/// <summary>

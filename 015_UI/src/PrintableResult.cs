@@ -11,7 +11,7 @@ using ZalriLio.SQL.Shared;
 /// <summary>
 /// Base class for printing comparison results
 /// </summary>
-abstract class PagedPrinter : DocumentPrinter
+abstract partial class PagedPrinter : DocumentPrinter
 {
 	protected PrintPageEventArgs printEventArgs;
 	protected Rectangle pageBounds;
@@ -408,16 +408,16 @@ partial class PackageListPrinter : PagedPrinter
 	{
 		// Uses the left-hand result when there is one, otherwise the right-hand result. Both may
 		// be null, and PrintLine then treats the row as Same.
-		if (row.Lhs != null)
-			return row.Lhs;
+		if (row.GetComparisonResult() != null)
+			return row.GetComparisonResult();
 		else
-			return row.Rhs;
+			return row.GetCachedResult();
 	}
 
 	protected override void PrintLine(int iLine, object line, Rectangle r)
 	{
 		ComparisonItem packageListRow = (ComparisonItem) line;
-		PropertyValueFormatter.ComparisonState lineType = PropertyValueFormatter.ComparisonState.Same;
+		PropertyValueFormatter.ComparisonState lineType = PropertyValueFormatter.ComparisonState.Identical;
 		ZalriLio.DtsCompare.Comparison.IComparisonResult first = GetResultFor(packageListRow);
 		if(first!=null)
 			lineType = PropertyValueFormatter.GetStatus(first);

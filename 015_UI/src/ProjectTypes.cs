@@ -313,7 +313,7 @@ internal class PasswordCollection : IEnumerable
 	/// <summary>
 	/// The passwords that apply to the version, the most recently added first.
 	/// </summary>
-	public PasswordCollection GetPasswordsFor(string source, string packageName, IPackageVersion version)
+	public PasswordCollection GetPasswordsFor(string packageName, string source, IPackageVersion version)
 	{
 		PasswordCollection found = new PasswordCollection();
 		for (int i = entries.Count - 1; i >= 0; i--)

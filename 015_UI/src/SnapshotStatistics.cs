@@ -284,6 +284,24 @@ internal class SnapshotStatistics : EngineHost
 		}));
 	}
 
+	public DtsEngineOptions GetEngineOptions()
+	{
+		return (DtsEngineOptions)InvokeDelegate(new TaskMethod(delegate(WorkItem item)
+		{
+			item.result = State.Engine.Options;
+			return true;
+		}));
+	}
+
+	public void SetEngineOptions(DtsEngineOptions options)
+	{
+		InvokeDelegate(new TaskMethod(delegate(WorkItem item)
+		{
+			State.Engine.Options = options;
+			return true;
+		}));
+	}
+
 	public Stream GetManifestResourceStream(string name)
 	{
 		return GetType().Assembly.GetManifestResourceStream(name);
