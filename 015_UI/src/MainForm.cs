@@ -339,7 +339,10 @@ internal class MainForm : Form
 	private void OnReport(object sender, EventArgs e)
 	{
 		GenerateReportForm form = new GenerateReportForm();
-		form.ShowDialog(this);
+		if (form.ShowDialog(this) == DialogResult.OK)
+		{
+			form.GenerateReport(this);
+		}
 		form.Dispose();
 	}
 
