@@ -1,8 +1,10 @@
 using System.Windows.Forms;
 using System.Xml;
+using ZalriLio.DtsCompare.Engine;
 
 /// <summary>
-/// The dialogs the main window opens through the hub: the project's options and the help.
+/// The dialogs the main window opens through the hub: the project's options, the help and the
+/// package passwords.
 /// </summary>
 internal partial class ComparisonApp
 {
@@ -39,5 +41,57 @@ internal partial class ComparisonApp
 		writer.WriteAttributeString("version", GetVersionText());
 		writer.WriteAttributeString("formatVersion", version.ToString());
 		writer.WriteEndElement();
+	}
+
+	/// <summary>
+	/// Before a pair loads, each encrypted version of it needs its password: one the project
+	/// remembers, else one the password dialog adds. Returns false (and loads nothing) when the
+	/// dialog is cancelled or its password is wrong.
+	/// </summary>
+	public static bool EnsurePasswords()
+	{
+		return (GetLeftPackage() == null || EnsurePassword(GetLeftPackage(), GetLeftPackage().LeftPackage, GetLeftVersion()))
+			&& (GetRightPackage() == null || EnsurePassword(GetRightPackage(), GetRightPackage().RightPackage, GetRightVersion()));
+	}
+
+	private static bool EnsurePassword(ComparisonItem item, IPackage package, IPackageVersion version)
+	{
+		if (package == null || version == null || UsePassword(item, package, version))
+		{
+			return true;
+		}
+		PackagePasswordForm form = new PackagePasswordForm();
+		form.ShowForPackage(item, package, version, GetCurrentProject().PasswordCollection);
+		bool entered = form.ShowDialog(mainForm) == DialogResult.OK;
+		form.Dispose();
+		if (entered && !UsePassword(item, package, version))
+		{
+			ShowError(string.Format(resources.GetString("Password.Wrong"), item.Name));
+			return false;
+		}
+		return entered;
+	}
+
+	/// <summary>
+	/// A version that is not encrypted needs nothing; an encrypted one takes the first password
+	/// the project keeps for it that opens it. False when none does.
+	/// </summary>
+	public static bool UsePassword(ComparisonItem item, IPackage package, IPackageVersion version)
+	{
+		if (!version.PackageInfo.IsVersionEncrypted || (version.Password != null && version.IsPasswordCorrect()))
+		{
+			return true;
+		}
+		string side = package == item.GetSourcePackage() ? Strings.SourceIdUpper() : Strings.TargetIdUpper();
+		foreach (PasswordEntry entry in GetCurrentProject().PasswordCollection.GetPasswordsFor(side, item.SourceName, version))
+		{
+			version.Password = entry.GetPassword();
+			if (version.IsPasswordCorrect())
+			{
+				return true;
+			}
+		}
+		version.Password = null;
+		return false;
 	}
 }

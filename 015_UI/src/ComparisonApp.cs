@@ -764,7 +764,7 @@ internal partial class ComparisonApp
 	{
 		// Packages are loaded if at least one side has a version. An index of -1 is what the reset
 		// and clear paths pass.
-		if (GetLeftVersion() != null || GetRightVersion() != null)
+		if ((GetLeftVersion() != null || GetRightVersion() != null) && EnsurePasswords())
 		{
 			activityLog.LoadPackages(GetLeftPackage(), GetLeftVersion(), GetRightPackage(), GetRightVersion(), GetCurrentProject().Filter, new CallbackHandler(HandleLeftSelection), index);
 		}

@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml;
 using ZalriLio.SQLTools.UI.MyComparisonProjects;
 using ZalriLio.DtsCompare.Engine;
+using ZalriLio.DtsCompare.Caching;
 
 /// <summary>
 /// Which package pairs the list shows, by state (flags).
@@ -177,23 +178,23 @@ internal class DecryptionFailedException : Exception
 }
 
 /// <summary>
-/// Turns the passwords a project file keeps into text and back. The text is Base64, an encoding
-/// and no protection: anyone who can read the file can read the passwords.
+/// Turns the passwords a project file keeps into text and back: encrypted with the engine's
+/// CryptoUtils (the cipher it also protects the loader's passwords with), written as hex.
 /// </summary>
 internal class PasswordEncryptor
 {
 	public static string Encrypt(string text)
 	{
-		return Convert.ToBase64String(Encoding.UTF8.GetBytes(text == null ? string.Empty : text));
+		return CryptoUtils.EncodeBytesToString(CryptoUtils.Encrypt(text == null ? string.Empty : text, Encoding.UTF8));
 	}
 
 	public static string Decrypt(string text)
 	{
 		try
 		{
-			return Encoding.UTF8.GetString(Convert.FromBase64String(text == null ? string.Empty : text));
+			return CryptoUtils.Decrypt(CryptoUtils.DecodeBytesFromString(text == null ? string.Empty : text), Encoding.UTF8);
 		}
-		catch (FormatException e)
+		catch (Exception e)
 		{
 			throw new DecryptionFailedException(e);
 		}
