@@ -1,3 +1,4 @@
+using System.Resources;
 using System.Windows.Forms;
 using System.Xml;
 using ZalriLio.DtsCompare.Engine;
@@ -21,6 +22,41 @@ internal partial class ComparisonApp
 		form.Options = GetCurrentProject().ProjectOptions;
 		form.ShowDialog(owner);
 		form.Dispose();
+	}
+
+	/// <summary>
+	/// Edits the engine's options (they belong to no project); OK gives them to the engine, which
+	/// keeps them when it shuts down.
+	/// </summary>
+	public static void ShowEngineOptions(IWin32Window owner)
+	{
+		ResourceManager text = CreateResourceManager("MainForm");
+		using (Form form = new Form())
+		using (EngineOptionsPage page = new EngineOptionsPage())
+		{
+			FlowLayoutPanel buttons = new FlowLayoutPanel();
+			buttons.FlowDirection = FlowDirection.RightToLeft;
+			buttons.Dock = DockStyle.Bottom;
+			buttons.Height = 36;
+			Button ok = new Button(), cancel = new Button();
+			ok.Text = text.GetString("Button.OK");
+			ok.DialogResult = DialogResult.OK;
+			cancel.Text = text.GetString("Button.Cancel");
+			cancel.DialogResult = DialogResult.Cancel;
+			buttons.Controls.AddRange(new Control[] { cancel, ok });
+			form.ClientSize = new System.Drawing.Size(page.Width, page.Height + buttons.Height);
+			page.Dock = DockStyle.Fill;
+			form.Controls.Add(page);
+			form.Controls.Add(buttons);
+			form.Text = page.Caption;
+			form.StartPosition = FormStartPosition.CenterParent;
+			form.AcceptButton = ok;
+			form.CancelButton = cancel;
+			if (form.ShowDialog(owner) == DialogResult.OK)
+			{
+				page.SaveOptions();
+			}
+		}
 	}
 
 	/// <summary>

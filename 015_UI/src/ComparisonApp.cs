@@ -764,8 +764,15 @@ internal partial class ComparisonApp
 	{
 		// Packages are loaded if at least one side has a version. An index of -1 is what the reset
 		// and clear paths pass.
-		if ((GetLeftVersion() != null || GetRightVersion() != null) && EnsurePasswords())
+		if (GetLeftVersion() != null || GetRightVersion() != null)
 		{
+			// A version whose password is not given loads nothing: the pair shows no result.
+			if (!EnsurePasswords())
+			{
+				selectedResult = null;
+				RaiseComparisonReset();
+				return;
+			}
 			activityLog.LoadPackages(GetLeftPackage(), GetLeftVersion(), GetRightPackage(), GetRightVersion(), GetCurrentProject().Filter, new CallbackHandler(HandleLeftSelection), index);
 		}
 	}

@@ -54,7 +54,8 @@ internal class MainForm : Form
 			Item("Menu.Tools.PageSetup", Keys.None, new EventHandler(OnPageSetup)),
 			new ToolStripSeparator(),
 			filtersItem,
-			Item("Menu.Tools.Options", Keys.None, new EventHandler(OnOptions)));
+			Item("Menu.Tools.Options", Keys.None, new EventHandler(OnOptions)),
+			Item("Menu.Tools.EngineOptions", Keys.None, new EventHandler(OnEngineOptions)));
 		ToolStripMenuItem help = Menu("Menu.Help",
 			Item("Menu.Help.Contents", Keys.F1, new EventHandler(OnHelp)),
 			Item("Menu.Help.Updates", Keys.None, new EventHandler(OnCheckForUpdates)),
@@ -133,6 +134,7 @@ internal class MainForm : Form
 	protected override void OnLoad(EventArgs e)
 	{
 		base.OnLoad(e);
+		ApplyWindowSettings();
 		if (!ComparisonApp.EnsureLicensed(this))
 		{
 			Close();
@@ -142,6 +144,41 @@ internal class MainForm : Form
 		{
 			ComparisonApp.OpenProject(ComparisonApp.GetCurrentProject());
 		}
+	}
+
+	/// <summary>
+	/// The window comes back where and as large as it was when it last closed; the first run keeps
+	/// the defaults.
+	/// </summary>
+	public void ApplyWindowSettings()
+	{
+		MainFormSettings settings = ComparisonApp.GetSettings();
+		try
+		{
+			Bounds = new Rectangle(settings.MainFormLocation, settings.MainFormSize);
+			WindowState = settings.MainFormWindowState;
+		}
+		catch (SettingsNotLoadedException)
+		{
+		}
+	}
+
+	/// <summary>
+	/// Keeps the window's place, size and state for the next run (Main saves them).
+	/// </summary>
+	public void KeepWindowSettings()
+	{
+		MainFormSettings settings = ComparisonApp.GetSettings();
+		Rectangle bounds = WindowState == FormWindowState.Normal ? Bounds : RestoreBounds;
+		settings.MainFormLocation = bounds.Location;
+		settings.MainFormSize = bounds.Size;
+		settings.MainFormWindowState = WindowState;
+	}
+
+	protected override void OnFormClosing(FormClosingEventArgs e)
+	{
+		KeepWindowSettings();
+		base.OnFormClosing(e);
 	}
 
 	/// <summary>
@@ -375,6 +412,11 @@ internal class MainForm : Form
 	private void OnOptions(object sender, EventArgs e)
 	{
 		ComparisonApp.ShowOptions(this);
+	}
+
+	private void OnEngineOptions(object sender, EventArgs e)
+	{
+		ComparisonApp.ShowEngineOptions(this);
 	}
 
 	private void OnHelp(object sender, EventArgs e)

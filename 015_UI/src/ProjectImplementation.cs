@@ -131,7 +131,16 @@ partial class ComparisonProject : ProjectBase, IProjectOptions
 			return ds1;
 		}
 	}
-	public string LeftLocation { get { return this.LeftSource.ToString(); } }
+	public string LeftLocation { get { return LocationOf(this.LeftSource); } }
+
+	/// <summary>
+	/// Where a source's packages are: a file-system source's paths (its display text only counts
+	/// them, so two different folders would read the same), else its display text.
+	/// </summary>
+	private static string LocationOf(DataSource source)
+	{
+		return source.IsFileSystem ? string.Join("; ", (string[])new System.Collections.ArrayList(source.Paths).ToArray(typeof(string))) : source.ToString();
+	}
 
 	/// <summary>
 	/// This is the Name2 displayed on the tabstrip as the project name
@@ -149,7 +158,7 @@ partial class ComparisonProject : ProjectBase, IProjectOptions
 			return ds2;
 		}
 	}
-	public string RightLocation { get { return this.RightSource.ToString(); } }
+	public string RightLocation { get { return LocationOf(this.RightSource); } }
 	public string FilterXml { get { return projectFilterXml; } }
 
 	protected override IProject Create()

@@ -69,8 +69,8 @@ internal partial class ComparisonXmlReportWriter : ReportWriterBase
 		// progress is 12.
 		int totalTasks = comparisons.Count * 3 + workProductsLeftToReport;
 		int taskCount = totalComparisons * 3 + totalWorkProducts;
-		// A zero task count makes this division throw.
-		return ((taskCount - totalTasks) * 100) / taskCount;
+		// An empty scope has nothing to do: it is done.
+		return taskCount == 0 ? 100 : ((taskCount - totalTasks) * 100) / taskCount;
 	}
 
 	public override bool ContinueReporting() 

@@ -294,6 +294,7 @@ internal class TrialForm : Form
         if (HasTrialExpired())
         {
             m_TrialDaysLeft.Text = m_ResourceManager.GetString("Trial.Expired");
+            UpdateCaptionForContinueButton();
             return;
         }
 

@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+
+namespace System.Runtime.CompilerServices
+{
+	// The compiler's mark of a module initializer, which net48 lacks.
+	[AttributeUsage(AttributeTargets.Method)]
+	sealed class ModuleInitializerAttribute : Attribute
+	{
+	}
+}
+
+// Before any test runs, the test process gets fresh, empty application data folders (Mono reads them
+// from XDG_CONFIG_HOME and XDG_DATA_HOME), as a new user on a new machine has. The licence stand-in
+// records its first use there, the program its window settings and the engine its options, so the
+// tests never depend on this machine's users and leave nothing behind; the trial check itself stays.
+static class NewUser
+{
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void Start()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "dtscompare-user-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(folder, "config"));
+		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(folder, "data"));
+		EventHandler remove = delegate { if (Directory.Exists(folder)) Directory.Delete(folder, true); };
+		AppDomain.CurrentDomain.DomainUnload += remove;
+		AppDomain.CurrentDomain.ProcessExit += remove;
+	}
+}

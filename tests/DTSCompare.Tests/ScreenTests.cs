@@ -1,0 +1,329 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using ZalriLio.DtsCompare.Engine;
+using ZalriLio.Licensing.Client;
+using Xunit;
+
+/// <summary>
+/// The screens the main window opens besides comparing: passwords, filters, options, reports,
+/// printing, the trial, window settings and the searching pane.
+/// </summary>
+public class ScreenTests : IDisposable
+{
+	private readonly string folder = App.WritePackages();
+
+	public void Dispose()
+	{
+		Directory.Delete(folder, true);
+	}
+
+	private static object Field(object owner, string name)
+	{
+		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
+	/// <summary>
+	/// A package "Secret" on both sides whose versions open only with the password "pw".
+	/// </summary>
+	private void WriteEncryptedPackages()
+	{
+		foreach (string side in new string[] { "left", "right" })
+		{
+			File.WriteAllText(Path.Combine(folder, side + "/secret.dts"), "<DtsPackageFile><Package Name=\"Secret\" ID=\"{41111111-1111-1111-1111-111111111111}\" CreationDate=\"2020-01-01T00:00:00\"><Version ID=\"{" + Guid.NewGuid() + "}\" SaveDate=\"2020-01-02T00:00:00\" Password=\"pw\"><Step Name=\"S1\"><Property Name=\"Description\" Value=\"" + side + "\" /></Step></Version></Package></DtsPackageFile>");
+		}
+	}
+
+	private static PasswordEntry Password(string text)
+	{
+		PasswordEntry entry = new PasswordEntry();
+		entry.SetPassword(text);
+		entry.SetRowAll(true);
+		entry.SetServerAll(true);
+		entry.SetPackageAll(true);
+		entry.SetIdentity(Guid.Empty);
+		return entry;
+	}
+
+	[Fact]
+	public void AnEncryptedVersionTakesOnlyItsRightPasswordAndTheProjectKeepsItEncrypted()
+	{
+		WriteEncryptedPackages();
+		string file = App.SaveProject(folder);
+		App.OpenAndCompare(file);
+		ComparisonItem secret = App.Pair("Secret");
+		IPackageVersion version = App.Do(delegate { return secret.GetLeftVersion(ComparisonMode.None); });
+
+		Assert.False(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.LeftPackage, version); }));
+		App.Do(delegate { ComparisonApp.GetCurrentProject().PasswordCollection.Add(Password("wrong")); });
+		Assert.False(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.LeftPackage, version); }));
+		Assert.Null(version.Password);
+		App.Do(delegate { ComparisonApp.GetCurrentProject().PasswordCollection.Add(Password("pw")); });
+		Assert.True(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.LeftPackage, version); }));
+		Assert.Equal("pw", version.Password);
+
+		// Saved with "save passwords", the passwords come back with the project, not as plain text.
+		App.Do(delegate
+		{
+			ComparisonApp.GetCurrentProject().Options.SavePasswords = true;
+			ComparisonApp.GetCurrentProject().SaveToDisk(file);
+		});
+		string text = File.ReadAllText(file);
+		Assert.DoesNotContain(">pw<", text);
+		Assert.DoesNotContain(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("pw")), text);
+		App.Do(delegate { App.Form.OpenProjectFile(file); });
+		Assert.True(App.Do(delegate { return ComparisonApp.GetCurrentProject().Options.SavePasswords; }));
+		Assert.Equal(2, App.Do(delegate { return ComparisonApp.GetCurrentProject().PasswordCollection.Count; }));
+	}
+
+	[Fact]
+	public void TheFilterEditorsApplyRecomparesAndIsKeptWithTheProjectRevertRestores()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		FilterListControl filters = App.Form.GetFilterList();
+		TreeList tree = (TreeList)Field(filters, "treeList");
+		PropertyInfo action = App.Do(delegate { return FindMember(tree, "Steps").Tag.GetType().GetProperty("ActionText"); });
+		string shown = App.Do(delegate { return (string)action.GetValue(FindMember(tree, "Steps").Tag, null); });
+
+		// Unticking the row hides Steps; Revert puts it back.
+		App.Do(delegate
+		{
+			Untick(filters, tree, "Steps");
+			Click(filters, "btnRevert_Click");
+		});
+		Assert.Equal(shown, App.Do(delegate { return (string)action.GetValue(FindMember(tree, "Steps").Tag, null); }));
+
+		// Apply gives the engine the edit and compares again.
+		bool completed = false;
+		EventHandler done = delegate { completed = true; };
+		App.Do(delegate
+		{
+			ComparisonApp.AddComparisonCompleted(done);
+			Untick(filters, tree, "Steps");
+			Click(filters, "btnApply_Click");
+		});
+		App.WaitFor(delegate { return completed; });
+		App.Do(delegate { ComparisonApp.RemoveComparisonCompleted(done); });
+		XmlDocument kept = new XmlDocument();
+		kept.LoadXml(App.Do(delegate { return ComparisonApp.GetCurrentProject().FilterXml; }));
+		Assert.NotNull(kept.SelectSingleNode("//Property[Name='Steps' and FilterAction='AlwaysHide']"));
+	}
+
+	/// <summary>
+	/// What ticking a row's show box off does.
+	/// </summary>
+	private static void Untick(FilterListControl filters, TreeList tree, string name)
+	{
+		tree.FocusedNode = FindMember(tree, name);
+		typeof(FilterListControl).GetMethod("repCheckShow_EditValueChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(filters, new object[] { null, EventArgs.Empty });
+	}
+
+	/// <summary>
+	/// What a button of the filter pane does (the pane is hidden in the tests, so it takes no clicks).
+	/// </summary>
+	private static void Click(FilterListControl filters, string handler)
+	{
+		typeof(FilterListControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(filters, new object[] { null, EventArgs.Empty });
+	}
+
+	private static TreeListNode FindMember(TreeList tree, string name)
+	{
+		foreach (TreeListNode type in tree.Nodes)
+		{
+			foreach (TreeListNode member in type.Nodes)
+			{
+				if ((string)member.GetValue(0) == name)
+				{
+					return member;
+				}
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void TheEngineOptionsPageGivesTheEngineItsOptions()
+	{
+		bool compressed = App.Do(delegate
+		{
+			using (EngineOptionsPage page = new EngineOptionsPage())
+			{
+				CheckBox box = (CheckBox)Field(page, "m_chkUseCompressedCache");
+				box.Checked = !box.Checked;
+				page.SaveOptions();
+				return box.Checked;
+			}
+		});
+		Assert.Equal(compressed, ComparisonApp.GetActivityLog().GetEngineOptions().UseCompressedCache);
+		bool shown = App.Do(delegate
+		{
+			using (EngineOptionsPage page = new EngineOptionsPage())
+			{
+				return ((CheckBox)Field(page, "m_chkUseCompressedCache")).Checked;
+			}
+		});
+		Assert.Equal(compressed, shown);
+	}
+
+	[Fact]
+	public void TheXmlReportsWriteEveryComparisonAndBothSidesPackages()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		string comparisons = Path.Combine(folder, "comparisons.xml");
+		string packages = Path.Combine(folder, "packages.xml");
+		// The reports run on a worker thread, as the progress dialog runs them.
+		Write(ReportWriterBase.ReportScope.AllComparisons, comparisons);
+		Write(ReportWriterBase.ReportScope.AllPackages, packages);
+
+		XmlDocument report = new XmlDocument();
+		report.Load(comparisons);
+		Assert.Equal(3, report.SelectNodes("/report/comparisons/comparison").Count);
+		report.Load(packages);
+		Assert.Equal(new string[] { Path.Combine(folder, "left"), Path.Combine(folder, "right") }, Locations(report, "Load"));
+	}
+
+	private static void Write(ReportWriterBase.ReportScope scope, string file)
+	{
+		ReportWriterBase writer = ReportWriterBase.CreateReport(ReportWriterBase.ReportFormat.OutputXml, scope, file);
+		while (writer.ContinueReporting())
+		{
+		}
+		writer.CloseReport();
+	}
+
+	private static string[] Locations(XmlDocument report, string package)
+	{
+		XmlNodeList nodes = report.SelectNodes("/report/packages/package[*/@Name='" + package + "']/@location");
+		string[] locations = new string[nodes.Count];
+		for (int i = 0; i < nodes.Count; i++)
+		{
+			locations[i] = nodes[i].Value;
+		}
+		return locations;
+	}
+
+	[Fact]
+	public void TheComparisonAndThePackageListPrintOnPages()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		ComparisonItem load = App.Pair("Load");
+		App.Do(delegate
+		{
+			ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
+			ComparisonApp.SetLeftPackage(load);
+			ComparisonApp.SetRightPackage(load);
+			ComparisonApp.ResetLeftSelection();
+			ComparisonApp.EndSelectionChange(state);
+		});
+		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
+
+		Assert.True(App.Do(delegate { return Print(new ComparisonPrinter(load, load, ComparisonApp.GetLeftVersion(), ComparisonApp.GetRightVersion(), ComparisonApp.GetSelectedResult())); }) > 0);
+		Assert.True(App.Do(delegate { return Print(new PackageListPrinter(ComparisonApp.GetCurrentResult())); }) > 0);
+	}
+
+	/// <summary>
+	/// Draws the printer's pages on a bitmap, as a print preview does; returns how many it drew.
+	/// </summary>
+	private static int Print(DocumentPrinter printer)
+	{
+		MethodInfo printPage = typeof(DocumentPrinter).GetMethod("PrintPage", BindingFlags.NonPublic | BindingFlags.Instance);
+		using (Bitmap page = new Bitmap(850, 1100))
+		using (Graphics graphics = Graphics.FromImage(page))
+		{
+			int pages = 0;
+			PrintPageEventArgs args;
+			do
+			{
+				args = new PrintPageEventArgs(graphics, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), new PageSettings());
+				printPage.Invoke(printer, new object[] { args });
+				pages++;
+			}
+			while (args.HasMorePages && pages < 100);
+			return pages;
+		}
+	}
+
+	[Fact]
+	public void TheTrialFormShowsTheDaysLeftAndOnceExpiredOffersOnlyExit()
+	{
+		Licence licence = Licence.GetLicence(3, "DTS Compare", 2, 0);
+		string[] fresh = App.Do(delegate { return TrialTexts(licence); });
+		Assert.Equal(new string[] { "14 days left in the trial", "Continue" }, fresh);
+
+		string firstUse = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ZalriLio", "Licensing", "3-2.0.trial");
+		File.WriteAllText(firstUse, DateTime.Today.AddDays(-30).ToString("yyyy-MM-dd"));
+		string[] expired = App.Do(delegate { return TrialTexts(licence); });
+		Assert.Equal("Exit", expired[1]);
+		File.Delete(firstUse);
+	}
+
+	private static string[] TrialTexts(Licence licence)
+	{
+		using (TrialForm form = new TrialForm())
+		{
+			form.ActiveLicence = licence;
+			return new string[] { ((Control)Field(form, "m_TrialDaysLeft")).Text.Replace("\r", "").Replace("\n", " "), ((Control)Field(form, "m_ContinueButton")).Text };
+		}
+	}
+
+	[Fact]
+	public void TheWindowComesBackWhereItWasLeft()
+	{
+		App.Do(delegate
+		{
+			App.Form.Bounds = new Rectangle(30, 40, 900, 600);
+			App.Form.KeepWindowSettings();
+			ComparisonApp.GetSettings().SaveSettings();
+		});
+		MainFormSettings next = new MainFormSettings();
+		next.LoadSettings();
+		Assert.Equal(new Rectangle(30, 40, 900, 600), new Rectangle(next.MainFormLocation, next.MainFormSize));
+	}
+
+	[Fact]
+	public void TheSearchingPaneShowsOnlyWhileAPairLoads()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		ComparisonItem load = App.Pair("Load");
+		PackageView view = App.Form.GetPackageView();
+		Control pane = (Control)Field(view, "searchingPane");
+		// The main window is not shown in the tests, so its view is shown in a window of its own.
+		Form window = App.Do(delegate
+		{
+			Form shown = new Form();
+			shown.Controls.Add(view);
+			shown.Show();
+			return shown;
+		});
+		try
+		{
+			bool searching = App.Do(delegate
+			{
+				ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
+				ComparisonApp.SetLeftPackage(load);
+				ComparisonApp.SetRightPackage(load);
+				ComparisonApp.ResetLeftSelection();
+				ComparisonApp.EndSelectionChange(state);
+				return pane.Visible;
+			});
+			Assert.True(searching);
+			App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
+			Assert.False(App.Do(delegate { return pane.Visible; }));
+		}
+		finally
+		{
+			App.Do(delegate
+			{
+				App.Form.Controls.Add(view);
+				App.Form.Controls.SetChildIndex(view, 0);
+				window.Dispose();
+			});
+		}
+	}
+}
