@@ -223,12 +223,13 @@ public class ScreenTests : IDisposable
 		});
 		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
 
-		Assert.True(App.Do(delegate { return Print(new ComparisonPrinter(load, load, ComparisonApp.GetLeftVersion(), ComparisonApp.GetRightVersion(), ComparisonApp.GetSelectedResult())); }) > 0);
-		Assert.True(App.Do(delegate { return Print(new PackageListPrinter(ComparisonApp.GetCurrentResult())); }) > 0);
+		// The comparison prints a line per object and property compared, the list a line per pair.
+		Assert.True(App.Do(delegate { return Print(new ComparisonPrinter(load, load, ComparisonApp.GetLeftVersion(), ComparisonApp.GetRightVersion(), ComparisonApp.GetSelectedResult())); }) > 5);
+		Assert.Equal(3, App.Do(delegate { return Print(new PackageListPrinter(ComparisonApp.GetCurrentResult())); }));
 	}
 
 	/// <summary>
-	/// Draws the printer's pages on a bitmap, as a print preview does; returns how many it drew.
+	/// Draws the printer's pages on a bitmap, as a print preview does; returns how many lines it drew.
 	/// </summary>
 	private static int Print(DocumentPrinter printer)
 	{
@@ -245,7 +246,7 @@ public class ScreenTests : IDisposable
 				pages++;
 			}
 			while (args.HasMorePages && pages < 100);
-			return pages;
+			return (int)typeof(PagedPrinter).GetField("linesPrinted", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(printer);
 		}
 	}
 
