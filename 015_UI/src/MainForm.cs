@@ -156,6 +156,7 @@ internal class MainForm : Form
 		try
 		{
 			Bounds = new Rectangle(settings.MainFormLocation, settings.MainFormSize);
+			StartPosition = FormStartPosition.Manual;
 			WindowState = settings.MainFormWindowState;
 		}
 		catch (SettingsNotLoadedException)
