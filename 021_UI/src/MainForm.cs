@@ -735,7 +735,7 @@ internal class MainForm : System.Windows.Forms.Form
 
             // A project never saved has no file name. The dialog then suggests the project name
             // without its extension, so "Orders.sqb" is offered as "Orders".
-            if (oldPath == string.Empty)
+            if (string.IsNullOrEmpty(oldPath))
             {
                 dlgSave.FileName = System.IO.Path.GetFileNameWithoutExtension(
                     CurrentProject.Project.Name);
@@ -761,7 +761,7 @@ internal class MainForm : System.Windows.Forms.Form
     {            
         string filename = CurrentProject.Project.FileName;
 
-        if (filename == string.Empty)
+        if (string.IsNullOrEmpty(filename))
         {
             using (SaveFileDialog dlgSave = new SaveFileDialog())
             {
@@ -777,7 +777,7 @@ internal class MainForm : System.Windows.Forms.Form
 
             // filename is still empty only when the user dismissed the dialog. Setting Cancel lets
             // New, Open, recent files and Close abort instead of discarding changes.
-            if (filename == string.Empty)
+            if (string.IsNullOrEmpty(filename))
             {
                 args.Cancel = true;
                 return;

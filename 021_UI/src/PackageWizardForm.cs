@@ -113,10 +113,10 @@ internal partial class PackageWizardForm : WizardDialogForm
         settings = new WizardSettings();
 
         CheckLicence();      
-        // Enables Next on the connection and C# project pages unconditionally after the licence
-        // check has had its chance to change page settings.
-        connectionPage.NextButtonEnabled = WizardButtonEnabledDefault.True;
-        csharpProjectPage.NextButtonEnabled = WizardButtonEnabledDefault.True;
+        // The executable's and the C# project's pages are the last of their paths: Next is off
+        // there, so that Finish (which a new project gets only where Next is off) builds the package.
+        connectionPage.NextButtonEnabled = WizardButtonEnabledDefault.False;
+        csharpProjectPage.NextButtonEnabled = WizardButtonEnabledDefault.False;
         LayoutBottomButtons();
 
         // Controls are populated only after the licence check and button layout, once the page set

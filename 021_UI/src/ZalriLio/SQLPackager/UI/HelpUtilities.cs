@@ -210,9 +210,10 @@ namespace ZalriLio.SQLPackager.UI
 		{
 			get
 			{
-				// Gives StartupPath\SQL Packager Code Templates\C#\ with a trailing separator, so
-				// callers can add file names straight on.
-				return Path.Combine(Application.StartupPath, Path.Combine("SQL Packager Code Templates\\", "C#\\"));
+				// Gives <program folder>\SQL Packager Code Templates\C#\ with a trailing separator, so
+				// callers can add file names straight on. The templates ship beside this assembly, as
+				// beside the command line's; the process may have been started by another program.
+				return Path.Combine(Path.GetDirectoryName(typeof(HelpUtilities).Assembly.Location), Path.Combine("SQL Packager Code Templates\\", "C#\\"));
 			}
 		}
 
