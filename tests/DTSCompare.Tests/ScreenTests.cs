@@ -7,7 +7,10 @@ using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
+using ZalriLio.DtsCompare.Comparison;
 using ZalriLio.DtsCompare.Engine;
+using ZalriLio.DtsCompare.Engine.Sql2000;
+using ZalriLio.SQLTools.UI.MyComparisonProjects;
 using ZalriLio.Licensing.Client;
 using Xunit;
 
@@ -325,6 +328,53 @@ public class ScreenTests : IDisposable
 				App.Form.Controls.SetChildIndex(view, 0);
 				window.Dispose();
 			});
+		}
+	}
+	[Fact]
+	public void ASnapshotIsMadeWithProgressAndComparedAsASource()
+	{
+		// No SQL Server answers here, so the left side is the DTS stand-in's server "srv", opened
+		// through the engine as the host opens a server source.
+		string servers = Path.Combine(folder, "servers");
+		Directory.CreateDirectory(servers);
+		File.Copy(Path.Combine(folder, "left/load.dts"), Path.Combine(servers, "srv.dts"));
+		Environment.SetEnvironmentVariable("DTS2000_STANDIN_SERVERS", servers);
+		try
+		{
+			App.OpenAndCompare(App.SaveProject(folder));
+			SnapshotStatistics host = ComparisonApp.GetActivityLog();
+			DtsEngine engine = ((EngineHost.EngineState)typeof(EngineHost).GetField("State", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host)).Engine;
+			Sql2000Server server = (Sql2000Server)engine.CreateSqlServer2000Source();
+			server.ConnectionProperties = new ConnectionProperties("srv", "msdb", "sa", "pw");
+			server.LoadPackageInformation();
+			typeof(SnapshotStatistics).GetField("leftPackages", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(host, server);
+
+			string snapshot = Path.Combine(folder, "srv.snp");
+			SnapshotOperation operation = (SnapshotOperation)typeof(ComparisonApp).GetField("snapshotOperation", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			App.Do(delegate { ComparisonApp.ShowDialogFor(ComparisonApp.GetCurrentProject().LeftSource, snapshot); });
+			App.WaitFor(delegate { return Field(operation, "m_allFinished") != null; });
+			Assert.False(App.Do(delegate { return App.Form.Enabled; }));
+			App.Do(delegate { ((Form)Field(operation, "m_pd")).Close(); });
+			Assert.True(App.Do(delegate { return App.Form.Enabled; }));
+
+			// The snapshot then stands as the left source of a project.
+			string file = Path.Combine(folder, "snapshot.dtscproj");
+			App.Do(delegate
+			{
+				ComparisonProject project = new ComparisonProject();
+				project.LeftSource = new DataSource(DataSourceType.Snapshot);
+				project.LeftSource.Location = snapshot;
+				project.RightSource = new DataSource(DataSourceType.FileSystem);
+				project.RightSource.Paths.Add(Path.Combine(folder, "right"));
+				project.SaveToDisk(file);
+			});
+			App.OpenAndCompare(file);
+			Assert.Equal(PackageState.Different, App.Pair("Load").GetState());
+			Assert.Equal(PackageState.OnlyIn2, App.Pair("Same").GetState());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("DTS2000_STANDIN_SERVERS", null);
 		}
 	}
 }
