@@ -136,7 +136,15 @@ namespace ZalriLio.SQLPackager.UI
 		{
 			// Passes the topic's enum value as the help context id, so HelpTopic values must match
 			// the ids mapped in the .chm file.
-			HelpUtilities.HtmlHelp(HelpUtilities.GetDesktopWindow(), HelpUtilities.HelpFilePath, 15, (int)topic);	// HH_HELP_CONTEXT = 15
+			try
+			{
+				HelpUtilities.HtmlHelp(HelpUtilities.GetDesktopWindow(), HelpUtilities.HelpFilePath, 15, (int)topic);	// HH_HELP_CONTEXT = 15
+			}
+			catch (DllNotFoundException ex)
+			{
+				// The help viewer is part of Windows; elsewhere F1 says so instead of ending the program.
+				HelpUtilities.ShowError(new PackagerExceptionInformation(ex.Message, ex));
+			}
 		}
 
 		private static string HelpFilePath
