@@ -277,7 +277,7 @@ internal partial class ComparisonApp
 		settings.LoadSettings();
 		
 		//load project to open from command line args
-		LoadCommandLineProject();
+		LoadCommandLineProject(Environment.GetCommandLineArgs());
 
 		//get licence
 		licence = Licence.GetLicence(3, licenceProductName, 2, 0);
@@ -304,10 +304,8 @@ internal partial class ComparisonApp
 		themeResources.Dispose();
 	}
 
-	private static void LoadCommandLineProject()
+	private static void LoadCommandLineProject(string[] sArgs)
 	{
-		string[] sArgs = Environment.GetCommandLineArgs();
-
 		// Args[0] is the executable path, so the file to open, if any, is args[1]. Further
 		// arguments are ignored.
 		if(sArgs.Length < 2)

@@ -377,4 +377,20 @@ public class ScreenTests : IDisposable
 			Environment.SetEnvironmentVariable("DTS2000_STANDIN_SERVERS", null);
 		}
 	}
+	[Fact]
+	public void AProjectFileGivenOnTheCommandLineOpensInTheMainWindow()
+	{
+		string file = Path.ChangeExtension(App.SaveProject(folder), ".DTSCPROJ");
+		File.Move(Path.ChangeExtension(file, ".dtscproj"), file);
+		MethodInfo load = typeof(ComparisonApp).GetMethod("LoadCommandLineProject", BindingFlags.NonPublic | BindingFlags.Static);
+		App.Do(delegate
+		{
+			ComparisonApp.OpenProject(null);
+			// The extension is matched whatever its case; the main window opens what Main loaded.
+			load.Invoke(null, new object[] { new string[] { "DTSCompare.exe", file } });
+			ComparisonApp.OpenProject(ComparisonApp.GetCurrentProject());
+		});
+		Assert.Equal(Path.Combine(folder, "left"), App.Do(delegate { return (string)ComparisonApp.GetCurrentProject().LeftSource.Paths[0]; }));
+		Assert.Contains("test", App.Do(delegate { return App.Form.Text; }));
+	}
 }
