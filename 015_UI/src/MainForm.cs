@@ -74,7 +74,7 @@ internal class MainForm : Form
 			Button("Menu.Comparison.Reset", theme.StopComparingImage, new EventHandler(OnReset)),
 			new ToolStripSeparator(),
 			Button("Menu.Tools.Filters", theme.FilterImage, new EventHandler(OnFilters)) });
-		projectItems = new ToolStripItem[] { file.DropDownItems[2], file.DropDownItems[3], compare, toolBar.Items[2], toolBar.Items[4], toolBar.Items[5], toolBar.Items[6] };
+		projectItems = new ToolStripItem[] { file.DropDownItems[2], file.DropDownItems[3], compare, tools.DropDownItems[1], tools.DropDownItems[2], toolBar.Items[2], toolBar.Items[4], toolBar.Items[5], toolBar.Items[6] };
 
 		statusBar.Items.Add(statusLabel);
 
