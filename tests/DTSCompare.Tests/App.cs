@@ -48,6 +48,7 @@ internal static class App
 			Set("themeResources", new ThemeResources());
 			Set("uiThread", Thread.CurrentThread);
 			host.Initialize();
+			NewUser.RemoveAtExit();
 			MainForm main = new MainForm();
 			IntPtr handle = main.Handle;
 			host.SetTargetControl(main);

@@ -16,13 +16,24 @@ namespace System.Runtime.CompilerServices
 // tests never depend on this machine's users and leave nothing behind; the trial check itself stays.
 static class NewUser
 {
+	private static string folder;
+
 	[System.Runtime.CompilerServices.ModuleInitializer]
 	internal static void Start()
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "dtscompare-user-" + Guid.NewGuid().ToString("N"));
+		folder = Path.Combine(Path.GetTempPath(), "dtscompare-user-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
 		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(folder, "config"));
 		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(folder, "data"));
+		RemoveAtExit();
+	}
+
+	/// <summary>
+	/// Removes the folder when the process ends, after whatever registered before this call (the
+	/// engine keeps its options there when it is disposed at exit).
+	/// </summary>
+	internal static void RemoveAtExit()
+	{
 		EventHandler remove = delegate { if (Directory.Exists(folder)) Directory.Delete(folder, true); };
 		AppDomain.CurrentDomain.DomainUnload += remove;
 		AppDomain.CurrentDomain.ProcessExit += remove;
