@@ -4,8 +4,8 @@ using System.Xml;
 using ZalriLio.DtsCompare.Engine;
 
 /// <summary>
-/// The dialogs the main window opens through the hub: the project's options, the help and the
-/// package passwords.
+/// The dialogs the main window opens through the hub: the project's and the engine's options, the
+/// help and the package passwords.
 /// </summary>
 internal partial class ComparisonApp
 {
@@ -109,12 +109,12 @@ internal partial class ComparisonApp
 	}
 
 	/// <summary>
-	/// A version that is not encrypted needs nothing; an encrypted one takes the first password
-	/// the project keeps for it that opens it. False when none does.
+	/// A version neither encrypted nor known to need a password needs nothing; else it takes the
+	/// first password the project keeps for it that opens it. False when none does.
 	/// </summary>
 	public static bool UsePassword(ComparisonItem item, IPackage package, IPackageVersion version)
 	{
-		if (!version.PackageInfo.IsVersionEncrypted || (version.Password != null && version.IsPasswordCorrect()))
+		if (!(version.PackageInfo.IsVersionEncrypted || version.NeedsPassword) || (version.Password != null && version.IsPasswordCorrect()))
 		{
 			return true;
 		}
