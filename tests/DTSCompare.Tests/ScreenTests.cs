@@ -103,23 +103,30 @@ public class ScreenTests : IDisposable
 		Assert.Equal(shown, App.Do(delegate { return (string)action.GetValue(FindMember(tree, "Steps").Tag, null); }));
 
 		// Apply gives the engine the edit and compares again.
+		UntickAndApply(filters, tree, "Steps");
+		XmlDocument kept = new XmlDocument();
+		kept.LoadXml(App.Do(delegate { return ComparisonApp.GetCurrentProject().FilterXml; }));
+		Assert.NotNull(kept.SelectSingleNode("//Property[Name='Steps' and FilterAction='AlwaysHide']"));
+		// The engine's filters are shared by the tests: Steps is shown again.
+		UntickAndApply(filters, tree, "Steps");
+	}
+
+	private static void UntickAndApply(FilterListControl filters, TreeList tree, string name)
+	{
 		bool completed = false;
 		EventHandler done = delegate { completed = true; };
 		App.Do(delegate
 		{
 			ComparisonApp.AddComparisonCompleted(done);
-			Untick(filters, tree, "Steps");
+			Untick(filters, tree, name);
 			Click(filters, "btnApply_Click");
 		});
 		App.WaitFor(delegate { return completed; });
 		App.Do(delegate { ComparisonApp.RemoveComparisonCompleted(done); });
-		XmlDocument kept = new XmlDocument();
-		kept.LoadXml(App.Do(delegate { return ComparisonApp.GetCurrentProject().FilterXml; }));
-		Assert.NotNull(kept.SelectSingleNode("//Property[Name='Steps' and FilterAction='AlwaysHide']"));
 	}
 
 	/// <summary>
-	/// What ticking a row's show box off does.
+	/// What clicking a row's show box does (it toggles between show and hide).
 	/// </summary>
 	private static void Untick(FilterListControl filters, TreeList tree, string name)
 	{
