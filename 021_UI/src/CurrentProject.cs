@@ -187,12 +187,13 @@ internal class CurrentProject
             _wizard=new CurrentProject();
             _wizard._wizardForm= new MainForm();
 
-            // With no file name, a new empty Project is used.
+            // With no file name, or one that could not be opened (OpenProjectFile has said why), a
+            // new empty Project is used.
             if(iFileName!=null)
             {
                 _wizard._wizardForm.OpenProjectFile(iFileName);
             }
-            else
+            if(_wizard._myPackage==null)
                 _wizard._myPackage=new Project();
         
             splash.Hide();

@@ -211,6 +211,37 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AProjectFileThatIsMissingAtStartIsReportedAndANewProjectOpens()
+	{
+		List<string> message = CloseMessageBoxes();
+		List<string> seen = new List<string>();
+		Timer timer = new Timer();
+		timer.Interval = 200;
+		timer.Tick += delegate
+		{
+			foreach (Form open in Application.OpenForms)
+			{
+				if (open is PackageWizardForm && open.Visible)
+				{
+					seen.Add(Field<TextBox>(open, "dotNetExeNameTextBox").Text);
+					open.Close();
+					return;
+				}
+			}
+			if (CurrentProject.Form != null && CurrentProject.Form.Visible)
+			{
+				timer.Stop();
+				CurrentProject.Form.Close();
+			}
+		};
+		timer.Start();
+		string file = Path.Combine(Path.GetTempPath(), "zl-pk-missing-" + Guid.NewGuid().ToString("N") + ".sqp");
+		CurrentProject.StartApplication(file);
+		Assert.Contains("The project " + file + " was not found.", message);
+		Assert.Equal(new string[] { "Package" }, seen.ToArray());
+	}
+
+	[Fact]
 	public void TheTrialPageShowsTheDaysLeftAndActivationIsRefused()
 	{
 		Start();
