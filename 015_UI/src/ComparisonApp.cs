@@ -264,8 +264,8 @@ internal partial class ComparisonApp
 		{
 			MessageBox.Show(s, x.Message, GetApplicationName(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			s.Dispose();
-			// themeResources is a static field initializer, so it already exists here and must be
-			// released on this early exit too.
+			// themeResources is created before the engine starts, so it already exists here and must
+			// be released on this early exit too.
 			themeResources.Dispose();
 			return;
 		}
