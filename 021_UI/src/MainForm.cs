@@ -72,10 +72,6 @@ internal class MainForm : System.Windows.Forms.Form
 
         UpdatePackagesMenu();
 
-        // This runs after InitializeComponent has set Maximized, so a stored state replaces that
-        // default.
-        RestoreWindowState(CurrentProject.AppLayout);
-
         this.startPageForm.LoadPage();
 
     }
@@ -1050,6 +1046,11 @@ internal class MainForm : System.Windows.Forms.Form
 
     private void MainForm_Load(object sender, EventArgs e)
     {
+        // This runs after InitializeComponent has set Maximized, so a stored state replaces that
+        // default. It runs at Load, after the form has scaled itself to its font: a stored size set
+        // before that would be scaled again on every start where the font's width differs.
+        RestoreWindowState(CurrentProject.AppLayout);
+
         // Load reuses the post-editor hook so first display and each return from the wizard share
         // one path.
         AfterEditorClosed();

@@ -175,6 +175,43 @@ public class ProgramTests : IClassFixture<Databases>
 		Directory.Delete(folder, true);
 	}
 
+	// Starts the program and closes the wizard, then the main window; gives the window's size.
+	static System.Drawing.Size StartAndClose()
+	{
+		System.Drawing.Size size = System.Drawing.Size.Empty;
+		Timer timer = new Timer();
+		timer.Interval = 200;
+		timer.Tick += delegate
+		{
+			foreach (Form open in Application.OpenForms)
+			{
+				if (open is PackageWizardForm && open.Visible)
+				{
+					open.Close();
+					return;
+				}
+			}
+			if (CurrentProject.Form != null && CurrentProject.Form.Visible)
+			{
+				timer.Stop();
+				size = CurrentProject.Form.Size;
+				CurrentProject.Form.Close();
+			}
+		};
+		timer.Start();
+		CurrentProject.StartApplication(null);
+		return size;
+	}
+
+	[Fact]
+	public void TheMainWindowKeepsItsSizeFromOneStartToTheNext()
+	{
+		Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\ZalriLio\\SQL Packager 4\\MainFormLayout", false);
+		System.Drawing.Size first = StartAndClose();
+		Assert.Equal(first, StartAndClose());
+		Assert.Equal(first, CurrentProject.AppLayout.GetSize());
+	}
+
 	[Fact]
 	public void AProjectFileGivenAtStartOpensInTheWizardAndTheTitle()
 	{
