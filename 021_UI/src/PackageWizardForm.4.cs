@@ -105,17 +105,15 @@ internal partial class PackageWizardForm : WizardDialogForm
 		originalDatabaseObjects = (DatabaseObjects) packageProject.DatabaseObjects.Clone();
 	}
 
-	// Compares the rows of the tables whose data is included with the database the package
-	// upgrades; null when no table is chosen or there is no such database, as the data engine
-	// compares tables both databases have.
+	// Compares the rows of the tables whose data is included (those the data page lists) with the
+	// database the package upgrades, or with none for a new database, so that the rows of a table
+	// that database lacks are all inserted; null when no table is chosen.
 	private ComparisonSession CompareDataWithProgress()
 	{
-		if (!packageProject.UpgradeExistingDatabase)
-			return null;
-		ComparisonSession session = new ComparisonSession(ToDataConnection(packageProject.ConnectionProperties1), ToDataConnection(packageProject.ConnectionProperties2));
+		ComparisonSession session = new ComparisonSession(ToDataConnection(packageProject.ConnectionProperties1), packageProject.UpgradeExistingDatabase ? ToDataConnection(packageProject.ConnectionProperties2) : null);
 		foreach (DatabaseObject dobj in packageProject.DatabaseObjects)
 		{
-			if (dobj.ObjectType == ObjectType.Table && dobj.IncludeDataInPackage && dobj.DifferenceType == ZalriLio.SQLPackager.Common.DifferenceType.Equal)
+			if (dobj.ObjectType == ObjectType.Table && dobj.IncludeDataInPackage && (dobj.DifferenceType == ZalriLio.SQLPackager.Common.DifferenceType.Equal || dobj.DifferenceType == ZalriLio.SQLPackager.Common.DifferenceType.Create && dobj.IncludeInPackage))
 				session.TableComparisonSettings.Add(new TableComparisonSetting(dobj.Name));
 		}
 		if (session.TableComparisonSettings.Count == 0)

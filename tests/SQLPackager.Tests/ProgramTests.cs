@@ -15,7 +15,7 @@ using Project = ZalriLio.SQLPackager.Common.Project;
 
 // The jobs of the SQL Packager window, through its own classes, under Xvfb and against the
 // PostgreSQL stand-in.
-public class ProgramTests : IClassFixture<Databases>
+public partial class ProgramTests : IClassFixture<Databases>
 {
 	readonly Databases databases;
 

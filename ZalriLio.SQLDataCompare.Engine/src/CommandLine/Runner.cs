@@ -11,9 +11,10 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 	/// The data comparison of a command line: compares the tables of /database1 on /server1 with
 	/// those of /database2 on /server2 (with /username1, /password1, /username2, /password2; no user
 	/// name means integrated security) and gives the script that makes database 2's rows like
-	/// database 1's. /include and /exclude choose tables as the schema command line does ("Table"
-	/// or "Table:regular expression" on [schema].[table], schema.table or table), unless the
-	/// parameters already hold rules; rules on other object types leave tables alone. /options names
+	/// database 1's; the rows of a table database 2 lacks are all inserted. /include and /exclude
+	/// choose tables as the schema command line does ("Table" or "Table:regular expression" on
+	/// [schema].[table], schema.table or table), unless the parameters already hold rules; rules
+	/// on other object types leave tables alone. /options names
 	/// SqlOptions (other names are left to other tools); /scriptfile saves the script.
 	/// </summary>
 	public class Runner : IDisposable
@@ -48,15 +49,12 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 				TableRules rules = new TableRules();
 				parameters.InitRules(rules, rules);
 			}
-			if (parameters.Rules != null)
+			session.TableFilter = delegate(string name)
 			{
-				session.TableFilter = delegate(string name)
-				{
-					string table = name.Substring(name.IndexOf('.') + 1);
-					string schema = name.Substring(0, name.Length - table.Length - 1);
-					return parameters.Rules.IsIncluded("Table", "[" + schema + "].[" + table + "]", name, table);
-				};
-			}
+				string table = name.Substring(name.IndexOf('.') + 1);
+				string schema = name.Substring(0, name.Length - table.Length - 1);
+				return parameters.Rules == null || parameters.Rules.IsIncluded("Table", "[" + schema + "].[" + table + "]", name, table);
+			};
 			SqlProvider provider = new SqlProvider();
 			provider.Options = GetOptions(parameters["options"]);
 			ExecutionBlock block;

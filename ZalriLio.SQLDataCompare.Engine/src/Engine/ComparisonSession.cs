@@ -10,9 +10,10 @@ namespace ZalriLio.SQLDataCompare.Engine
 {
 	/// <summary>
 	/// Compares the rows of tables that two databases both have, row by row, matched by the
-	/// comparison key of each table (its primary key unless a setting names other columns). Only
-	/// the columns both tables have are compared, except timestamp columns and columns of a type
-	/// the engine does not know. Everything is read through INFORMATION_SCHEMA and plain SELECTs,
+	/// comparison key of each table (its primary key unless a setting names other columns). A table
+	/// database 2 lacks (or every table, when there is no database 2) is compared with no rows, so
+	/// all its rows are only in 1. Only the columns both tables have are compared, except timestamp
+	/// columns and columns of a type the engine does not know. Everything is read through INFORMATION_SCHEMA and plain SELECTs,
 	/// which SQL Server and its PostgreSQL stand-in both answer. Rows are held in memory.
 	/// </summary>
 	public class ComparisonSession : ICancellable
@@ -35,7 +36,8 @@ namespace ZalriLio.SQLDataCompare.Engine
 		}
 
 		/// <summary>
-		/// The tables to compare; when empty, every table both databases have, by its primary key.
+		/// The tables to compare; when empty, every table both databases have (every table of
+		/// database 1 the TableFilter takes, when one is set), by its primary key.
 		/// </summary>
 		public List<TableComparisonSetting> TableComparisonSettings
 		{
@@ -51,7 +53,7 @@ namespace ZalriLio.SQLDataCompare.Engine
 		}
 
 		/// <summary>
-		/// Why a table was not compared (no comparison key, not in both databases), one line each.
+		/// Why a table was not compared (no comparison key, not in database 1), one line each.
 		/// </summary>
 		public IList<string> Messages
 		{
@@ -80,16 +82,16 @@ namespace ZalriLio.SQLDataCompare.Engine
 			List<string> notCompared = new List<string>();
 			DbCommandBuilder builder = SqlConnections.Factory.CreateCommandBuilder();
 			using (DbConnection db1 = SqlConnectionProperties.Open(connection1))
-			using (DbConnection db2 = SqlConnectionProperties.Open(connection2))
+			using (DbConnection db2 = connection2 == null ? null : SqlConnectionProperties.Open(connection2))
 			{
 				Dictionary<string, TableInfo> tables1 = ReadTables(db1);
-				Dictionary<string, TableInfo> tables2 = ReadTables(db2);
+				Dictionary<string, TableInfo> tables2 = db2 == null ? new Dictionary<string, TableInfo>() : ReadTables(db2);
 				List<TableComparisonSetting> chosen = new List<TableComparisonSetting>(settings);
 				if (chosen.Count == 0)
 				{
 					foreach (TableInfo table in tables1.Values)
 					{
-						if (tables2.ContainsKey(table.FullName) && (TableFilter == null || TableFilter(table.FullName)))
+						if (TableFilter == null ? tables2.ContainsKey(table.FullName) : TableFilter(table.FullName))
 						{
 							chosen.Add(new TableComparisonSetting(table.FullName));
 						}
@@ -100,13 +102,13 @@ namespace ZalriLio.SQLDataCompare.Engine
 					CheckCancelled();
 					TableInfo table1 = Find(tables1, chosen[i].Name);
 					TableInfo table2 = Find(tables2, chosen[i].Name);
-					if (table1 == null || table2 == null)
+					if (table1 == null)
 					{
-						notCompared.Add(string.Format("Table {0} is not in both databases; it was not compared.", chosen[i].Name));
+						notCompared.Add(string.Format("Table {0} is not in database 1; it was not compared.", chosen[i].Name));
 						continue;
 					}
 					OnStatus(string.Format("Comparing {0}", table1.QuotedName), i * 100 / chosen.Count);
-					TableDifference difference = CompareTable(db1, db2, builder, table1, table2, chosen[i], notCompared);
+					TableDifference difference = CompareTable(db1, table2 == null ? null : db2, builder, table1, table2 ?? table1, chosen[i], notCompared);
 					if (difference != null)
 					{
 						result.Add(difference);
@@ -158,11 +160,11 @@ namespace ZalriLio.SQLDataCompare.Engine
 				field.OrdinalInResults2Value = paired.Count - 1;
 			}
 
-			bool identity1, identity2;
+			bool identity1, identity2 = false;
 			Dictionary<string, object[]> rows2 = new Dictionary<string, object[]>();
-			using (DbDataReader reader = Select(db2, builder, table2, fields, out identity2))
+			using (DbDataReader reader = db2 == null ? null : Select(db2, builder, table2, fields, out identity2))
 			{
-				while (Read(reader, rows2.Count))
+				while (reader != null && Read(reader, rows2.Count))
 				{
 					object[] values = GetValues(reader);
 					rows2[KeyText(values, fields)] = values;

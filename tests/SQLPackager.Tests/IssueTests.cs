@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using ActiproSoftware.TabStripPanel;
+using DevExpress.XtraBars;
+using ZalriLio.SQL.Controls;
+using Xunit;
+
+// More jobs of the SQL Packager window: a package for a new database, help, package info, options.
+public partial class ProgramTests
+{
+	[Fact]
+	public void ForANewDatabaseTheScriptsInsertTheTickedTablesRows()
+	{
+		using (PackageWizardForm wizard = ChooseDatabases(false))
+		{
+			Click(wizard, "&Next >");
+			Click(wizard, "&Next >");
+			Assert.Contains("INSERT INTO [public].[customers] ([id], [name]) VALUES (3, N'Cy')", Field<LargeTextBox>(wizard, "outputTextBox").ExecutionBlock.ToString());
+		}
+	}
+}
