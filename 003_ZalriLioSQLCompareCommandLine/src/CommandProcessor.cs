@@ -19,6 +19,7 @@ namespace ZalriLio.SQLCompare.CommandLine
 	{
 		private readonly Parameters parameters;
 		private bool forceExecutionBlock;
+		private bool database2Optional;
 		private Database database1;
 		private Database database2;
 		private Differences differences;
@@ -34,6 +35,15 @@ namespace ZalriLio.SQLCompare.CommandLine
 		public bool ForceExecutionBlock
 		{
 			set { forceExecutionBlock = value; }
+		}
+
+		/// <summary>
+		/// Whether no /database2 nor /snapshot2 stands for no database, whose objects all lack,
+		/// instead of an error.
+		/// </summary>
+		public bool Database2Optional
+		{
+			set { database2Optional = value; }
 		}
 
 		/// <summary>
@@ -124,6 +134,10 @@ namespace ZalriLio.SQLCompare.CommandLine
 				if (snapshot != null)
 				{
 					database.LoadFromDisk(snapshot);
+				}
+				else if (name == null && index == 2 && database2Optional)
+				{
+					return null;
 				}
 				else if (name == null)
 				{

@@ -137,6 +137,17 @@ public class CommandLineTests : IClassFixture<PackagerDatabases>, IDisposable
 	}
 
 	[Fact]
+	public void AProjectForANewDatabaseBuildsAPackageThatCreatesIt()
+	{
+		string output;
+		Assert.Equal(ExitCodes.OK, Run(new[] { "/project:" + SaveProject(p => p.UpgradeExistingDatabase = false) }, out output));
+		string folder = Path.Combine(location, "Shop");
+		using (Stream file = File.OpenRead(Path.Combine(folder, "Schema.sql.zlib")))
+			Assert.Contains("CREATE TABLE [public].[items]", PackagerEngineTests.Unzip(file));
+		Assert.Contains("PACKAGE_UPGRADE_DATABASE = \"False\";", File.ReadAllText(Path.Combine(folder, "Package.cs")));
+	}
+
+	[Fact]
 	public void AMissingProjectIsNoInput()
 	{
 		string output;

@@ -21,6 +21,7 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 	{
 		private readonly Parameters parameters;
 		private bool forceExecutionBlock;
+		private bool database2Optional;
 		private ComparisonSession session;
 
 		public Runner(Parameters parameters)
@@ -34,6 +35,14 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 		public bool ForceExecutionBlock
 		{
 			set { forceExecutionBlock = value; }
+		}
+
+		/// <summary>
+		/// Whether no /database2 stands for no database, whose tables all lack, instead of an error.
+		/// </summary>
+		public bool Database2Optional
+		{
+			set { database2Optional = value; }
 		}
 
 		/// <summary>
@@ -96,6 +105,10 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 			string server = parameters["server" + index] as string ?? "(local)";
 			string database = parameters["database" + index] as string;
 			string userName = parameters["username" + index] as string;
+			if (database == null && index == 2 && database2Optional)
+			{
+				return null;
+			}
 			if (database == null)
 			{
 				ExitCode.Value = ExitCodes.Usage;

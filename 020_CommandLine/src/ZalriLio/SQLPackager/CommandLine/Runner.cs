@@ -467,17 +467,20 @@ namespace ZalriLio.SQLPackager.CommandLine {
         /// Options must be resolved first, because both comparisons copy _inputParameters.
         /// ForceExecutionBlock makes each comparison return an execution block; CreatePackage uses
         /// both blocks.
+        /// Without database 2 both compare with no database, so the package creates the database.
         /// </summary>
         private void PerformComparisons()
         {
             ResolveIncludeDataOption();
             _comparisonCP = new CommandProcessor(CreateSchemaComparisonParameters()) {
-                                                                                         ForceExecutionBlock = true
+                                                                                         ForceExecutionBlock = true,
+                                                                                         Database2Optional = true
                                                                                      };
 
             _schemaExecutionBlock = _comparisonCP.GetComparisonExecutionBlock();
             _dataComparisonRunner = new ZalriLio.SQLDataCompare.CommandLine.Runner(CreateDataComparisonParameters()) {
-                                                                                    ForceExecutionBlock = true
+                                                                                    ForceExecutionBlock = true,
+                                                                                    Database2Optional = true
                                                                                 };
             _dataExecutionBlock = _dataComparisonRunner.GetExecutionBlock();
         }
