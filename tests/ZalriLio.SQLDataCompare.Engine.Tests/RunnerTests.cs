@@ -46,4 +46,22 @@ public class RunnerTests : IClassFixture<Databases>
 			Assert.Throws<FatalExecutionException>(() => runner.GetExecutionBlock());
 		}
 	}
+
+	[Fact]
+	public void WithoutASecondDatabaseTheRowsOfTheTablesNamedAreAllInserted()
+	{
+		Parameters parameters = new Parameters();
+		parameters["server1"] = Databases.Server;
+		parameters["database1"] = databases.Name1;
+		parameters["username1"] = Databases.Login;
+		parameters["password1"] = Databases.Password;
+		parameters["include"] = "other";
+
+		using (Runner runner = new Runner(parameters) { Database2Optional = true })
+		using (ExecutionBlock block = runner.GetExecutionBlock())
+		{
+			Assert.Contains("INSERT INTO [public].[other] ([id], [v]) VALUES (1, N'x')", block.ToString());
+			Assert.DoesNotContain("[items]", block.ToString());
+		}
+	}
 }

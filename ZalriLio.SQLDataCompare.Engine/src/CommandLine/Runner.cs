@@ -12,9 +12,9 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 	/// those of /database2 on /server2 (with /username1, /password1, /username2, /password2; no user
 	/// name means integrated security) and gives the script that makes database 2's rows like
 	/// database 1's; the rows of a table database 2 lacks are all inserted. /include and /exclude
-	/// choose tables as the schema command line does ("Table" or "Table:regular expression" on
-	/// [schema].[table], schema.table or table), unless the parameters already hold rules; rules
-	/// on other object types leave tables alone. /options names
+	/// choose tables ("regular expression" or "Table:regular expression" on [schema].[table],
+	/// schema.table or table), unless the parameters already hold rules; rules on other object
+	/// types leave tables alone. /options names
 	/// SqlOptions (other names are left to other tools); /scriptfile saves the script.
 	/// </summary>
 	public class Runner : IDisposable
@@ -148,8 +148,8 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 		}
 
 		/// <summary>
-		/// Rules from /include and /exclude values: "type" (every object of that type), "type:regular
-		/// expression", or a list [type, name] that names one object.
+		/// Rules from /include and /exclude values: "regular expression" (tables whose name matches),
+		/// "type:regular expression", or a list [type, name] that names one object.
 		/// </summary>
 		private class TableRules : IRuleFactory, IRuleMatcherFactory, IRuleMatcher
 		{
@@ -164,7 +164,7 @@ namespace ZalriLio.SQLDataCompare.CommandLine
 				int colon = text.IndexOf(':');
 				if (colon < 0)
 				{
-					return new Rule[] { new Rule(type, text.Trim(), RuleConstraintType.Matches, ".*") };
+					return new Rule[] { new Rule(type, "Table", RuleConstraintType.Matches, text.Trim()) };
 				}
 				return new Rule[] { new Rule(type, text.Substring(0, colon).Trim(), RuleConstraintType.Matches, text.Substring(colon + 1)) };
 			}
