@@ -19,4 +19,14 @@ public partial class ProgramTests
 			Assert.Contains("INSERT INTO [public].[customers] ([id], [name]) VALUES (3, N'Cy')", Field<LargeTextBox>(wizard, "outputTextBox").ExecutionBlock.ToString());
 		}
 	}
+
+	[Fact]
+	public void HelpSaysTheHelpViewerIsMissing()
+	{
+		MainForm form = Start();
+		List<string> message = CloseMessageBoxes();
+		Field<BarLargeButtonItem>(form, "barLargeButtonItemHelp").PerformClick();
+		Assert.Contains("Help can't be shown: the Windows help viewer (hhctrl.ocx) is missing.", message);
+		form.Dispose();
+	}
 }

@@ -140,10 +140,10 @@ namespace ZalriLio.SQLPackager.UI
 			{
 				HelpUtilities.HtmlHelp(HelpUtilities.GetDesktopWindow(), HelpUtilities.HelpFilePath, 15, (int)topic);	// HH_HELP_CONTEXT = 15
 			}
-			catch (DllNotFoundException ex)
+			catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
 			{
 				// The help viewer is part of Windows; elsewhere F1 says so instead of ending the program.
-				HelpUtilities.ShowError(new PackagerExceptionInformation(ex.Message, ex));
+				HelpUtilities.ShowError(new PackagerExceptionInformation(Localizer.GetString(ZalriLio.SQLPackager.UI.RESOURCES.HELP_MISSING), ex));
 			}
 		}
 
