@@ -98,9 +98,16 @@ internal partial class PackageWizardForm : WizardDialogForm
 		else
 			SetTargetExecution(new ExecutionBlock());
 
+		// What the schema script does, e.g. "Create Table [dbo].[Orders]", then the engine's messages.
+		string schemaSummary = string.Empty;
+		foreach (DatabaseObject dobj in packageProject.DatabaseObjects)
+		{
+			if (dobj.IncludeInPackage && dobj.DifferenceType != ZalriLio.SQLPackager.Common.DifferenceType.Equal)
+				schemaSummary += HelpUtilities.GetDifferenceTypeName(dobj.DifferenceType) + " " + HelpUtilities.GetObjectTypeName(dobj.ObjectType) + " " + dobj.Name + Environment.NewLine;
+		}
 		previewTextBox.ExecutionBlock = sourceExecution;
 		outputTextBox.ExecutionBlock = targetExecution;
-		messageBox.Text = Localizer.GetString(RESOURCES.SCHEMA_SUMMARY) + Environment.NewLine + schemaGenerator.GetMessagesText()
+		messageBox.Text = Localizer.GetString(RESOURCES.SCHEMA_SUMMARY) + Environment.NewLine + schemaSummary + schemaGenerator.GetMessagesText()
 			+ Environment.NewLine + Localizer.GetString(RESOURCES.DATA_SUMMARY) + Environment.NewLine + dataSummary;
 		originalDatabaseObjects = (DatabaseObjects) packageProject.DatabaseObjects.Clone();
 	}

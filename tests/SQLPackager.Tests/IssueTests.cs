@@ -10,13 +10,14 @@ using Xunit;
 public partial class ProgramTests
 {
 	[Fact]
-	public void ForANewDatabaseTheScriptsInsertTheTickedTablesRows()
+	public void ForANewDatabaseTheScriptsInsertTheTickedTablesRowsAndTheSummarySaysWhatTheSchemaScriptDoes()
 	{
 		using (PackageWizardForm wizard = ChooseDatabases(false))
 		{
 			Click(wizard, "&Next >");
 			Click(wizard, "&Next >");
 			Assert.Contains("INSERT INTO [public].[customers] ([id], [name]) VALUES (3, N'Cy')", Field<LargeTextBox>(wizard, "outputTextBox").ExecutionBlock.ToString());
+			Assert.Contains("Schema:\nCreate Table [public].[customers]\n", Field<RichTextBox>(wizard, "messageBox").Text);
 		}
 	}
 
