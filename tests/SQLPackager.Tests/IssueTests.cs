@@ -30,4 +30,18 @@ public partial class ProgramTests
 		Assert.Contains("Help can't be shown: the Windows help viewer (hhctrl.ocx) is missing.", message);
 		form.Dispose();
 	}
+
+	[Fact]
+	public void PackageInfoListsAreHighEnoughForTheirRows()
+	{
+		Start();
+		using (PackageInfoForm info = new PackageInfoForm(CurrentProject.Project))
+		{
+			foreach (string name in new string[] { "comboBoxCollation", "comboBoxRecoveryMode" })
+			{
+				ComboBox list = Field<ComboBox>(info, name);
+				Assert.True(list.ItemHeight >= TextRenderer.MeasureText(list.Items[1].ToString(), list.Font).Height, name);
+			}
+		}
+	}
 }
