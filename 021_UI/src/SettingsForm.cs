@@ -353,6 +353,9 @@ internal class SettingsForm : Form
     /// </summary>
     private void PopulateDataCheckBoxList()
     {
+        // Filled between BeginUpdate and EndUpdate, so that the list is drawn again whole: Mono
+        // leaves the last item's old box on screen when it is cleared and filled again.
+        checkedListBoxData.BeginUpdate();
         checkedListBoxData.Items.Clear();
         foreach (SqlOptions option in SqlProvider.GetAvailableOptions())
         {
@@ -362,6 +365,7 @@ internal class SettingsForm : Form
             OptionItem ow = new OptionItem(option, description, helpText);
             checkedListBoxData.Items.Add(ow, check);
         }
+        checkedListBoxData.EndUpdate();
     }
 
     /// <summary>

@@ -44,4 +44,29 @@ public partial class ProgramTests
 			}
 		}
 	}
+
+	[Fact]
+	public void DefaultOnTheDataTabShowsEveryDefaultOptionTicked()
+	{
+		Start();
+		using (SettingsForm settings = new SettingsForm())
+		{
+			settings.Show();
+			Field<FitTabStripPanel>(settings, "fitTabStripPanelOptions").SelectedIndex = 1;
+			Application.DoEvents();
+			Call(settings, "buttonDefault_Click", null, System.EventArgs.Empty);
+			Application.DoEvents();
+			// What the screen shows: the box of the last option as that of the first.
+			CheckedListBox data = Field<CheckedListBox>(settings, "checkedListBoxData");
+			Rectangle first = data.RectangleToScreen(data.GetItemRectangle(0)), last = data.RectangleToScreen(data.GetItemRectangle(2));
+			using (Bitmap screen = new Bitmap(first.Height, last.Bottom - first.Top))
+			{
+				using (Graphics graphics = Graphics.FromImage(screen))
+					graphics.CopyFromScreen(first.Location, Point.Empty, screen.Size);
+				for (int x = 0; x < first.Height; x++)
+					for (int y = 0; y < first.Height; y++)
+						Assert.Equal(screen.GetPixel(x, y), screen.GetPixel(x, y + last.Top - first.Top));
+			}
+		}
+	}
 }
