@@ -72,8 +72,18 @@ internal class NativeMethods
 		return SendMessageNative(hWnd, msg, wParam, lParam);
 	}
 
+	/// <summary>
+	/// A failure to launch the file's program is ignored (under Mono starting a document or web
+	/// address fails).
+	/// </summary>
 	public static void Execute(string file)
 	{
-		Process.Start(file);
+		try
+		{
+			Process.Start(file);
+		}
+		catch (System.ComponentModel.Win32Exception)
+		{
+		}
 	}
 }

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using ZalriLio.DtsCompare.Engine;
+using ZalriLio.Licensing.Client;
+using Xunit;
+
+/// <summary>
+/// Faults seen when the program was tried as a new user would (issue 26).
+/// </summary>
+public class NewUserFaultTests : IDisposable
+{
+	private readonly string folder = App.WritePackages();
+
+	public void Dispose()
+	{
+		Directory.Delete(folder, true);
+	}
+
+	private static object Field(object owner, string name)
+	{
+		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
+	private static object Call(object owner, string name, params object[] args)
+	{
+		return owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+	}
+
+	private static void Select(ComparisonItem pair)
+	{
+		ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
+		ComparisonApp.SetLeftPackage(pair);
+		ComparisonApp.SetRightPackage(pair);
+		ComparisonApp.ResetLeftSelection();
+		ComparisonApp.EndSelectionChange(state);
+	}
+
+	/// <summary>
+	/// "Secret" on both sides, opened only with the password "pw".
+	/// </summary>
+	private void OpenWithSecret()
+	{
+		foreach (string side in new string[] { "left", "right" })
+		{
+			File.WriteAllText(Path.Combine(folder, side + "/secret.dts"), "<DtsPackageFile><Package Name=\"Secret\" ID=\"{41111111-1111-1111-1111-111111111111}\" CreationDate=\"2020-01-01T00:00:00\"><Version ID=\"{" + Guid.NewGuid() + "}\" SaveDate=\"2020-01-02T00:00:00\" Password=\"pw\"><Step Name=\"S1\" /></Version></Package></DtsPackageFile>");
+		}
+		App.OpenAndCompare(App.SaveProject(folder));
+	}
+
+	[Fact]
+	public void AReportOpenedWhenWrittenLeavesTheProgramRunning()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		string file = Path.Combine(folder, "report.xml");
+		ReportRunner runner = new ReportRunner();
+		App.Do(delegate { runner.StartReport(App.Form, ReportWriterBase.ReportFormat.OutputXml, ReportWriterBase.ReportScope.AllComparisons, file, true); });
+		App.WaitFor(delegate { return (bool)Field(runner, "completed"); });
+		// OK on "Report written" opens the report; no program can open it here.
+		App.Do(delegate { Call(runner, "dialog_OKClick", null, EventArgs.Empty); });
+		Assert.True(File.Exists(file));
+	}
+}
