@@ -333,7 +333,7 @@ internal class TrialForm : Form
         // A missing or empty URL resource skips opening a browser.
         if (buyNowUrl != null && buyNowUrl.Length > 0)
         {
-            Process.Start(buyNowUrl);
+            NativeMethods.Execute(buyNowUrl);
         }
     }
 
@@ -353,7 +353,7 @@ internal class TrialForm : Form
         string learnMoreUrl = m_ResourceManager.GetString("FindOutMoreUrl");
         if (learnMoreUrl != null && learnMoreUrl.Length > 0)
         {
-            Process.Start(learnMoreUrl);
+            NativeMethods.Execute(learnMoreUrl);
         }
     }
 

@@ -63,4 +63,17 @@ public class NewUserFaultTests : IDisposable
 		App.Do(delegate { Call(runner, "dialog_OKClick", null, EventArgs.Empty); });
 		Assert.True(File.Exists(file));
 	}
+
+	[Fact]
+	public void BuyNowOnTheTrialDialogLeavesItOpen()
+	{
+		App.Do(delegate
+		{
+			using (TrialForm form = new TrialForm())
+			{
+				form.ActiveLicence = Licence.GetLicence(3, "DTS Compare", 2, 0);
+				Call(form, "BuyNow_Click", null, EventArgs.Empty);
+			}
+		});
+	}
 }
