@@ -274,12 +274,13 @@ internal class PasswordEntry
 	public void SetPasswordNote(string value) { note = value; }
 
 	/// <summary>
-	/// Whether this password applies to the version of the named package in the named source.
+	/// Whether this password applies to the version of the named package in the named source
+	/// (the password dialog keeps the source in packageName and the package's name in package).
 	/// </summary>
 	public bool Matches(string source, string name, IPackageVersion version)
 	{
-		return (serverAll || string.Compare(package, source, true) == 0)
-			&& (packageAll || string.Compare(packageName, name, true) == 0)
+		return (serverAll || string.Compare(packageName, source, true) == 0)
+			&& (packageAll || string.Compare(package, name, true) == 0)
 			&& (rowAll || (version != null && version.VersionId == identity));
 	}
 }
@@ -314,7 +315,7 @@ internal class PasswordCollection : IEnumerable
 	/// <summary>
 	/// The passwords that apply to the version, the most recently added first.
 	/// </summary>
-	public PasswordCollection GetPasswordsFor(string packageName, string source, IPackageVersion version)
+	public PasswordCollection GetPasswordsFor(string source, string packageName, IPackageVersion version)
 	{
 		PasswordCollection found = new PasswordCollection();
 		for (int i = entries.Count - 1; i >= 0; i--)

@@ -76,4 +76,22 @@ public class NewUserFaultTests : IDisposable
 			}
 		});
 	}
+
+	[Fact]
+	public void APasswordForAllSourcesOpensTheOtherSideOfThatPackage()
+	{
+		OpenWithSecret();
+		ComparisonItem secret = App.Pair("Secret");
+		App.Do(delegate
+		{
+			using (PackagePasswordForm form = new PackagePasswordForm())
+			{
+				form.ShowForPackage(secret, secret.LeftPackage, secret.GetLeftVersion(ComparisonMode.None), ComparisonApp.GetCurrentProject().PasswordCollection);
+				((CheckBox)Field(form, "chkUseAllServers")).Checked = true;
+				((ComboBox)Field(form, "cboPassword")).Text = "pw";
+				Call(form, "btnOK_Click", null, EventArgs.Empty);
+			}
+		});
+		Assert.True(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.RightPackage, secret.GetRightVersion(ComparisonMode.None)); }));
+	}
 }
