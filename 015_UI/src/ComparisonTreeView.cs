@@ -221,7 +221,7 @@ internal class ComparisonTreeView : UserControl
 	{
 		foreach (IComparisonResult child in PropertyValueFormatter.GetChildren(parent))
 		{
-			if (child.IsValueProperty || child.IsIgnored)
+			if (child.IsValueProperty)
 			{
 				continue;
 			}
@@ -243,7 +243,7 @@ internal class ComparisonTreeView : UserControl
 	{
 		foreach (IComparisonResult child in PropertyValueFormatter.GetChildren(parent))
 		{
-			if (child.IsIgnored || (parentNode == null && !child.IsValueProperty))
+			if (parentNode == null && !child.IsValueProperty)
 			{
 				continue;
 			}

@@ -94,4 +94,27 @@ public class NewUserFaultTests : IDisposable
 		});
 		Assert.True(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.RightPackage, secret.GetRightVersion(ComparisonMode.None)); }));
 	}
+
+	[Fact]
+	public void PropertiesShownButNotComparedAreListed()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		App.Do(delegate { Select(App.Pair("Load")); });
+		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
+		ComparisonTreeView details = (ComparisonTreeView)Field(App.Form.GetPackageView().GetPackageContents(), "detailsTree");
+		// By default the engine shows the package's CreationDate but does not compare it.
+		Assert.True(App.Do(delegate { return Find(((TreeList)Field(details, "tree")).Nodes, "CreationDate"); }));
+	}
+
+	private static bool Find(TreeListNodes nodes, string text)
+	{
+		foreach (TreeListNode node in nodes)
+		{
+			if ((string)node.GetValue(0) == text || Find(node.Nodes, text))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
 }
