@@ -6,11 +6,12 @@ using ZalriLio.DtsCompare.Interop.Dts2000;
 [Serializable]
 internal class Dts2000PackageInfo2: PackageInfoBase {
 	/// <summary>
-	/// Copies the saved details one-to-one and fixes the architecture, server version and storage
-	/// location as a DTS 2000 structured storage file.
+	/// Copies the saved details one-to-one, except that a version's creation date is its save date
+	/// (as a server's package versions have theirs), and fixes the architecture, server version and
+	/// storage location as a DTS 2000 structured storage file.
 	/// </summary>
 	internal  Dts2000PackageInfo2(System.Globalization.CultureInfo culture, SavedPackageInfo info) {
-		SetCreationDate(info.PackageCreationDate);
+		SetCreationDate(info.VersionSaveDate);
 		SetDescription(info.Description);
 		SetVersionEncrypted(info.IsVersionEncrypted);
 		SetName(info.PackageName);

@@ -117,4 +117,13 @@ public class NewUserFaultTests : IDisposable
 		}
 		return false;
 	}
+
+	[Fact]
+	public void TheHeaderTellsWhenTheVersionWasSaved()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		App.Do(delegate { Select(App.Pair("Load")); });
+		Control subtitle = (Control)Field(Field(App.Form.GetPackageView(), "headerControl"), "subtitleComponent");
+		Assert.StartsWith("Saved " + new DateTime(2020, 1, 2, 3, 4, 5), App.Do(delegate { return subtitle.Text; }));
+	}
 }
