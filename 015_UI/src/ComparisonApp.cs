@@ -764,10 +764,12 @@ internal partial class ComparisonApp
 		// and clear paths pass.
 		if (GetLeftVersion() != null || GetRightVersion() != null)
 		{
-			// A version whose password is not given loads nothing: the pair shows no result.
+			// A version whose password is not given loads nothing: the pair is no longer selected
+			// (so the searching pane goes, and a click on it selects it and asks again).
 			if (!EnsurePasswords())
 			{
-				selectedResult = null;
+				SetLeftPackage(null);
+				SetRightPackage(null);
 				RaiseComparisonReset();
 				return;
 			}

@@ -126,4 +126,34 @@ public class NewUserFaultTests : IDisposable
 		Control subtitle = (Control)Field(Field(App.Form.GetPackageView(), "headerControl"), "subtitleComponent");
 		Assert.StartsWith("Saved " + new DateTime(2020, 1, 2, 3, 4, 5), App.Do(delegate { return subtitle.Text; }));
 	}
+
+	[Fact]
+	public void ARefusedPasswordLeavesThePairUnselected()
+	{
+		OpenWithSecret();
+		int asked = 0;
+		EventHandler cancel = delegate
+		{
+			foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+			{
+				if (open is PackagePasswordForm && open.DialogResult == DialogResult.None)
+				{
+					asked++;
+					open.DialogResult = DialogResult.Cancel;
+				}
+			}
+		};
+		App.Do(delegate { Application.Idle += cancel; });
+		try
+		{
+			App.Do(delegate { Select(App.Pair("Secret")); });
+		}
+		finally
+		{
+			App.Do(delegate { Application.Idle -= cancel; });
+		}
+		Assert.Equal(1, asked);
+		// Nothing loads, so the searching pane is not shown and a click on the pair selects it again.
+		Assert.Null(App.Do(delegate { return ComparisonApp.GetLeftVersion(); }));
+	}
 }
