@@ -107,6 +107,9 @@ internal partial class PackagePasswordForm : System.Windows.Forms.Form
 		if (comboHandle != IntPtr.Zero) {
 			// mask the typed password in the edit part of the combo box
 			NativeMethods.SendMessage(comboHandle, EM_SETPASSWORDCHAR, new IntPtr('*'), IntPtr.Zero);
+		} else {
+			// Without user32 (Mono) the combo box edits in a TextBox of its own, masked the same way.
+			((TextBox)typeof(ComboBox).GetField("textbox_ctrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cboPassword)).PasswordChar = '*';
 		}
 	}
 

@@ -156,4 +156,18 @@ public class NewUserFaultTests : IDisposable
 		// Nothing loads, so the searching pane is not shown and a click on the pair selects it again.
 		Assert.Null(App.Do(delegate { return ComparisonApp.GetLeftVersion(); }));
 	}
+
+	[Fact]
+	public void ATypedPackagePasswordIsMasked()
+	{
+		char mask = App.Do(delegate
+		{
+			using (PackagePasswordForm form = new PackagePasswordForm())
+			{
+				// Mono's combo box edits in a TextBox of its own.
+				return ((TextBox)typeof(ComboBox).GetField("textbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Field(form, "cboPassword"))).PasswordChar;
+			}
+		});
+		Assert.Equal('*', mask);
+	}
 }
