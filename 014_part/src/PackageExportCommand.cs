@@ -181,6 +181,10 @@ class PackageExportCommand
 		{
 			Logger.FatalError(e.Message, e);
 		}
+		catch (CommandLineException e)
+		{
+			Logger.FatalError(e.Message, e);
+		}
 		catch (PackageLoaderException e)
 		{
 			ExitCode.Value = ExitCodes.DependencyError;

@@ -112,9 +112,14 @@ namespace ZalriLio.DtsCompare.Tests
 
 		private static int RunLoader(string target, string file, Guid packageId, Guid versionId, string password)
 		{
-			string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DtsEngine).Assembly.CodeBase).LocalPath), "ZalriLio.DtsCompare.PackageLoader.exe");
-			ProcessStartInfo start = new ProcessStartInfo(exe, string.Format("/targetfile:\"{0}\" /packagename:Load /packageid:{1:B} /versionid:{2:B} /source:StorageFile /storagefile:\"{3}\"{4}",
+			return RunLoader(string.Format("/targetfile:\"{0}\" /packagename:Load /packageid:{1:B} /versionid:{2:B} /source:StorageFile /storagefile:\"{3}\"{4}",
 				target, packageId, versionId, file, password == null ? "" : " /packagepassword:" + password));
+		}
+
+		private static int RunLoader(string arguments)
+		{
+			string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DtsEngine).Assembly.CodeBase).LocalPath), "ZalriLio.DtsCompare.PackageLoader.exe");
+			ProcessStartInfo start = new ProcessStartInfo(exe, arguments);
 			start.UseShellExecute = false;
 			start.RedirectStandardOutput = true;
 			start.RedirectStandardError = true;
@@ -147,6 +152,12 @@ namespace ZalriLio.DtsCompare.Tests
 
 			Assert.NotEqual(0, RunLoader(target, file, packages.PackageId, packages.Encrypted, "wrong"));
 			Assert.IsType<IncorrectPackagePasswordException>(ReadTarget(target));
+		}
+
+		[Fact]
+		public void TheLoaderGivenABadCommandLineExitsWithUsage()
+		{
+			Assert.Equal(64, RunLoader("/bogus"));
 		}
 
 		[Fact]
