@@ -18,6 +18,9 @@ internal partial class DocumentPrinter
 	/// </summary>
 	protected void DoPrint(PrintSettings settings)
 	{
+		// Mono's print preview leaves its own page collector as the document's print controller,
+		// so the next preview (or print) would draw no pages; each job starts with a plain one.
+		printDocument.PrintController = new System.Drawing.Printing.StandardPrintController();
 		if (settings.Preview)
 		{
 			PrintPreviewDialog preview = new PrintPreviewDialog();

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -169,5 +170,41 @@ public class NewUserFaultTests : IDisposable
 			}
 		});
 		Assert.Equal('*', mask);
+	}
+
+	[Fact]
+	public void EveryPrintPreviewDrawsItsPage()
+	{
+		App.OpenAndCompare(App.SaveProject(folder));
+		int[] drawn = new int[2];
+		int shown = 0;
+		EventHandler look = delegate
+		{
+			foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+			{
+				PrintPreviewDialog preview = open as PrintPreviewDialog;
+				if (preview != null && preview.Visible)
+				{
+					// The preview draws its page white on grey.
+					using (Bitmap picture = new Bitmap(preview.PrintPreviewControl.Width, preview.PrintPreviewControl.Height))
+					{
+						preview.PrintPreviewControl.DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
+						drawn[shown++] = picture.GetPixel(picture.Width / 2, picture.Height / 4).ToArgb();
+					}
+					preview.Close();
+				}
+			}
+		};
+		App.Do(delegate { Application.Idle += look; });
+		try
+		{
+			App.Do(delegate { DocumentPrinter.PrintPackage(ComparisonApp.GetCurrentResult(), new PrintSettings(), App.Form); });
+			App.Do(delegate { DocumentPrinter.PrintPackage(ComparisonApp.GetCurrentResult(), new PrintSettings(), App.Form); });
+		}
+		finally
+		{
+			App.Do(delegate { Application.Idle -= look; });
+		}
+		Assert.Equal(new int[] { Color.White.ToArgb(), Color.White.ToArgb() }, drawn);
 	}
 }
