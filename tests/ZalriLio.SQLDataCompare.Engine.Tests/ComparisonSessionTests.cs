@@ -37,6 +37,13 @@ public class ComparisonSessionTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void KeysEndingInZeroPairWithTheirOwnRows()
+	{
+		TableDifference other = databases.Compare().TableDifferences["[public].[other]"];
+		Assert.Equal(new int[] { 1, 1, 0, 0 }, new int[] { other.SameCount, other.DifferentCount, other.In1Count, other.In2Count });
+	}
+
+	[Fact]
 	public void SortOrdersTheDisplayRowsAndMoveFindsABookmark()
 	{
 		ResultsStore identical = databases.Compare().TableDifferences["[public].[items]"].IdenticalRecords;

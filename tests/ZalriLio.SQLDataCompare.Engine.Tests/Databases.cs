@@ -5,7 +5,7 @@ using ZalriLio.SQLDataCompare.Engine;
 
 // Two databases on the PostgreSQL stand-in that .ci/run starts (stubs/postgres/pg start), each with
 // the table items (key, text, binary and date columns) holding identical, changed and one-side rows,
-// the table other with one changed row, and the table nokey without a primary key.
+// the table other with one changed row and one the same, and the table nokey without a primary key.
 public sealed class Databases : IDisposable
 {
 	public const string Server = "localhost";
@@ -24,7 +24,7 @@ public sealed class Databases : IDisposable
 			Execute(name, "CREATE TABLE other (id integer PRIMARY KEY, v text)");
 			Execute(name, "CREATE TABLE nokey (a integer)");
 			Execute(name, "INSERT INTO nokey VALUES (1)");
-			Execute(name, "INSERT INTO other VALUES (1, @p0)", name == Name1 ? "x" : "y");
+			Execute(name, "INSERT INTO other VALUES (1, @p0), (10, 'ten')", name == Name1 ? "x" : "y");
 			Insert(name, 1, "b", new byte[] { 1, 2 }, Created);
 			Insert(name, 5, "c", new byte[0], Created);
 			Insert(name, 6, "a", new byte[] { 1, 2 }, Created);

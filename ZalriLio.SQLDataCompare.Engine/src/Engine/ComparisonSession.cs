@@ -279,7 +279,7 @@ namespace ZalriLio.SQLDataCompare.Engine
 				}
 				else if (ResultsStore.IsNumber(value) && !(value is double || value is float))
 				{
-					text.Append(Convert.ToDecimal(value).ToString(CultureInfo.InvariantCulture).TrimEnd('0').TrimEnd('.'));
+					text.Append(Convert.ToDecimal(value).ToString("G29", CultureInfo.InvariantCulture));
 				}
 				else
 				{
