@@ -32,9 +32,9 @@ internal class MainForm : Form
 
         MenuStrip menu = new MenuStrip();
         ToolStripMenuItem file = new ToolStripMenuItem("&File");
-        file.DropDownItems.Add(new ToolStripMenuItem("&Compare", null, OnCompare, Keys.F5));
+        file.DropDownItems.Add(new ToolStripMenuItem("&Compare", null, OnCompare) { ShortcutKeys = Keys.F5 });
         file.DropDownItems.Add(new ToolStripMenuItem("Print pre&view...", null, OnPrintPreview));
-        file.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, OnPrint, Keys.Control | Keys.P));
+        file.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, OnPrint) { ShortcutKeys = Keys.Control | Keys.P });
         file.DropDownItems.Add(new ToolStripSeparator());
         file.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, delegate { Close(); }));
         ToolStripMenuItem help = new ToolStripMenuItem("&Help");

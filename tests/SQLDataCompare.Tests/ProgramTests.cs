@@ -69,6 +69,19 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void F5Compares()
+	{
+		using (MainForm form = new MainForm())
+		{
+			form.Show();
+			form.Database1.LoadConnection(databases.Connection(databases.Name1));
+			form.Database2.LoadConnection(databases.Connection(databases.Name2));
+			Call(form, "ProcessCmdKey", Message.Create(form.Handle, 0x100, (IntPtr)Keys.F5, IntPtr.Zero), Keys.F5);
+			Assert.Equal(1, form.Tables.Grid.RowCount);
+		}
+	}
+
+	[Fact]
 	public void DetailViewShowsEachKindOfRowAndColoursTheDifferingValues()
 	{
 		using (MainForm form = Compare())
