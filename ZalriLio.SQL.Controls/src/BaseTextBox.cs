@@ -213,7 +213,7 @@ namespace ZalriLio.SQL.Controls
 			}
 			vScrollBar.Visible = needV;
 			hScrollBar.Visible = needH;
-			Rectangle area = TextArea;
+			Rectangle area = new Rectangle(0, 0, client.Width - (needV ? vScrollBar.Width : 0), client.Height - (needH ? hScrollBar.Height : 0));
 			vScrollBar.Bounds = new Rectangle(area.Right, 0, vScrollBar.Width, area.Height);
 			hScrollBar.Bounds = new Rectangle(0, area.Bottom, area.Width, hScrollBar.Height);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Drawing.Printing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -162,6 +163,18 @@ public class ProgramTests : IClassFixture<Databases>
 			Assert.Equal("a\r\nb", Field<TextBox>(editor, "m_Text").Text);
 			editor.Close();
 			Assert.False(editor.Visible);
+		}
+	}
+
+	[Fact]
+	public void ValuePopupOpensALongTextSideBySideWithScrollBars()
+	{
+		using (ValueEditor editor = new ValueEditor())
+		{
+			editor.SetContents(new string('a', 3725), new string('b', 3725));
+			Control left = Field<Control>(Field<TextComparisonView>(editor, "m_TextComparison"), "m_LeftText");
+			HScrollBar bar = left.Controls.OfType<HScrollBar>().Single();
+			Assert.True(bar.Visible && left.ClientRectangle.Contains(bar.Bounds));
 		}
 	}
 
