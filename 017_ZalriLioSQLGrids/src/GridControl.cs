@@ -394,6 +394,14 @@ namespace ZalriLio.SQL.Grids
 		private void OnRightMouseDown()
 		{
 			Cursor = Cursors.Default;
+			// A right-click moves the selection to the cell under the mouse (for its context menu)
+			// without selecting it as a click does: a check box is not flipped.
+			if (m_Hit.State == HitState.Cell)
+			{
+				DeselectSelectedCell();
+				m_SelectedCell = new SelectedCell(((Point)m_Hit.Data).X, ((Point)m_Hit.Data).Y);
+				Invalidate();
+			}
 		}
 
 		private void OnLeftMouseDown()

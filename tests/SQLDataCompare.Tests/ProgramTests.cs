@@ -127,7 +127,7 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
-	public void CopiesTheGridAsCsvAndACellsValue()
+	public void CopiesTheGridAsCsvAndARightClickedCellsValue()
 	{
 		using (MainForm form = Compare())
 		{
@@ -137,7 +137,10 @@ public class ProgramTests : IClassFixture<Databases>
 			string csv = Clipboard.GetText();
 			Assert.StartsWith("[public].[items]: 1 additional records\r\n", csv);
 			Assert.Contains("only in 2", csv);
-			Field<GridControl>(view, "gridControl4").SelectedCell = new SelectedCell(2, 0);
+			// The value copied is the one right-clicked, not the check box clicked before.
+			GridControl grid = Field<GridControl>(view, "gridControl4");
+			grid.SelectedCell = new SelectedCell(0, 0);
+			Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, grid.Grid.Columns[0].Width + grid.Grid.Columns[1].Width + 5, grid.ColumnHeaderHeight + 2, 0));
 			Call(view, "copyDataMenu_Click", null, EventArgs.Empty);
 			Assert.Equal("only in 2", Clipboard.GetText());
 		}
