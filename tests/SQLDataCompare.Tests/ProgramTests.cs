@@ -201,6 +201,26 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void ViewerStyleListDrawsItsItems()
+	{
+		using (CompositeViewer viewer = new CompositeViewer())
+		using (Bitmap item = new Bitmap(200, 40))
+		using (Graphics graphics = Graphics.FromImage(item))
+		{
+			ComboBox styles = Field<ComboBox>(viewer, "cboStyle");
+			graphics.Clear(Color.White);
+			// Drawn as Mono's ComboBox draws an item of its list (DrawMode.Normal).
+			typeof(ComboBox).GetMethod("HandleDrawItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(styles,
+				new object[] { new DrawItemEventArgs(graphics, styles.Font, new Rectangle(0, 0, 200, styles.ItemHeight), 3, DrawItemState.None) });
+			bool inked = false;
+			for (int x = 0; x < 200; x++)
+				for (int y = 0; y < styles.ItemHeight; y++)
+					inked |= item.GetPixel(x, y).R < 128;
+			Assert.True(inked);
+		}
+	}
+
+	[Fact]
 	public void ColumnPickerCountsThePickedColumnsAndTheSummaryListsThem()
 	{
 		using (MainForm form = Compare())
