@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using ZalriLio.SQL.Controls;
 
 /// <summary>
@@ -28,10 +29,12 @@ internal static class EventLogger
     }
 
     /// <summary>
-    /// Notes in the log that a background task of the product starts behind a progress dialog.
+    /// Notes in the log that a background task of the product starts behind a progress dialog, and
+    /// how it failed if it does.
     /// </summary>
     public static void Attach(ProgressDialogWrapper wrapper)
     {
         Log(wrapper.Product.ToString(), "Background task started", EventLogEntryType.Information);
+        wrapper.Failed += delegate(object sender, ThreadExceptionEventArgs e) { Log(wrapper.Product.ToString(), e.Exception.ToString(), EventLogEntryType.Error); };
     }
 }

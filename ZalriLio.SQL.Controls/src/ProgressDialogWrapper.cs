@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using ZalriLio.SQL.Shared;
 
@@ -20,6 +21,11 @@ namespace ZalriLio.SQL.Controls
 		private string succeededMessage = "";
 		private ICancellable cancellable;
 		private ProgressDialogStart targetMethod;
+
+		/// <summary>
+		/// Raised when TargetMethod fails, before Run answers Abort.
+		/// </summary>
+		public event ThreadExceptionEventHandler Failed;
 
 		public Product Product
 		{
@@ -94,8 +100,12 @@ namespace ZalriLio.SQL.Controls
 			{
 				return DialogResult.Cancel;
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				if (Failed != null)
+				{
+					Failed(this, new ThreadExceptionEventArgs(e));
+				}
 				return DialogResult.Abort;
 			}
 		}

@@ -83,6 +83,28 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AFailedComparisonIsLogged()
+	{
+		using (MainForm form = new MainForm())
+		using (Timer closer = new Timer())
+		{
+			form.Show();
+			form.Database1.LoadConnection(new SqlConnectionProperties("localhost", databases.Name1, "zalrilio", "wrong"));
+			form.Database2.LoadConnection(databases.Connection(databases.Name2));
+			// The progress dialog shows the failure until the user closes it.
+			closer.Tick += delegate
+			{
+				foreach (ProgressDialog dialog in Application.OpenForms.OfType<ProgressDialog>().ToArray())
+					if (((Button)dialog.CancelButton).Text == "Close")
+						dialog.Close();
+			};
+			closer.Start();
+			form.OnCompare(null, EventArgs.Empty);
+			Assert.Contains("password authentication failed", System.IO.File.ReadAllText(EventLogger.LogFile));
+		}
+	}
+
+	[Fact]
 	public void DetailViewShowsEachKindOfRowAndColoursTheDifferingValues()
 	{
 		using (MainForm form = Compare())
