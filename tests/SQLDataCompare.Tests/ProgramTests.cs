@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Drawing.Printing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -69,6 +70,41 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void F5Compares()
+	{
+		using (MainForm form = new MainForm())
+		{
+			form.Show();
+			form.Database1.LoadConnection(databases.Connection(databases.Name1));
+			form.Database2.LoadConnection(databases.Connection(databases.Name2));
+			Call(form, "ProcessCmdKey", Message.Create(form.Handle, 0x100, (IntPtr)Keys.F5, IntPtr.Zero), Keys.F5);
+			Assert.Equal(1, form.Tables.Grid.RowCount);
+		}
+	}
+
+	[Fact]
+	public void AFailedComparisonIsLogged()
+	{
+		using (MainForm form = new MainForm())
+		using (Timer closer = new Timer())
+		{
+			form.Show();
+			form.Database1.LoadConnection(new SqlConnectionProperties("localhost", databases.Name1, "zalrilio", "wrong"));
+			form.Database2.LoadConnection(databases.Connection(databases.Name2));
+			// The progress dialog shows the failure until the user closes it.
+			closer.Tick += delegate
+			{
+				foreach (ProgressDialog dialog in Application.OpenForms.OfType<ProgressDialog>().ToArray())
+					if (((Button)dialog.CancelButton).Text == "Close")
+						dialog.Close();
+			};
+			closer.Start();
+			form.OnCompare(null, EventArgs.Empty);
+			Assert.Contains("password authentication failed", System.IO.File.ReadAllText(EventLogger.LogFile));
+		}
+	}
+
+	[Fact]
 	public void DetailViewShowsEachKindOfRowAndColoursTheDifferingValues()
 	{
 		using (MainForm form = Compare())
@@ -113,7 +149,7 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
-	public void CopiesTheGridAsCsvAndACellsValue()
+	public void CopiesTheGridAsCsvAndARightClickedCellsValue()
 	{
 		using (MainForm form = Compare())
 		{
@@ -123,7 +159,10 @@ public class ProgramTests : IClassFixture<Databases>
 			string csv = Clipboard.GetText();
 			Assert.StartsWith("[public].[items]: 1 additional records\r\n", csv);
 			Assert.Contains("only in 2", csv);
-			Field<GridControl>(view, "gridControl4").SelectedCell = new SelectedCell(2, 0);
+			// The value copied is the one right-clicked, not the check box clicked before.
+			GridControl grid = Field<GridControl>(view, "gridControl4");
+			grid.SelectedCell = new SelectedCell(0, 0);
+			Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, grid.Grid.Columns[0].Width + grid.Grid.Columns[1].Width + 5, grid.ColumnHeaderHeight + 2, 0));
 			Call(view, "copyDataMenu_Click", null, EventArgs.Empty);
 			Assert.Equal("only in 2", Clipboard.GetText());
 		}
@@ -153,6 +192,18 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void ValuePopupOpensALongTextSideBySideWithScrollBars()
+	{
+		using (ValueEditor editor = new ValueEditor())
+		{
+			editor.SetContents(new string('a', 3725), new string('b', 3725));
+			Control left = Field<Control>(Field<TextComparisonView>(editor, "m_TextComparison"), "m_LeftText");
+			HScrollBar bar = left.Controls.OfType<HScrollBar>().Single();
+			Assert.True(bar.Visible && left.ClientRectangle.Contains(bar.Bounds));
+		}
+	}
+
+	[Fact]
 	public void ViewerShowsAPictureAndFallsBackToHexForOtherBytes()
 	{
 		using (Form host = new Form())
@@ -168,6 +219,26 @@ public class ProgramTests : IClassFixture<Databases>
 			viewer.SetData(new byte[] { 1, 2 });
 			Assert.True(Field<HexViewer>(viewer, "hexViewer1").Visible);
 			Assert.Equal(3, Field<ComboBox>(viewer, "cboStyle").SelectedIndex);
+		}
+	}
+
+	[Fact]
+	public void ViewerStyleListDrawsItsItems()
+	{
+		using (CompositeViewer viewer = new CompositeViewer())
+		using (Bitmap item = new Bitmap(200, 40))
+		using (Graphics graphics = Graphics.FromImage(item))
+		{
+			ComboBox styles = Field<ComboBox>(viewer, "cboStyle");
+			graphics.Clear(Color.White);
+			// Drawn as Mono's ComboBox draws an item of its list (DrawMode.Normal).
+			typeof(ComboBox).GetMethod("HandleDrawItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(styles,
+				new object[] { new DrawItemEventArgs(graphics, styles.Font, new Rectangle(0, 0, 200, styles.ItemHeight), 3, DrawItemState.None) });
+			bool inked = false;
+			for (int x = 0; x < 200; x++)
+				for (int y = 0; y < styles.ItemHeight; y++)
+					inked |= item.GetPixel(x, y).R < 128;
+			Assert.True(inked);
 		}
 	}
 
