@@ -944,6 +944,10 @@ internal class ReportTitleLabel : Label
 			this.Invalidate();
 		}
 	}
+	/// <summary>
+	/// Number of pictures (ExportReportWizard sets it; nothing draws by it)
+	/// </summary>
+	public int NbPictures { get; set; }
 	
 }
 

@@ -57,6 +57,7 @@ internal class MainForm : Form
 		MenuItem objectTypesMenu = viewMenu.MenuItems.Add("&Object types");
 		foreach (ObjectType objectType in Enum.GetValues(typeof(ObjectType)))
 		{
+			if (objectType >= ObjectType.Database) break;
 			AddShowItem(objectTypesMenu, UiHelper.GetObjectTypeDisplayName(objectType), objectType);
 		}
 		viewMenu.MenuItems.Add("-");

@@ -81,10 +81,16 @@ internal class WizardSettings:System.ComponentModel.Component
 				return "3";
 			case ObjectType.StoredProcedure:
 				return "4";
+			case ObjectType.SqlInlineTableFunction:
+				return "5";
+			case ObjectType.SqlTableFunction:
+				return "6";
 			case ObjectType.UDT:
 				return "7";
 			case ObjectType.View:
 				return "8";
+			case ObjectType.ExtendedProperty:
+				return "9";
 			case ObjectType.Rule:
 				return "10";
 			default:
@@ -106,10 +112,16 @@ internal class WizardSettings:System.ComponentModel.Component
 				return _imageArray[2];
 			case ObjectType.StoredProcedure:
 				return _imageArray[4];
+			case ObjectType.SqlInlineTableFunction:
+				return _imageArray[5];
+			case ObjectType.SqlTableFunction:
+				return _imageArray[6];
 			case ObjectType.UDT:
 				return _imageArray[7];
 			case ObjectType.View:
 				return _imageArray[8];
+			case ObjectType.ExtendedProperty:
+				return _imageArray[9];
 			case ObjectType.Rule:
 				return _imageArray[10];
 			default:

@@ -33,7 +33,13 @@ namespace ZalriLio.SQLCompare.Engine
 		PartitionScheme,
 		Index,
 		Catalog,
-		Synonym
+		Synonym,
+		// Kinds the engine lists none of, named by SQL Compare's report and SQL Packager's wizard
+		Database,
+		Key,
+		SqlInlineTableFunction,
+		SqlTableFunction,
+		ExtendedProperty
 	}
 
 	/// <summary>

@@ -159,6 +159,7 @@ namespace ZalriLio.SQLCompare.UI
 			this.m_TitleLabel.ImeMode = (System.Windows.Forms.ImeMode)resources.GetObject("m_TitleLabel.ImeMode");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Location = (System.Drawing.Point)resources.GetObject("m_TitleLabel.Location");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Name = "m_TitleLabel";
+			this.m_TitleLabel.NbPictures = 10;
 			((System.Windows.Forms.Control)this.m_TitleLabel).RightToLeft = (System.Windows.Forms.RightToLeft)resources.GetObject("m_TitleLabel.RightToLeft");
 			((System.Windows.Forms.Control)this.m_TitleLabel).Size = (System.Drawing.Size)resources.GetObject("m_TitleLabel.Size");
 			((System.Windows.Forms.Control)this.m_TitleLabel).TabIndex = (int)resources.GetObject("m_TitleLabel.TabIndex");
@@ -340,12 +341,16 @@ namespace ZalriLio.SQLCompare.UI
 		{
 			ObjectType objectType = difference.DatabaseObjectType;
 
-			// Indexes 2 and 3 of imageList1 are never returned, and unknown types fall back to the first
+			// Index 3 of imageList1 is never returned, and unknown types fall back to the first
 			// image.
 			switch (objectType)
 			{
+				case ObjectType.Database:
+					return resultImages[0];
 				case ObjectType.Table:
 					return resultImages[1];
+				case ObjectType.Key:
+					return resultImages[2];
 				case ObjectType.StoredProcedure:
 					return resultImages[4];
 				case ObjectType.UDT:
