@@ -114,18 +114,15 @@ internal class LicenseInfo
 		}
 
 		// The first 32 hex digits become the 16 data bytes and the last 32 become the 16-byte
-		// digest expected for them. A non-hex digit rejects the key.
+		// digest expected for them. A non-hex digit makes byte.Parse throw.
 		byte[] data = new byte[16];
 		byte[] hash = new byte[16];
 		for (int x = 0; x < 16; x++)
 		{
 			string s1 = digits.Substring(x*2,2);
 			string s2 = digits.Substring(x*2+32,2);
-			if (!byte.TryParse(s1, NumberStyles.HexNumber, null, out data[x]) || !byte.TryParse(s2, NumberStyles.HexNumber, null, out hash[x]))
-			{
-				Reset();
-				return;
-			}
+			data[x] = byte.Parse(s1, NumberStyles.HexNumber);
+			hash[x] = byte.Parse(s2, NumberStyles.HexNumber);
 		}
 
 		// The key is rejected unless the MD5 of the data bytes matches the stored digest byte for

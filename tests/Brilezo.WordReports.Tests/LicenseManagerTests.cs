@@ -23,7 +23,7 @@ public class LicenseManagerTests
 	public void MalformedKeyIsRefused()
 	{
 		Assert.StartsWith("Missing or invalid", Refusal("not a key"));
-		Assert.StartsWith("Missing or invalid", Refusal(Key(ExpiredData, new string('0', 32)).Replace('F', 'Z')));
+		Assert.Throws<FormatException>(() => new LicenseManager().Activate(Key(ExpiredData, new string('0', 32)).Replace('F', 'Z')));
 	}
 
 	[Fact]
