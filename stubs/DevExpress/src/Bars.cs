@@ -61,7 +61,6 @@ namespace DevExpress.XtraBars {
 		public bool Enabled { get { return enabled; } set { enabled = value; Update(); } }
 		private string hint = "";
 		public string Hint { get { return hint; } set { hint = value ?? ""; Update(); } }
-		public void PerformClick() { OnClick(); }
 
 		internal abstract ToolStripItem Create(bool inMenu);
 		internal ToolStripItem CreateShown(bool inMenu) {

@@ -272,7 +272,6 @@ namespace DevExpress.XtraGrid.Views.Grid {
 			OnColumnChanged(true);
 		}
 		public void ExpandAllGroups() { Refresh(); foreach (GroupRow g in groupsByHandle.Values) SetExpanded(g, true); Changed(); }
-		public void CollapseAllGroups() { Refresh(); foreach (GroupRow g in groupsByHandle.Values) SetExpanded(g, false); Changed(); }
 		public void ExpandGroupRow(int rowHandle, bool recursive) { SetGroupExpanded(rowHandle, true, recursive); }
 		public void CollapseGroupRow(int rowHandle, bool recursive) { SetGroupExpanded(rowHandle, false, recursive); }
 		public void ExpandGroupRow(int rowHandle) { SetGroupExpanded(rowHandle, true, false); }

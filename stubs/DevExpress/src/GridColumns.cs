@@ -109,15 +109,11 @@ namespace DevExpress.XtraGrid.Views.Base {
 	public class CustomColumnDataEventArgs : EventArgs {
 		private readonly GridColumn column;
 		private readonly int rowHandle;
-		private readonly bool isGetData;
 		public CustomColumnDataEventArgs(GridColumn column, int rowHandle, object value, bool isGetData) {
-			this.column = column; this.rowHandle = rowHandle; Value = value; this.isGetData = isGetData;
+			this.column = column; this.rowHandle = rowHandle; Value = value;
 		}
 		public GridColumn Column { get { return column; } }
 		public int RowHandle { get { return rowHandle; } }
-		public int ListSourceRowIndex { get { return rowHandle; } }
-		public bool IsGetData { get { return isGetData; } }
-		public bool IsSetData { get { return !isGetData; } }
 		public object Value { get; set; }
 	}
 	public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
@@ -148,9 +144,8 @@ namespace DevExpress.XtraGrid.Views.Base {
 		private readonly AppearanceObject appearance;
 		private readonly int rowHandle;
 		private readonly GridColumn column;
-		private readonly object cellValue;
 		public RowCellCustomDrawEventArgs(GraphicsCache cache, int rowHandle, GridColumn column, object cellValue, string displayText, Rectangle bounds, AppearanceObject appearance) {
-			this.cache = cache; this.rowHandle = rowHandle; this.column = column; this.cellValue = cellValue; DisplayText = displayText; this.bounds = bounds; this.appearance = appearance;
+			this.cache = cache; this.rowHandle = rowHandle; this.column = column; DisplayText = displayText; this.bounds = bounds; this.appearance = appearance;
 		}
 		public GraphicsCache Cache { get { return cache; } }
 		public Graphics Graphics { get { return cache.Graphics; } }
@@ -158,16 +153,14 @@ namespace DevExpress.XtraGrid.Views.Base {
 		public AppearanceObject Appearance { get { return appearance; } }
 		public int RowHandle { get { return rowHandle; } }
 		public GridColumn Column { get { return column; } }
-		public object CellValue { get { return cellValue; } }
 		public string DisplayText { get; set; }
 		public bool Handled { get; set; }
 	}
 	public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
 
 	public class FocusedRowChangedEventArgs : EventArgs {
-		private readonly int prevFocusedRowHandle, focusedRowHandle;
-		public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { this.prevFocusedRowHandle = prevFocusedRowHandle; this.focusedRowHandle = focusedRowHandle; }
-		public int PrevFocusedRowHandle { get { return prevFocusedRowHandle; } }
+		private readonly int focusedRowHandle;
+		public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { this.focusedRowHandle = focusedRowHandle; }
 		public int FocusedRowHandle { get { return focusedRowHandle; } }
 	}
 	public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);

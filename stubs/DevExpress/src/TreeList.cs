@@ -131,18 +131,16 @@ namespace DevExpress.XtraTreeList {
 		private readonly Rectangle bounds;
 		private readonly TreeListNode node;
 		private readonly TreeListColumn column;
-		private readonly object cellValue;
 		private readonly AppearanceObject appearance = new AppearanceObject();
 		private readonly bool focused;
 		public CustomDrawNodeCellEventArgs(GraphicsCache cache, Rectangle bounds, TreeListNode node, TreeListColumn column, object cellValue, string cellText, bool focused) {
-			this.cache = cache; this.bounds = bounds; this.node = node; this.column = column; this.cellValue = cellValue; CellText = cellText; this.focused = focused;
+			this.cache = cache; this.bounds = bounds; this.node = node; this.column = column; CellText = cellText; this.focused = focused;
 		}
 		public GraphicsCache Cache { get { return cache; } }
 		public Graphics Graphics { get { return cache.Graphics; } }
 		public Rectangle Bounds { get { return bounds; } }
 		public TreeListNode Node { get { return node; } }
 		public TreeListColumn Column { get { return column; } }
-		public object CellValue { get { return cellValue; } }
 		public string CellText { get; set; }
 		public AppearanceObject Appearance { get { return appearance; } }
 		public bool Focused { get { return focused; } }
@@ -151,9 +149,8 @@ namespace DevExpress.XtraTreeList {
 	public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
 
 	public class FocusedNodeChangedEventArgs : EventArgs {
-		private readonly TreeListNode oldNode, node;
-		public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) { this.oldNode = oldNode; this.node = node; }
-		public TreeListNode OldNode { get { return oldNode; } }
+		private readonly TreeListNode node;
+		public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) { this.node = node; }
 		public TreeListNode Node { get { return node; } }
 	}
 	public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
