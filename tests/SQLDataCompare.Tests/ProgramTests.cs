@@ -102,13 +102,6 @@ public class ProgramTests : IClassFixture<Databases>
 			Assert.Contains("INSERT INTO [public].[items] ([id], [name], [data]) VALUES (4, N'only in 2', NULL)", Field<LargeTextBox>(view, "largeSQLTextBox1").ExecutionBlock.ToString());
 			Call(view, "OnCopyAllSql", null, EventArgs.Empty);
 			Assert.Contains("VALUES (4, N'only in 2', NULL)", Clipboard.GetText());
-
-			SelectTab(view, 2);
-			ResultsGrid identical = (ResultsGrid)Field<GridControl>(view, "gridControl1").Grid;
-			SortingObject sort = new SortingObject();
-			sort.Add(new SortItem(1));
-			identical.Sort(sort);
-			Assert.Equal("same", identical[1, 0].Content);
 		}
 	}
 

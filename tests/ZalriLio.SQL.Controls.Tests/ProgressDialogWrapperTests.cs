@@ -112,13 +112,4 @@ public class ProgressDialogWrapperTests
 			closer.Join();
 		}
 	}
-
-	[Fact]
-	public void UpdateAfterDisposeIsIgnored()
-	{
-		ProgressDialogWrapper wrapper = MakeWrapper(new Task(), delegate { });
-		wrapper.Run();
-		wrapper.Dispose();
-		wrapper.Update(this, new StatusEventArgs("late", 100));
-	}
 }

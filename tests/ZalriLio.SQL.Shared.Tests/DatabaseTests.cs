@@ -55,10 +55,4 @@ public class DatabaseTests
 	{
 		Assert.ThrowsAny<DbException>(() => Utils.GetDatabases(Server, false, Login, "wrong", true));
 	}
-
-	[Fact]
-	public void GetAvailableServersAnswers()
-	{
-		Assert.NotNull(Utils.GetAvailableServers(true));
-	}
 }

@@ -5,10 +5,10 @@ using Xunit;
 public class ExecutionBlockTests
 {
 	[Theory]
-	[InlineData(EncodingType.Unicode)]
-	[InlineData(EncodingType.UTF8)]
-	[InlineData(EncodingType.ASCII)]
-	public void SaveToFileWritesEveryBlockAndReadsBackTheSameText(EncodingType encodingType)
+	[InlineData(EncodingType.Unicode, 0xFF)]
+	[InlineData(EncodingType.UTF8, 0xEF)]
+	[InlineData(EncodingType.ASCII, 'C')]
+	public void SaveToFileWritesEveryBlockAndReadsBackTheSameText(EncodingType encodingType, int firstByte)
 	{
 		string file = Path.GetTempFileName();
 		try
@@ -21,6 +21,7 @@ public class ExecutionBlockTests
 
 				Assert.Equal("CREATE TABLE t (a int)\r\nGO\r\nINSERT INTO t VALUES (1)\r\nINSERT INTO t VALUES (2)\r\nGO\r\n", block.ToString());
 				Assert.Equal(block.ToString(), File.ReadAllText(file));
+				Assert.Equal(firstByte, File.ReadAllBytes(file)[0]);
 			}
 		}
 		finally
