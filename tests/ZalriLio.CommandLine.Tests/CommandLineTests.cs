@@ -8,6 +8,14 @@ using ZalriLio.CommandLine.Common;
 
 namespace ZalriLio.CommandLine.Tests
 {
+	public static class Spec
+	{
+		public static Stream Open()
+		{
+			return typeof(Spec).Assembly.GetManifestResourceStream("ZalriLio.CommandLine.Tests.TestSpec.xml");
+		}
+	}
+
 	/// <summary>
 	/// ExitCode and the console are process-wide: each test starts from OK and gives them back.
 	/// </summary>

@@ -52,7 +52,7 @@ namespace ZalriLio.CommandLine.Common
 		/// <summary>
 		/// Whether value meets the constraint against the rule's Value. Strings compare without
 		/// regard to case; Matches and DoesNotMatch take Value as a regular expression that must
-		/// match the whole of value.
+		/// match the whole of value, Equals and NotEquals as a name.
 		/// </summary>
 		public bool IsSatisfiedBy(object value)
 		{
@@ -63,28 +63,8 @@ namespace ZalriLio.CommandLine.Common
 					bool matches = value != null && Regex.IsMatch(value.ToString(), "^(?:" + m_Value + ")$", RegexOptions.IgnoreCase);
 					return matches == (m_Constraint == RuleConstraintType.Matches);
 			}
-			int order;
-			if (value is string && m_Value is string)
-			{
-				order = string.Compare((string)value, (string)m_Value, StringComparison.OrdinalIgnoreCase);
-			}
-			else if (value == null || m_Value == null)
-			{
-				order = (value == m_Value) ? 0 : (value == null ? -1 : 1);
-			}
-			else
-			{
-				order = ((IComparable)value).CompareTo(Convert.ChangeType(m_Value, value.GetType()));
-			}
-			switch (m_Constraint)
-			{
-				case RuleConstraintType.Equals: return order == 0;
-				case RuleConstraintType.NotEquals: return order != 0;
-				case RuleConstraintType.LessThan: return order < 0;
-				case RuleConstraintType.GreaterThan: return order > 0;
-				case RuleConstraintType.LessThanOrEqual: return order <= 0;
-				default: return order >= 0;
-			}
+			bool equal = string.Equals(value as string, m_Value as string, StringComparison.OrdinalIgnoreCase);
+			return equal == (m_Constraint == RuleConstraintType.Equals);
 		}
 	}
 }

@@ -4,10 +4,6 @@ namespace ZalriLio.CommandLine.Common
 	{
 		Equals,
 		NotEquals,
-		LessThan,
-		GreaterThan,
-		LessThanOrEqual,
-		GreaterThanOrEqual,
 		Matches,
 		DoesNotMatch
 	}
