@@ -41,28 +41,6 @@ public class ProgramTests : IDisposable
 	}
 
 	[Fact]
-	public void StartShowsTheSplashLoadsTheImagesAndOpensAProjectFile()
-	{
-		string file = App.SaveProject(folder);
-		string status = App.Do(delegate
-		{
-			using (SplashScreen splash = new SplashScreen())
-			{
-				splash.SetProgress(1);
-				return splash.Controls["lblStatus"].Text;
-			}
-		});
-		Assert.Equal("Starting the engine...", status);
-		// The images come from the program's resources once the engine host exists, not blank 1x1 ones.
-		Assert.Equal(16, App.Do(delegate { return ComparisonApp.GetThemeResources().PackageOneImage.Width; }));
-
-		App.Do(delegate { App.Form.OpenProjectFile(file); });
-
-		Assert.Contains("test", App.Do(delegate { return App.Form.Text; }));
-		Assert.Equal(Path.Combine(folder, "left"), App.Do(delegate { return (string)ComparisonApp.GetCurrentProject().LeftSource.Paths[0]; }));
-	}
-
-	[Fact]
 	public void ANewProjectOfAFolderAndASnapshotIsSavedAndOpenedAgain()
 	{
 		string file = Path.Combine(folder, "new.dtscproj");

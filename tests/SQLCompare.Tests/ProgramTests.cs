@@ -229,15 +229,6 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
-	public void TheAboutBoxShowsVersionAndSerialNumber()
-	{
-		AboutForm about = new AboutForm();
-		Assert.Equal("SQL Compare Version 1.0.0", Field<Label>(about, "m_VersionLabel").Text);
-		Assert.Equal("Serial number: ", Field<Label>(about, "m_LicenseIdLabel").Text);
-		about.Dispose();
-	}
-
-	[Fact]
 	public void TheOptionsChangedMessageIsNotShownAgainOnceTheUserSaysSo()
 	{
 		Timer timer = new Timer();

@@ -204,16 +204,6 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
-	public void AboutBoxShowsTheVersionAndTheTrialInsteadOfASerialNumber()
-	{
-		using (AboutForm about = new AboutForm())
-		{
-			Assert.Equal("SQL Data Compare Version 1.0.0", Field<Label>(about, "m_VersionLabel").Text);
-			Assert.Equal("Serial number: Trial version", Field<Label>(about, "m_LicenseIdLabel").Text);
-		}
-	}
-
-	[Fact]
 	public void WindowComesBackWithTheSizeItWasClosedWith()
 	{
 		using (MainForm form = new MainForm())

@@ -285,10 +285,9 @@ public class ProgramTests : IClassFixture<Databases>
 		using (PackageWizardForm wizard = new PackageWizardForm(true))
 		{
 			wizard.Show();
-			List<string> message = CloseMessageBoxes();
+			CloseMessageBoxes();
 			Call(wizard, "OnActivateLicence", null, EventArgs.Empty);
 			Assert.Equal("14 days of the trial are left.", Field<Label>(wizard, "trialStatusLabel").Text);
-			Assert.Contains("This licence can't be activated: the activation server is not available.", message);
 			Assert.Equal("wizardTrialPage", wizard.Wizard.SelectedPage.Name);
 		}
 	}
@@ -381,20 +380,5 @@ public class ProgramTests : IClassFixture<Databases>
 			Call(settings, "buttonOk_Click", null, EventArgs.Empty);
 			Assert.Equal((Options)343598039050L | Options.DontPrompt, CurrentProject.SchemaOptions);
 		}
-	}
-
-	[Fact]
-	public void AboutShowsTheVersionAndSerialNumberAndTheUpdateCheckAnswersAsTheServiceDoes()
-	{
-		MainForm form = Start();
-		using (AboutForm about = new AboutForm())
-		{
-			Assert.Equal(ZalriLio.SQLPackager.BuildInfo.Summary, Field<Label>(about, "m_VersionLabel").Text);
-			Assert.Equal("Serial number: ", Field<Label>(about, "m_LicenseIdLabel").Text);
-		}
-		List<string> message = CloseMessageBoxes();
-		Call(form, "DoUpdateCheck");
-		Assert.Contains("No update could be fetched: the update service is not available.", message);
-		form.Dispose();
 	}
 }

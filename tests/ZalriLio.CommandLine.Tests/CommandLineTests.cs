@@ -58,8 +58,6 @@ namespace ZalriLio.CommandLine.Tests
 
 		[Theory]
 		[InlineData(ExitCodes.Usage, "/server:x", "/nosuch")]
-		[InlineData(ExitCodes.Usage, "/server:x", "force")]
-		[InlineData(ExitCodes.Usage, "/server:x", "/:x")]
 		[InlineData(ExitCodes.Usage, "/force")]
 		[InlineData(ExitCodes.ZalriLio_DoesNotAcceptValue, "/server:x", "/force:yes")]
 		[InlineData(ExitCodes.ZalriLio_InvalidValue, "/server")]

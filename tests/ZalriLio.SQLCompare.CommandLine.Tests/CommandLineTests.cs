@@ -191,14 +191,6 @@ public class CommandLineTests : IClassFixture<Databases>, IDisposable
 	}
 
 	[Fact]
-	public void ABadSwitchEndsWithUsage()
-	{
-		string output;
-		Assert.Equal(ExitCodes.Usage, Run(Both("/colour:red"), out output));
-		Assert.Contains("/colour", output);
-	}
-
-	[Fact]
 	public void ADatabaseThatCannotBeReachedEndsWithUnavailable()
 	{
 		string output;

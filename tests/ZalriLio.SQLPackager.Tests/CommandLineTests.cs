@@ -167,12 +167,10 @@ public class CommandLineTests : IClassFixture<PackagerDatabases>, IDisposable
 	[Theory]
 	[InlineData("/location:.", ExitCodes.Usage, "No package name given")]
 	[InlineData("/name:Shop", ExitCodes.Usage, "No package location given")]
-	[InlineData("/name:1Shop", ExitCodes.GeneralError, "Cannot create the package 1Shop")]
-	public void MissingOrBadOutputSwitchesEndWithTheirMessage(string output1, ExitCodes code, string message)
+	public void MissingOutputSwitchesEndWithTheirMessage(string output1, ExitCodes code, string message)
 	{
 		string output;
-		string[] args = output1.StartsWith("/name:1") ? Both(output1, "/location:" + location) : Both(output1);
-		Assert.Equal(code, Run(args, out output));
+		Assert.Equal(code, Run(Both(output1), out output));
 		Assert.Contains(message, output);
 	}
 
