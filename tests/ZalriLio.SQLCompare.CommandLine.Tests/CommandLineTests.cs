@@ -200,6 +200,16 @@ public class CommandLineTests : IClassFixture<Databases>, IDisposable
 	}
 
 	[Fact]
+	public void AnUnreadableSnapshotEndsWithNoInput()
+	{
+		string snapshot = Path.Combine(folder, "broken.snp");
+		File.WriteAllText(snapshot, "<database");
+		string output;
+		Assert.Equal(ExitCodes.NoInput, Run(new[] { "/snapshot1:" + snapshot }.Concat(Live(2, databases.Name2)), out output));
+		Assert.Contains("Cannot read the snapshot " + snapshot, output);
+	}
+
+	[Fact]
 	public void AnUnwritableScriptFileEndsWithCantCreate()
 	{
 		string output;
