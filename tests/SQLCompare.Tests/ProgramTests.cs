@@ -144,28 +144,47 @@ public class ProgramTests : IClassFixture<Databases>
 		return null;
 	}
 
-	[Fact]
-	public void AComparisonThatCannotLogInEndsWithAbortOnceItsErrorIsClosed()
+	// Presses the button of that text on the first window that shows one.
+	static void PressWhenShown(string text)
 	{
-		Project project = databases.Project(false);
-		project.ConnectionProperties2.Password = "wrong";
 		Timer timer = new Timer();
 		timer.Interval = 200;
 		timer.Tick += delegate
 		{
 			foreach (Form open in Application.OpenForms)
 			{
-				Button close = FindButton(open, "Close");
-				if (close != null)
+				Button button = FindButton(open, text);
+				if (button != null)
 				{
 					timer.Stop();
-					close.PerformClick();
+					button.PerformClick();
 					return;
 				}
 			}
 		};
 		timer.Start();
+	}
+
+	[Fact]
+	public void AComparisonThatCannotLogInEndsWithAbortOnceItsErrorIsClosed()
+	{
+		Project project = databases.Project(false);
+		project.ConnectionProperties2.Password = "wrong";
+		PressWhenShown("Close");
 		Assert.Equal(DialogResult.Abort, new ComparisonRunner(project).Run());
+	}
+
+	[Fact]
+	public void SaveProjectWritesTheWindowsTwoSidesToTheFileChosen()
+	{
+		MainForm form = Compare(true);
+		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".scp");
+		CompareSession.Instance.Project.FileName = file;
+		PressWhenShown("Save");
+		Call(form, "saveProjectItem_Click", null, EventArgs.Empty);
+		Assert.Equal(databases.Snapshot2, Project.LoadFromDisk(file).Database2FileName);
+		File.Delete(file);
+		form.Close();
 	}
 
 	[Fact]
