@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -83,6 +84,60 @@ public class ScreenTests : IDisposable
 		App.Do(delegate { App.Form.OpenProjectFile(file); });
 		Assert.True(App.Do(delegate { return ComparisonApp.GetCurrentProject().Options.SavePasswords; }));
 		Assert.Equal(2, App.Do(delegate { return ComparisonApp.GetCurrentProject().PasswordCollection.Count; }));
+	}
+
+	/// <summary>
+	/// On the program's thread: a password prompt gets the password and OK; a message box's text is
+	/// kept and the box closed.
+	/// </summary>
+	private static Timer Answer(string password, List<string> messages)
+	{
+		Timer timer = new Timer();
+		timer.Interval = 200;
+		timer.Tick += delegate
+		{
+			foreach (Form open in Application.OpenForms)
+			{
+				if (open is PackagePasswordForm)
+				{
+					((ComboBox)Field(open, "cboPassword")).Text = password;
+					((Button)Field(open, "btnOK")).PerformClick();
+					return;
+				}
+				if (open.GetType().Name == "MessageBoxForm")
+				{
+					messages.Add((string)Field(open, "msgbox_text"));
+					open.Close();
+					return;
+				}
+			}
+		};
+		timer.Start();
+		return timer;
+	}
+
+	[Fact]
+	public void ThePasswordPromptRefusesAWrongPasswordAndTheRightOneLoadsThePair()
+	{
+		WriteEncryptedPackages();
+		App.OpenAndCompare(App.SaveProject(folder));
+		ComparisonItem secret = App.Pair("Secret");
+		List<string> messages = new List<string>();
+		foreach (string password in new string[] { "wrong", "pw" })
+		{
+			App.Do(delegate
+			{
+				Timer timer = Answer(password, messages);
+				ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
+				ComparisonApp.SetLeftPackage(secret);
+				ComparisonApp.SetRightPackage(secret);
+				ComparisonApp.ResetLeftSelection();
+				ComparisonApp.EndSelectionChange(state);
+				timer.Stop();
+			});
+			Assert.Equal(new string[] { "The password does not open package Secret." }, messages);
+		}
+		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
 	}
 
 	[Fact]
