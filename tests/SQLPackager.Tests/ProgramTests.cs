@@ -381,4 +381,18 @@ public class ProgramTests : IClassFixture<Databases>
 			Assert.Equal((Options)343598039050L | Options.DontPrompt, CurrentProject.SchemaOptions);
 		}
 	}
+
+	[Fact]
+	public void PackageInfoGivesItsValuesToTheProject()
+	{
+		Project project = new Project();
+		using (PackageInfoForm info = new PackageInfoForm(project))
+		{
+			Field<TextBox>(info, "textBoxNotes").Text = "For the shop";
+			Field<TextBox>(info, "textBoxDatabaseSize").Text = "20";
+			Call(info, "buttonOK_Click", null, EventArgs.Empty);
+		}
+		Assert.Equal("For the shop", project.PackageInfoNotes);
+		Assert.Equal("20", project.PackageInfoNewDatabaseSize);
+	}
 }
