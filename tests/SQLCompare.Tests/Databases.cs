@@ -1,5 +1,4 @@
 using System;
-using System.Data.Common;
 using System.IO;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLCompare.Engine;
@@ -10,14 +9,12 @@ using Xunit;
 
 // Two databases on the PostgreSQL stand-in that .ci/run starts, and a snapshot file of each: orders is
 // the same on both sides, customers has a wider column in 2, only1 and only2 are on one side each.
-public sealed class Databases : IDisposable
+public sealed class Databases : StandInDatabases
 {
-	public readonly string Name1 = "zl_ui1_" + Guid.NewGuid().ToString("N");
-	public readonly string Name2 = "zl_ui2_" + Guid.NewGuid().ToString("N");
 	public readonly string Snapshot1 = Path.GetTempFileName();
 	public readonly string Snapshot2 = Path.GetTempFileName();
 
-	public Databases()
+	public Databases() : base("zl_ui")
 	{
 		Setup(Name1, Snapshot1, "CREATE TABLE customers (id integer PRIMARY KEY, name varchar(50))", "CREATE TABLE only1 (id integer)");
 		Setup(Name2, Snapshot2, "CREATE TABLE customers (id integer PRIMARY KEY, name varchar(80))", "CREATE TABLE only2 (id integer)");
@@ -45,7 +42,6 @@ public sealed class Databases : IDisposable
 
 	static void Setup(string name, string snapshot, params string[] statements)
 	{
-		Execute(null, "CREATE DATABASE " + Quote(name));
 		Execute(name, "CREATE TABLE orders (id integer, total numeric(10,2))");
 		foreach (string sql in statements)
 		{
@@ -56,25 +52,9 @@ public sealed class Databases : IDisposable
 		database.SaveToDisk(snapshot);
 	}
 
-	static string Quote(string name)
+	public override void Dispose()
 	{
-		return SqlConnections.Factory.CreateCommandBuilder().QuoteIdentifier(name);
-	}
-
-	static void Execute(string database, string sql)
-	{
-		using (DbConnection connection = SqlConnections.OpenConnection("localhost", database, false, "zalrilio", "zalrilio"))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			command.CommandText = sql;
-			command.ExecuteNonQuery();
-		}
-	}
-
-	public void Dispose()
-	{
-		Execute(null, "DROP DATABASE " + Quote(Name1) + " WITH (FORCE)");
-		Execute(null, "DROP DATABASE " + Quote(Name2) + " WITH (FORCE)");
+		base.Dispose();
 		File.Delete(Snapshot1);
 		File.Delete(Snapshot2);
 	}

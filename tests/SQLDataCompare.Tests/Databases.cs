@@ -1,5 +1,4 @@
 using System;
-using System.Data.Common;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLDataCompare.Engine;
 using Xunit;
@@ -9,16 +8,12 @@ using Xunit;
 
 // Two databases on the PostgreSQL stand-in that .ci/run starts: items has row 1 the same on both sides,
 // row 2 with another name and picture, row 3 only in 1 and row 4 only in 2.
-public sealed class Databases : IDisposable
+public sealed class Databases : StandInDatabases
 {
-	public readonly string Name1 = "zl_dcui1_" + Guid.NewGuid().ToString("N");
-	public readonly string Name2 = "zl_dcui2_" + Guid.NewGuid().ToString("N");
-
-	public Databases()
+	public Databases() : base("zl_dcui")
 	{
 		foreach (string name in new string[] { Name1, Name2 })
 		{
-			Execute(null, "CREATE DATABASE " + Quote(name));
 			Execute(name, "CREATE TABLE items (id integer PRIMARY KEY, name text, data bytea)");
 			Execute(name, "INSERT INTO items VALUES (1, 'same', NULL)");
 		}
@@ -29,33 +24,5 @@ public sealed class Databases : IDisposable
 	public SqlConnectionProperties Connection(string database)
 	{
 		return new SqlConnectionProperties("localhost", database, "zalrilio", "zalrilio");
-	}
-
-	static string Quote(string name)
-	{
-		return SqlConnections.Factory.CreateCommandBuilder().QuoteIdentifier(name);
-	}
-
-	static void Execute(string database, string sql, params object[] values)
-	{
-		using (DbConnection connection = SqlConnections.OpenConnection("localhost", database, false, "zalrilio", "zalrilio"))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			command.CommandText = sql;
-			for (int i = 0; i < values.Length; i++)
-			{
-				DbParameter parameter = command.CreateParameter();
-				parameter.ParameterName = "p" + i;
-				parameter.Value = values[i];
-				command.Parameters.Add(parameter);
-			}
-			command.ExecuteNonQuery();
-		}
-	}
-
-	public void Dispose()
-	{
-		Execute(null, "DROP DATABASE " + Quote(Name1) + " WITH (FORCE)");
-		Execute(null, "DROP DATABASE " + Quote(Name2) + " WITH (FORCE)");
 	}
 }

@@ -110,8 +110,9 @@ public class ProgramTests : IClassFixture<Databases>
 		return wizard;
 	}
 
-	[Fact]
-	public void StartShowsTheWizardOnANewProjectThenTheMainWindow()
+	// Starts the program with the project file and closes the wizard, then the main window; gives what
+	// look saw of each.
+	static List<string> StartAndClose(string file, Func<Form, string> look)
 	{
 		List<string> seen = new List<string>();
 		Timer timer = new Timer();
@@ -122,7 +123,7 @@ public class ProgramTests : IClassFixture<Databases>
 			{
 				if (open is PackageWizardForm && open.Visible)
 				{
-					seen.Add(open.Text + "|" + ((PackageWizardForm)open).Wizard.SelectedPage.Name);
+					seen.Add(look(open));
 					open.Close();
 					return;
 				}
@@ -130,13 +131,25 @@ public class ProgramTests : IClassFixture<Databases>
 			if (CurrentProject.Form != null && CurrentProject.Form.Visible)
 			{
 				timer.Stop();
-				seen.Add(CurrentProject.Form.Text + "|" + CurrentProject.Project.FileName);
+				seen.Add(look(CurrentProject.Form));
 				CurrentProject.Form.Close();
 			}
 		};
 		timer.Start();
-		CurrentProject.StartApplication(null);
-		Assert.Equal(new string[] { "SQL Packager (trial) - SQL Packager (trial)|wizardTrialPage", "SQL Packager|" }, seen.ToArray());
+		CurrentProject.StartApplication(file);
+		return seen;
+	}
+
+	static string ExeNameOrTitle(Form form)
+	{
+		return form is PackageWizardForm ? Field<TextBox>(form, "dotNetExeNameTextBox").Text : form.Text;
+	}
+
+	[Fact]
+	public void StartShowsTheWizardOnANewProjectThenTheMainWindow()
+	{
+		List<string> seen = StartAndClose(null, f => f is PackageWizardForm ? f.Text + "|" + ((PackageWizardForm)f).Wizard.SelectedPage.Name : f.Text + "|" + CurrentProject.Project.FileName);
+		Assert.Equal(new string[] { "SQL Packager (trial) - SQL Packager (trial)|wizardTrialPage", "SQL Packager|" }, seen);
 	}
 
 	[Fact]
@@ -175,41 +188,13 @@ public class ProgramTests : IClassFixture<Databases>
 		Directory.Delete(folder, true);
 	}
 
-	// Starts the program and closes the wizard, then the main window; gives the window's size.
-	static System.Drawing.Size StartAndClose()
-	{
-		System.Drawing.Size size = System.Drawing.Size.Empty;
-		Timer timer = new Timer();
-		timer.Interval = 200;
-		timer.Tick += delegate
-		{
-			foreach (Form open in Application.OpenForms)
-			{
-				if (open is PackageWizardForm && open.Visible)
-				{
-					open.Close();
-					return;
-				}
-			}
-			if (CurrentProject.Form != null && CurrentProject.Form.Visible)
-			{
-				timer.Stop();
-				size = CurrentProject.Form.Size;
-				CurrentProject.Form.Close();
-			}
-		};
-		timer.Start();
-		CurrentProject.StartApplication(null);
-		return size;
-	}
-
 	[Fact]
 	public void TheMainWindowKeepsItsSizeFromOneStartToTheNext()
 	{
 		Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\ZalriLio\\SQL Packager 4\\MainFormLayout", false);
-		System.Drawing.Size first = StartAndClose();
-		Assert.Equal(first, StartAndClose());
-		Assert.Equal(first, CurrentProject.AppLayout.GetSize());
+		string first = StartAndClose(null, f => f.Size.ToString())[1];
+		Assert.Equal(first, StartAndClose(null, f => f.Size.ToString())[1]);
+		Assert.Equal(first, CurrentProject.AppLayout.GetSize().ToString());
 	}
 
 	[Fact]
@@ -220,62 +205,18 @@ public class ProgramTests : IClassFixture<Databases>
 		given.DotNetExeName = "Given";
 		given.FileName = file;
 		given.SaveToDisk();
-		List<string> seen = new List<string>();
-		Timer timer = new Timer();
-		timer.Interval = 200;
-		timer.Tick += delegate
-		{
-			foreach (Form open in Application.OpenForms)
-			{
-				if (open is PackageWizardForm && open.Visible)
-				{
-					seen.Add(Field<TextBox>(open, "dotNetExeNameTextBox").Text);
-					open.Close();
-					return;
-				}
-			}
-			if (CurrentProject.Form != null && CurrentProject.Form.Visible)
-			{
-				timer.Stop();
-				seen.Add(CurrentProject.Form.Text);
-				CurrentProject.Form.Close();
-			}
-		};
-		timer.Start();
-		CurrentProject.StartApplication(file);
+		List<string> seen = StartAndClose(file, ExeNameOrTitle);
 		File.Delete(file);
-		Assert.Equal(new string[] { "Given", "SQL Packager - " + Path.GetFileName(file) }, seen.ToArray());
+		Assert.Equal(new string[] { "Given", "SQL Packager - " + Path.GetFileName(file) }, seen);
 	}
 
 	[Fact]
 	public void AProjectFileThatIsMissingAtStartIsReportedAndANewProjectOpens()
 	{
 		List<string> message = CloseMessageBoxes();
-		List<string> seen = new List<string>();
-		Timer timer = new Timer();
-		timer.Interval = 200;
-		timer.Tick += delegate
-		{
-			foreach (Form open in Application.OpenForms)
-			{
-				if (open is PackageWizardForm && open.Visible)
-				{
-					seen.Add(Field<TextBox>(open, "dotNetExeNameTextBox").Text);
-					open.Close();
-					return;
-				}
-			}
-			if (CurrentProject.Form != null && CurrentProject.Form.Visible)
-			{
-				timer.Stop();
-				CurrentProject.Form.Close();
-			}
-		};
-		timer.Start();
 		string file = Path.Combine(Path.GetTempPath(), "zl-pk-missing-" + Guid.NewGuid().ToString("N") + ".sqp");
-		CurrentProject.StartApplication(file);
+		Assert.Equal("Package", StartAndClose(file, ExeNameOrTitle)[0]);
 		Assert.Contains("The project " + file + " was not found.", message);
-		Assert.Equal(new string[] { "Package" }, seen.ToArray());
 	}
 
 	[Fact]

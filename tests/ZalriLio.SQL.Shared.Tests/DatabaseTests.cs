@@ -12,13 +12,7 @@ public class DatabaseTests
 
 	static void Execute(string sqlFormat, string database)
 	{
-		using (DbConnection connection = SqlConnections.OpenConnection(Server, null, false, Login, Password))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			DbCommandBuilder builder = SqlConnections.Factory.CreateCommandBuilder();
-			command.CommandText = string.Format(sqlFormat, builder.QuoteIdentifier(database));
-			command.ExecuteNonQuery();
-		}
+		StandInDatabases.Execute(null, string.Format(sqlFormat, StandInDatabases.Quote(database)));
 	}
 
 	[Fact]

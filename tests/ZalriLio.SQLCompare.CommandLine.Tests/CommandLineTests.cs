@@ -1,5 +1,4 @@
 using System;
-using System.Data.Common;
 using System.IO;
 using System.Reflection;
 using Xunit;
@@ -12,12 +11,9 @@ using ZalriLio.SQLCompare.Engine;
 
 // Two databases on the PostgreSQL stand-in (stubs/postgres/pg start): only1 (with a view on it) only
 // in 1, only2 only in 2, changed differs, and the procedure lower differs only in the case of its text.
-public sealed class Databases : IDisposable
+public sealed class Databases : StandInDatabases
 {
-	public readonly string Name1 = "zl_cl1_" + Guid.NewGuid().ToString("N");
-	public readonly string Name2 = "zl_cl2_" + Guid.NewGuid().ToString("N");
-
-	public Databases()
+	public Databases() : base("zl_cl")
 	{
 		Setup(Name1, "CREATE TABLE only1 (id integer CONSTRAINT pk_only1 PRIMARY KEY)", "CREATE VIEW v1 AS SELECT id FROM only1",
 			"CREATE TABLE changed (id integer, name varchar(20))", "CREATE PROCEDURE lower() LANGUAGE sql AS $$SELECT 1$$");
@@ -27,33 +23,12 @@ public sealed class Databases : IDisposable
 
 	static void Setup(string name, params string[] statements)
 	{
-		Execute(null, "CREATE DATABASE " + Quote(name));
 		foreach (string sql in statements)
 		{
 			Execute(name, sql);
 		}
 	}
 
-	static string Quote(string name)
-	{
-		return SqlConnections.Factory.CreateCommandBuilder().QuoteIdentifier(name);
-	}
-
-	static void Execute(string database, string sql)
-	{
-		using (DbConnection connection = SqlConnections.OpenConnection("localhost", database, false, "zalrilio", "zalrilio"))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			command.CommandText = sql;
-			command.ExecuteNonQuery();
-		}
-	}
-
-	public void Dispose()
-	{
-		Execute(null, "DROP DATABASE " + Quote(Name1) + " WITH (FORCE)");
-		Execute(null, "DROP DATABASE " + Quote(Name2) + " WITH (FORCE)");
-	}
 }
 
 public class CommandLineTests : IClassFixture<Databases>, IDisposable

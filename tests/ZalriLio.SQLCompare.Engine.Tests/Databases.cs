@@ -1,5 +1,4 @@
 using System;
-using System.Data.Common;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLCompare.Engine;
 
@@ -7,15 +6,12 @@ using ZalriLio.SQLCompare.Engine;
 // once: only1/only2 are tables on one side, changed has an extra and a changed column in 1, v is a
 // changed view, p an identical procedure, ws and lower differ only in white space and case, and the
 // view a_view (only in 1) reads b_view (only in 1), and the table child (only in 1) refers to only1.
-public sealed class Databases : IDisposable
+public sealed class Databases : StandInDatabases
 {
-	const string Server = "localhost";
-	public readonly string Name1 = "zl_sc1_" + Guid.NewGuid().ToString("N");
-	public readonly string Name2 = "zl_sc2_" + Guid.NewGuid().ToString("N");
 	public readonly Database Database1 = new Database();
 	public readonly Database Database2 = new Database();
 
-	public Databases()
+	public Databases() : base("zl_sc")
 	{
 		Setup(Name1, "CREATE TABLE only1 (id integer CONSTRAINT pk_only1 PRIMARY KEY)",
 			"CREATE TABLE changed (id integer NOT NULL, name varchar(20), extra integer)",
@@ -46,7 +42,6 @@ public sealed class Databases : IDisposable
 
 	static void Setup(string name, params string[] statements)
 	{
-		Execute(null, "CREATE DATABASE " + Quote(name));
 		Execute(name, "CREATE PROCEDURE p() LANGUAGE sql AS $$SELECT 1$$");
 		foreach (string sql in statements)
 		{
@@ -54,24 +49,4 @@ public sealed class Databases : IDisposable
 		}
 	}
 
-	static string Quote(string name)
-	{
-		return SqlConnections.Factory.CreateCommandBuilder().QuoteIdentifier(name);
-	}
-
-	static void Execute(string database, string sql)
-	{
-		using (DbConnection connection = SqlConnections.OpenConnection(Server, database, false, "zalrilio", "zalrilio"))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			command.CommandText = sql;
-			command.ExecuteNonQuery();
-		}
-	}
-
-	public void Dispose()
-	{
-		Execute(null, "DROP DATABASE " + Quote(Name1) + " WITH (FORCE)");
-		Execute(null, "DROP DATABASE " + Quote(Name2) + " WITH (FORCE)");
-	}
 }

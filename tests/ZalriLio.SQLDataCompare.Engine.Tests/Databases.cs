@@ -1,25 +1,18 @@
 using System;
-using System.Data.Common;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLDataCompare.Engine;
 
 // Two databases on the PostgreSQL stand-in that .ci/run starts (stubs/postgres/pg start), each with
 // the table items (key, text, binary and date columns) holding identical, changed and one-side rows,
 // the table other with one changed row, and the table nokey without a primary key.
-public sealed class Databases : IDisposable
+public sealed class Databases : StandInDatabases
 {
-	public const string Server = "localhost";
-	public const string Login = "zalrilio";
-	public const string Password = "zalrilio";
-	public readonly string Name1 = "zl_dc1_" + Guid.NewGuid().ToString("N");
-	public readonly string Name2 = "zl_dc2_" + Guid.NewGuid().ToString("N");
 	public static readonly DateTime Created = new DateTime(2024, 1, 2, 3, 4, 5, 123);
 
-	public Databases()
+	public Databases() : base("zl_dc")
 	{
 		foreach (string name in new string[] { Name1, Name2 })
 		{
-			Execute(null, "CREATE DATABASE " + Quote(name));
 			Execute(name, "CREATE TABLE items (id serial PRIMARY KEY, name text, data bytea, created timestamp)");
 			Execute(name, "CREATE TABLE other (id integer PRIMARY KEY, v text)");
 			Execute(name, "CREATE TABLE nokey (a integer)");
@@ -52,40 +45,8 @@ public sealed class Databases : IDisposable
 		return session;
 	}
 
-	static string Quote(string name)
-	{
-		return SqlConnections.Factory.CreateCommandBuilder().QuoteIdentifier(name);
-	}
-
 	static void Insert(string database, int id, string name, byte[] data, object created)
 	{
 		Execute(database, "INSERT INTO items VALUES (@p0, @p1, @p2, @p3)", id, name, data, created);
-	}
-
-	static void Execute(string database, string sql, params object[] values)
-	{
-		using (DbConnection connection = SqlConnections.OpenConnection(Server, database, false, Login, Password))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			command.CommandText = sql;
-			for (int i = 0; i < values.Length; i++)
-			{
-				DbParameter parameter = command.CreateParameter();
-				parameter.ParameterName = "p" + i;
-				parameter.Value = values[i] ?? DBNull.Value;
-				if (values[i] == null)
-				{
-					parameter.DbType = i == 2 ? System.Data.DbType.Binary : System.Data.DbType.DateTime;
-				}
-				command.Parameters.Add(parameter);
-			}
-			command.ExecuteNonQuery();
-		}
-	}
-
-	public void Dispose()
-	{
-		Execute(null, "DROP DATABASE " + Quote(Name1) + " WITH (FORCE)");
-		Execute(null, "DROP DATABASE " + Quote(Name2) + " WITH (FORCE)");
 	}
 }

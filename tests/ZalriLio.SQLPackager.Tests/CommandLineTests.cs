@@ -1,5 +1,4 @@
 using System;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
 using ZalriLio.CommandLine.Common;
@@ -14,38 +13,15 @@ using Project = ZalriLio.SQLPackager.Common.Project;
 
 // On the PostgreSQL stand-in (stubs/postgres/pg start): a source database with the tables items and
 // other, and an empty one for the package to upgrade.
-public sealed class PackagerDatabases : IDisposable
+public sealed class PackagerDatabases : StandInDatabases
 {
-	public readonly string Source = "zl_pk1_" + Guid.NewGuid().ToString("N");
-	public readonly string Target = "zl_pk2_" + Guid.NewGuid().ToString("N");
+	public string Source { get { return Name1; } }
+	public string Target { get { return Name2; } }
 
-	public PackagerDatabases()
+	public PackagerDatabases() : base("zl_pk")
 	{
-		Execute(null, "CREATE DATABASE " + Quote(Source));
-		Execute(null, "CREATE DATABASE " + Quote(Target));
 		Execute(Source, "CREATE TABLE items (id integer PRIMARY KEY, name varchar(20))");
 		Execute(Source, "CREATE TABLE other (id integer PRIMARY KEY)");
-	}
-
-	static string Quote(string name)
-	{
-		return SqlConnections.Factory.CreateCommandBuilder().QuoteIdentifier(name);
-	}
-
-	static void Execute(string database, string sql)
-	{
-		using (DbConnection connection = SqlConnections.OpenConnection("localhost", database, false, "zalrilio", "zalrilio"))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			command.CommandText = sql;
-			command.ExecuteNonQuery();
-		}
-	}
-
-	public void Dispose()
-	{
-		Execute(null, "DROP DATABASE " + Quote(Source) + " WITH (FORCE)");
-		Execute(null, "DROP DATABASE " + Quote(Target) + " WITH (FORCE)");
 	}
 }
 
