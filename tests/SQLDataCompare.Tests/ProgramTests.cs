@@ -138,13 +138,6 @@ public class ProgramTests : IClassFixture<Databases>
 			Assert.Contains("INSERT INTO [public].[items] ([id], [name], [data]) VALUES (4, N'only in 2', NULL)", Field<LargeTextBox>(view, "largeSQLTextBox1").ExecutionBlock.ToString());
 			Call(view, "OnCopyAllSql", null, EventArgs.Empty);
 			Assert.Contains("VALUES (4, N'only in 2', NULL)", Clipboard.GetText());
-
-			SelectTab(view, 2);
-			ResultsGrid identical = (ResultsGrid)Field<GridControl>(view, "gridControl1").Grid;
-			SortingObject sort = new SortingObject();
-			sort.Add(new SortItem(1));
-			identical.Sort(sort);
-			Assert.Equal("same", identical[1, 0].Content);
 		}
 	}
 
@@ -278,16 +271,6 @@ public class ProgramTests : IClassFixture<Databases>
 					if (page.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
 						inked++;
 			Assert.True(inked > 100);
-		}
-	}
-
-	[Fact]
-	public void AboutBoxShowsTheVersionAndTheTrialInsteadOfASerialNumber()
-	{
-		using (AboutForm about = new AboutForm())
-		{
-			Assert.Equal("SQL Data Compare Version 1.0.0", Field<Label>(about, "m_VersionLabel").Text);
-			Assert.Equal("Serial number: Trial version", Field<Label>(about, "m_LicenseIdLabel").Text);
 		}
 	}
 

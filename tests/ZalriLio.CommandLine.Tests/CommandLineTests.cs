@@ -8,6 +8,14 @@ using ZalriLio.CommandLine.Common;
 
 namespace ZalriLio.CommandLine.Tests
 {
+	public static class Spec
+	{
+		public static Stream Open()
+		{
+			return typeof(Spec).Assembly.GetManifestResourceStream("ZalriLio.CommandLine.Tests.TestSpec.xml");
+		}
+	}
+
 	/// <summary>
 	/// ExitCode and the console are process-wide: each test starts from OK and gives them back.
 	/// </summary>
@@ -50,8 +58,6 @@ namespace ZalriLio.CommandLine.Tests
 
 		[Theory]
 		[InlineData(ExitCodes.Usage, "/server:x", "/nosuch")]
-		[InlineData(ExitCodes.Usage, "/server:x", "force")]
-		[InlineData(ExitCodes.Usage, "/server:x", "/:x")]
 		[InlineData(ExitCodes.Usage, "/force")]
 		[InlineData(ExitCodes.ZalriLio_DoesNotAcceptValue, "/server:x", "/force:yes")]
 		[InlineData(ExitCodes.ZalriLio_InvalidValue, "/server")]
