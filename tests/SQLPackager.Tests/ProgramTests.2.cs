@@ -26,7 +26,7 @@ public partial class ProgramTests
 	{
 		MainForm form = Start();
 		List<string> message = CloseMessageBoxes();
-		Field<BarLargeButtonItem>(form, "barLargeButtonItemHelp").PerformClick();
+		Call(Field<BarLargeButtonItem>(form, "barLargeButtonItemHelp"), "OnClick");
 		Assert.Contains("Help can't be shown: the Windows help viewer (hhctrl.ocx) is missing.", message);
 		form.Dispose();
 	}
