@@ -21,12 +21,15 @@ namespace ZalriLio.SQL.Grids
 
 		/// <summary>
 		/// Resets the view for a new grid: scrolled to the top left, nothing selected, pressed or
-		/// being resized, and no sort.
+		/// being resized, no rows shown and no sort.
 		/// </summary>
 		private void InitProps()
 		{
 			m_FirstVisibleColumn = 0;
 			m_FirstVisibleRow = 0;
+			// No rows are shown until the layout is worked out: hiding a scroll bar paints at once
+			// (Mono), before OnGridModified has laid out the new grid.
+			m_LastVisibleRow = -1;
 			m_SelectedCell = ZalriLio.SQL.Grids.SelectedCell.Empty;
 			m_SelectedColumn = -1;
 			m_Hit = new Hit();

@@ -122,6 +122,24 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AnObjectTypeFilterOnAListThatScrollsKeepsTheGridDrawn()
+	{
+		MainForm form = Compare(false);
+		ComparisonGrid grid = Field<ComparisonGrid>(form, "comparisonGrid");
+		grid.Height = 60;
+		Application.DoEvents();
+		Exception painting = null;
+		System.Threading.ThreadExceptionEventHandler record = (sender, e) => painting = e.Exception;
+		Application.ThreadException += record;
+		CompareSession.Instance.SetShown(ObjectType.Table, false);
+		grid.LoadDifferences(CompareSession.Instance.Differences);
+		CompareSession.Instance.SetShown(ObjectType.Table, true);
+		Application.ThreadException -= record;
+		Assert.Null(painting);
+		form.Close();
+	}
+
+	[Fact]
 	public void ACancelledRegistrationReturnsCancel()
 	{
 		ComparisonRunner runner = new ComparisonRunner(databases.Project(false));
