@@ -18,9 +18,9 @@ internal class SelectDatabaseControl : SelectDatabaseControlBase
     {
         if (source != null)
         {
-            base.Init(source.ServerName, source.DatabaseName);
             this.txtPassword1.Text = source.Password;
             this.txtUserName1.Text = source.UserName;
+            base.Init(source.ServerName, source.DatabaseName);
 
             bool integratedSecurity = source.IntegratedSecurity;
             if (integratedSecurity)

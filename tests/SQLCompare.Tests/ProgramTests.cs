@@ -106,6 +106,23 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AnOpenedProjectLeavesEachSidesPasswordAndDatabaseListUsable()
+	{
+		string file = Path.GetTempFileName();
+		databases.Project(false).SaveToDisk(file);
+		MainForm form = CompareSession.CreateMainForm();
+		form.AddComparisonsFromFile(file);
+		foreach (string side in new string[] { "database1Control", "database2Control" })
+		{
+			SelectDatabaseControl control = Field<SelectDatabaseControl>(form, side);
+			Assert.True(control.Controls["txtPassword1"].Enabled);
+			Assert.True(control.Controls["cboDatabase1"].Enabled);
+		}
+		form.Dispose();
+		File.Delete(file);
+	}
+
+	[Fact]
 	public void LiveComparisonListsEachObjectSortedByNameWithItsStatusAndFilter()
 	{
 		MainForm form = Compare(false);
