@@ -231,6 +231,9 @@ namespace ZalriLio.SQL.Grids
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
+			// A click gives the grid the focus, as Windows does; Mono does not always, and the keys
+			// then reach no menu shortcut.
+			Focus();
 
 			CalculateHit(e.X, e.Y);
 			

@@ -157,6 +157,17 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AClickedRowTakesTheFocusSoThatTheMenuShortcutsReachTheWindow()
+	{
+		MainForm form = Compare(false);
+		ComparisonGrid grid = Field<ComparisonGrid>(form, "comparisonGrid");
+		// The left button goes down on the first row, as Windows Forms hands it to the grid.
+		Call(grid, "WndProc", System.Windows.Forms.Message.Create(grid.Handle, 0x201, (IntPtr)1, (IntPtr)(30 << 16 | 200)));
+		Assert.True(grid.Focused);
+		form.Close();
+	}
+
+	[Fact]
 	public void ACancelledRegistrationReturnsCancel()
 	{
 		ComparisonRunner runner = new ComparisonRunner(databases.Project(false));
