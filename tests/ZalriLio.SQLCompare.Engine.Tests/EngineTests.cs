@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.IO;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLCompare.Engine;
@@ -90,6 +91,25 @@ public class EngineTests : IClassFixture<Databases>
 		Assert.Equal("[public].[v]", view[0].Name);
 		Assert.StartsWith("CREATE VIEW [public].[v]", view[0].SQL);
 		Assert.Equal(0, new Work().ScriptObject(null, Options.Default).Count);
+	}
+
+	[Fact]
+	public void ARoutineShownWithoutItsCreateIsScriptedWithItsParameters()
+	{
+		using (DbConnection connection = SqlConnections.OpenConnection("localhost", databases.Name1, false, "zalrilio", "zalrilio"))
+		using (DbCommand command = connection.CreateCommand())
+		{
+			command.CommandText = "CREATE FUNCTION total(cid integer, note varchar) RETURNS integer LANGUAGE sql AS $$SELECT cid$$;"
+				+ " CREATE PROCEDURE keep(x numeric) LANGUAGE sql AS $$SELECT x$$";
+			command.ExecuteNonQuery();
+		}
+		Database database = new Database();
+		database.Register(Databases.Connection(databases.Name1), Options.Default);
+		Differences differences = database.CompareWith(databases.Database2, Options.Default);
+		Assert.StartsWith("CREATE FUNCTION [public].[total](@cid int, @note varchar)\r\nRETURNS int\r\nAS",
+			new Work().ScriptObject(Find(differences, "[public].[total]").ObjectIn1, Options.Default)[0].SQL);
+		Assert.StartsWith("CREATE PROCEDURE [public].[keep] @x numeric\r\nAS",
+			new Work().ScriptObject(Find(differences, "[public].[keep]").ObjectIn1, Options.Default)[0].SQL);
 	}
 
 	[Fact]

@@ -35,6 +35,8 @@ namespace ZalriLio.SQLCompare.Engine
 		// By schema, table and name, and by schema and name (how foreign keys and checks name them).
 		private Dictionary<string, Constraint> constraints = new Dictionary<string, Constraint>();
 		private Dictionary<string, KeyValuePair<Table, Constraint>> constraintsByName = new Dictionary<string, KeyValuePair<Table, Constraint>>();
+		// A routine's T-SQL parameter list, by its specific schema and name.
+		private Dictionary<string, string> parameters = new Dictionary<string, string>();
 
 		internal SchemaReader(Database database, DbConnection connection, List<SchemaObject> objects)
 		{
@@ -56,7 +58,9 @@ namespace ZalriLio.SQLCompare.Engine
 				+ " FROM INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS", ReadReference);
 			Query("Reading check constraints", 70, "SELECT CONSTRAINT_SCHEMA, CONSTRAINT_NAME, CHECK_CLAUSE FROM INFORMATION_SCHEMA.CHECK_CONSTRAINTS", ReadCheck);
 			Query("Reading views", 80, "SELECT TABLE_SCHEMA, TABLE_NAME, VIEW_DEFINITION FROM INFORMATION_SCHEMA.VIEWS", ReadView);
-			Query("Reading procedures and functions", 90, "SELECT ROUTINE_SCHEMA, ROUTINE_NAME, ROUTINE_TYPE, ROUTINE_DEFINITION, DATA_TYPE FROM INFORMATION_SCHEMA.ROUTINES", ReadRoutine);
+			Query("Reading parameters", 85, "SELECT SPECIFIC_SCHEMA, SPECIFIC_NAME, PARAMETER_MODE, PARAMETER_NAME, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION, NUMERIC_SCALE"
+				+ " FROM INFORMATION_SCHEMA.PARAMETERS ORDER BY SPECIFIC_SCHEMA, SPECIFIC_NAME, ORDINAL_POSITION", ReadParameter);
+			Query("Reading procedures and functions", 90, "SELECT ROUTINE_SCHEMA, ROUTINE_NAME, ROUTINE_TYPE, ROUTINE_DEFINITION, DATA_TYPE, SPECIFIC_SCHEMA, SPECIFIC_NAME FROM INFORMATION_SCHEMA.ROUTINES", ReadRoutine);
 			foreach (Table table in tables.Values)
 			{
 				// A check the server did not show, or one PostgreSQL makes of a NOT NULL column, is no
@@ -217,7 +221,7 @@ namespace ZalriLio.SQLCompare.Engine
 			if (!IsSystemSchema(schema))
 			{
 				View view = new View(schema, Text(row, 1));
-				view.Definition = Definition(view, Text(row, 2), null);
+				view.Definition = Definition(view, Text(row, 2), null, string.Empty);
 				objects.Add(view);
 			}
 		}
@@ -230,22 +234,38 @@ namespace ZalriLio.SQLCompare.Engine
 			if (!IsSystemSchema(schema) && !objects.Exists(o => o.ObjectType == objectType && o.Owner == schema && o.Name == Text(row, 1)))
 			{
 				SchemaObject routine = new SchemaObject(objectType, schema, Text(row, 1));
-				routine.Definition = Definition(routine, Text(row, 3), objectType == ObjectType.Function ? Text(row, 4) : null);
+				string parameterList;
+				parameters.TryGetValue(Key(Text(row, 5), Text(row, 6)), out parameterList);
+				routine.Definition = Definition(routine, Text(row, 3), objectType == ObjectType.Function ? Text(row, 4) : null, parameterList ?? string.Empty);
 				objects.Add(routine);
+			}
+		}
+
+		private void ReadParameter(IDataRecord row)
+		{
+			// A function's result (SQL Server) and PostgreSQL's OUT parameters are no T-SQL parameters.
+			if (Text(row, 2) != "OUT")
+			{
+				string key = Key(Text(row, 0), Text(row, 1));
+				string parameter = "@" + (Text(row, 3) ?? string.Empty).TrimStart('@') + " "
+					+ TypeName(Text(row, 4), row.IsDBNull(5) ? (int?)null : Convert.ToInt32(row.GetValue(5)), Text(row, 6), Text(row, 7));
+				string list;
+				parameters[key] = parameters.TryGetValue(key, out list) ? list + ", " + parameter : parameter;
 			}
 		}
 
 		/// <summary>
 		/// The CREATE statement of a view or routine; null when the server shows no text.
 		/// </summary>
-		private static string Definition(SchemaObject item, string text, string returnType)
+		private static string Definition(SchemaObject item, string text, string returnType, string parameterList)
 		{
 			if (text == null || Scripter.LeadingCreate.IsMatch(text))
 			{
 				return text;
 			}
 			string header = "CREATE " + Scripter.Keyword(item.ObjectType) + " " + item.FullyQualifiedName
-				+ (returnType == null ? string.Empty : "()" + Scripter.NewLine + "RETURNS " + TypeName(returnType, null, null, null));
+				+ (returnType != null ? "(" + parameterList + ")" + Scripter.NewLine + "RETURNS " + TypeName(returnType, null, null, null)
+					: parameterList.Length > 0 ? " " + parameterList : string.Empty);
 			return header + Scripter.NewLine + "AS" + Scripter.NewLine + text.Trim();
 		}
 	}
