@@ -117,6 +117,7 @@ namespace ZalriLio.SQLCompare.CommandLine
 		private Database Open(int index, Options options)
 		{
 			Database database = new Database();
+			database.Status = ReportStatus;
 			string snapshot = parameters["snapshot" + index] as string;
 			string name = parameters["database" + index] as string;
 			try
@@ -157,6 +158,7 @@ namespace ZalriLio.SQLCompare.CommandLine
 		private ExecutionBlock BuildScript()
 		{
 			Work work = new Work();
+			work.Status = ReportStatus;
 			work.BuildFromDifferences(differences, null, true);
 			foreach (Message message in work.Messages)
 			{
@@ -177,6 +179,14 @@ namespace ZalriLio.SQLCompare.CommandLine
 				Logger.Log("Script written to " + scriptFile);
 			}
 			return work.ExecutionBlock;
+		}
+
+		/// <summary>
+		/// The engine's progress, printed with /verbose.
+		/// </summary>
+		private static void ReportStatus(object sender, StatusEventArgs e)
+		{
+			Logger.Verbose(e.Message);
 		}
 
 		private static string Describe(DifferenceType type)

@@ -126,6 +126,15 @@ public class CommandLineTests : IClassFixture<Databases>, IDisposable
 	}
 
 	[Fact]
+	public void VerbosePrintsTheEnginesProgress()
+	{
+		string output;
+		Assert.Equal(ExitCodes.OK, Run(Both("/verbose", "/scriptfile:" + Path.Combine(folder, "sync.sql")), out output));
+		Assert.Contains("Reading tables", output);
+		Assert.Contains("Script built", output);
+	}
+
+	[Fact]
 	public void ASnapshotStandsForEitherSide()
 	{
 		string snapshot1 = Snapshot(databases.Name1);
