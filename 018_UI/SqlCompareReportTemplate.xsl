@@ -28,7 +28,14 @@
             <tr>
               <td><xsl:value-of select="objecttype" /></td>
               <td><a href="#object{@id}"><xsl:value-of select="name" /></a></td>
-              <td><xsl:value-of select="action" /></td>
+              <td>
+                <xsl:choose>
+                  <xsl:when test="action = 'OnlyIn1'">Only in database 1</xsl:when>
+                  <xsl:when test="action = 'OnlyIn2'">Only in database 2</xsl:when>
+                  <xsl:when test="action = 'Equal'">Identical</xsl:when>
+                  <xsl:otherwise><xsl:value-of select="action" /></xsl:otherwise>
+                </xsl:choose>
+              </td>
             </tr>
           </xsl:for-each>
         </table>

@@ -250,6 +250,8 @@ public class ProgramTests : IClassFixture<Databases>
 		string html = File.ReadAllText(file);
 		Assert.Contains("[public].[customers]", html);
 		Assert.Contains("varchar(80)", html);
+		Assert.Contains("Only in database 1", html);
+		Assert.DoesNotContain("OnlyIn1", html);
 		File.Delete(file);
 		wizard.Dispose();
 		form.Close();
