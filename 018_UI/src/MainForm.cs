@@ -40,6 +40,8 @@ internal class MainForm : Form
 		MenuItem fileMenu = this.mainMenu.MenuItems.Add("&File");
 		fileMenu.MenuItems.Add("&Open project...", new EventHandler(this.openProjectItem_Click));
 		fileMenu.MenuItems.Add("&Save project...", new EventHandler(this.saveProjectItem_Click));
+		fileMenu.MenuItems.Add("Save snapshot of database &1...", new EventHandler(this.saveSnapshotItem_Click)).Tag = 1;
+		fileMenu.MenuItems.Add("Save snapshot of database &2...", new EventHandler(this.saveSnapshotItem_Click)).Tag = 2;
 		fileMenu.MenuItems.Add("-");
 		fileMenu.MenuItems.Add("Print pre&view...", new EventHandler(this.printPreviewItem_Click));
 		fileMenu.MenuItems.Add("&Print...", new EventHandler(this.printItem_Click));
@@ -430,6 +432,40 @@ internal class MainForm : Form
 			}
 		}
 		dialog.Dispose();
+	}
+
+	private void saveSnapshotItem_Click(object sender, EventArgs e)
+	{
+		if (CompareSession.Instance.Differences == null)
+		{
+			return;
+		}
+		SaveFileDialog dialog = new SaveFileDialog();
+		dialog.Filter = ResourceStrings.Get(RESOURCES.SNAPSHOT_FILESPEC);
+		if (dialog.ShowDialog(this) == DialogResult.OK)
+		{
+			SaveSnapshot((int)((MenuItem)sender).Tag, dialog.FileName);
+		}
+		dialog.Dispose();
+	}
+
+	/// <summary>
+	/// Saves side 1 or 2 of the last comparison as a snapshot file, which "Use a snapshot file" reads.
+	/// </summary>
+	public void SaveSnapshot(int side, string fileName)
+	{
+		string text = this.statusBar.Text;
+		this.statusBar.Text = ResourceStrings.Get(RESOURCES.SAVE_SNAPSHOT);
+		this.statusBar.Update();
+		try
+		{
+			(side == 1 ? CompareSession.Instance.Database1 : CompareSession.Instance.Database2).SaveToDisk(fileName);
+		}
+		catch (Exception exception)
+		{
+			UiHelper.ShowError(ResourceStrings.Get(RESOURCES.SAVE_SNAPSHOT_ERROR, exception.Message));
+		}
+		this.statusBar.Text = text;
 	}
 
 	private void printPreviewItem_Click(object sender, EventArgs e)

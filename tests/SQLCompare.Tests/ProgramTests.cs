@@ -229,6 +229,23 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AComparedSideSavedAsASnapshotIsReadBackAsThatSide()
+	{
+		MainForm form = Compare(false);
+		string file = Path.GetTempFileName();
+		form.SaveSnapshot(2, file);
+		form.Close();
+		CompareSession.Instance.Project = databases.Project(false);
+		CompareSession.Instance.Project.Database2FileName = file;
+		form = CompareSession.CreateMainForm();
+		form.Show();
+		Assert.Equal(DialogResult.OK, form.Compare());
+		Assert.Equal(DifferenceType.OnlyIn2, Find("[public].[only2]").Type);
+		form.Close();
+		File.Delete(file);
+	}
+
+	[Fact]
 	public void TheSelectedObjectsSqlIsShownSideBySideWithItsDifferencesMarked()
 	{
 		MainForm form = Compare(true);
