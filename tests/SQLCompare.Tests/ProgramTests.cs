@@ -354,6 +354,16 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void TheRecentSnapshotListGivesItsEntriesTheHeightTheirFontNeeds()
+	{
+		ComboBox files = Field<ComboBox>(new ScriptFromFileControl(), "m_FileNameTextBox");
+		ComboBox plain = new ComboBox();
+		plain.Font = files.Font;
+		// Mono draws no text in an entry lower than this.
+		Assert.True(files.ItemHeight >= plain.ItemHeight);
+	}
+
+	[Fact]
 	public void TheWindowLayoutIsKeptBetweenRuns()
 	{
 		MainForm form = CompareSession.CreateMainForm();
