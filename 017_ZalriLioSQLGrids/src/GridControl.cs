@@ -231,15 +231,15 @@ namespace ZalriLio.SQL.Grids
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			// A click gives the grid the focus, as Windows does; Mono does not always, and the keys
-			// then reach no menu shortcut.
-			Focus();
 
 			CalculateHit(e.X, e.Y);
 			
 			switch (e.Button)
 			{
 				case  MouseButtons.Left:
+					// A left click gives the grid the focus, as Windows does; Mono does not always,
+					// and the keys then reach no menu shortcut.
+					Focus();
 					OnLeftMouseDown();
 					break;
 				case MouseButtons.Right:
