@@ -237,6 +237,9 @@ namespace ZalriLio.SQL.Grids
 			switch (e.Button)
 			{
 				case  MouseButtons.Left:
+					// A left click gives the grid the focus, as Windows does; Mono does not always,
+					// and the keys then reach no menu shortcut.
+					Focus();
 					OnLeftMouseDown();
 					break;
 				case MouseButtons.Right:

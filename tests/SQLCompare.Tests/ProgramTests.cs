@@ -106,6 +106,23 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AnOpenedProjectLeavesEachSidesPasswordAndDatabaseListUsable()
+	{
+		string file = Path.GetTempFileName();
+		databases.Project(false).SaveToDisk(file);
+		MainForm form = CompareSession.CreateMainForm();
+		form.AddComparisonsFromFile(file);
+		foreach (string side in new string[] { "database1Control", "database2Control" })
+		{
+			SelectDatabaseControl control = Field<SelectDatabaseControl>(form, side);
+			Assert.True(control.Controls["txtPassword1"].Enabled);
+			Assert.True(control.Controls["cboDatabase1"].Enabled);
+		}
+		form.Dispose();
+		File.Delete(file);
+	}
+
+	[Fact]
 	public void LiveComparisonListsEachObjectSortedByNameWithItsStatusAndFilter()
 	{
 		MainForm form = Compare(false);
@@ -118,6 +135,35 @@ public class ProgramTests : IClassFixture<Databases>
 		Field<ComparisonGrid>(form, "comparisonGrid").LoadDifferences(CompareSession.Instance.Differences);
 		CompareSession.Instance.SetShown(DifferenceType.Equal, true);
 		Assert.Equal(3, Rows(Field<ComparisonGrid>(form, "comparisonGrid")).Count);
+		form.Close();
+	}
+
+	[Fact]
+	public void AnObjectTypeFilterOnAListThatScrollsKeepsTheGridDrawn()
+	{
+		MainForm form = Compare(false);
+		ComparisonGrid grid = Field<ComparisonGrid>(form, "comparisonGrid");
+		grid.Height = 60;
+		Application.DoEvents();
+		Exception painting = null;
+		System.Threading.ThreadExceptionEventHandler record = (sender, e) => painting = e.Exception;
+		Application.ThreadException += record;
+		CompareSession.Instance.SetShown(ObjectType.Table, false);
+		grid.LoadDifferences(CompareSession.Instance.Differences);
+		CompareSession.Instance.SetShown(ObjectType.Table, true);
+		Application.ThreadException -= record;
+		Assert.Null(painting);
+		form.Close();
+	}
+
+	[Fact]
+	public void AClickedRowTakesTheFocusSoThatTheMenuShortcutsReachTheWindow()
+	{
+		MainForm form = Compare(false);
+		ComparisonGrid grid = Field<ComparisonGrid>(form, "comparisonGrid");
+		// The left button goes down on the first row, as Windows Forms hands it to the grid.
+		Call(grid, "WndProc", System.Windows.Forms.Message.Create(grid.Handle, 0x201, (IntPtr)1, (IntPtr)(30 << 16 | 200)));
+		Assert.True(grid.Focused);
 		form.Close();
 	}
 
@@ -202,6 +248,23 @@ public class ProgramTests : IClassFixture<Databases>
 	}
 
 	[Fact]
+	public void AComparedSideSavedAsASnapshotIsReadBackAsThatSide()
+	{
+		MainForm form = Compare(false);
+		string file = Path.GetTempFileName();
+		form.SaveSnapshot(2, file);
+		form.Close();
+		CompareSession.Instance.Project = databases.Project(false);
+		CompareSession.Instance.Project.Database2FileName = file;
+		form = CompareSession.CreateMainForm();
+		form.Show();
+		Assert.Equal(DialogResult.OK, form.Compare());
+		Assert.Equal(DifferenceType.OnlyIn2, Find("[public].[only2]").Type);
+		form.Close();
+		File.Delete(file);
+	}
+
+	[Fact]
 	public void TheSelectedObjectsSqlIsShownSideBySideWithItsDifferencesMarked()
 	{
 		MainForm form = Compare(true);
@@ -223,6 +286,8 @@ public class ProgramTests : IClassFixture<Databases>
 		string html = File.ReadAllText(file);
 		Assert.Contains("[public].[customers]", html);
 		Assert.Contains("varchar(80)", html);
+		Assert.Contains("Only in database 1", html);
+		Assert.DoesNotContain("OnlyIn1", html);
 		File.Delete(file);
 		wizard.Dispose();
 		form.Close();
@@ -296,6 +361,16 @@ public class ProgramTests : IClassFixture<Databases>
 		}
 		Assert.Equal(databases.Snapshot1, files[0]);
 		Assert.True(Field<ComboBox>(new ScriptFromFileControl(), "m_FileNameTextBox").Items.Contains(databases.Snapshot1));
+	}
+
+	[Fact]
+	public void TheRecentSnapshotListGivesItsEntriesTheHeightTheirFontNeeds()
+	{
+		ComboBox files = Field<ComboBox>(new ScriptFromFileControl(), "m_FileNameTextBox");
+		ComboBox plain = new ComboBox();
+		plain.Font = files.Font;
+		// Mono draws no text in an entry lower than this.
+		Assert.True(files.ItemHeight >= plain.ItemHeight);
 	}
 
 	[Fact]
