@@ -6,10 +6,24 @@ using System.Resources;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraTreeList.Nodes;
 using Xunit;
 
 // The program's hub is static and its windows live on one thread, so the tests run one by one.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The package folder of App.WritePackages, deleted after each test.
+/// </summary>
+public abstract class PackageTests : IDisposable
+{
+	protected readonly string folder = App.WritePackages();
+
+	public void Dispose()
+	{
+		Directory.Delete(folder, true);
+	}
+}
 
 /// <summary>
 /// Starts the program as its Main does, up to the licence check and the message loop, on a thread
@@ -150,16 +164,86 @@ internal static class App
 	/// </summary>
 	public static void OpenAndCompare(string projectFile)
 	{
+		Compare(delegate
+		{
+			Form.OpenProjectFile(projectFile);
+			Form.OnCompare(null, EventArgs.Empty);
+		});
+	}
+
+	/// <summary>
+	/// Runs the step on the program's thread; returns when the comparison it starts is completed.
+	/// </summary>
+	public static void Compare(MethodInvoker step)
+	{
 		bool completed = false;
 		EventHandler done = delegate { completed = true; };
 		Do(delegate
 		{
 			ComparisonApp.AddComparisonCompleted(done);
-			Form.OpenProjectFile(projectFile);
-			Form.OnCompare(null, EventArgs.Empty);
+			step();
 		});
 		WaitFor(delegate { return completed; });
 		Do(delegate { ComparisonApp.RemoveComparisonCompleted(done); });
+	}
+
+	/// <summary>
+	/// Selects the pair, as a click on it in the list does (on the program's thread).
+	/// </summary>
+	public static void Select(ComparisonItem pair)
+	{
+		ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
+		ComparisonApp.SetLeftPackage(pair);
+		ComparisonApp.SetRightPackage(pair);
+		ComparisonApp.ResetLeftSelection();
+		ComparisonApp.EndSelectionChange(state);
+	}
+
+	/// <summary>
+	/// Runs the step on the program's thread with the handler called whenever the loop is idle
+	/// (as while a dialog of the step is open).
+	/// </summary>
+	public static void WhileIdle(EventHandler idle, MethodInvoker step)
+	{
+		Do(delegate { Application.Idle += idle; });
+		try
+		{
+			Do(step);
+		}
+		finally
+		{
+			Do(delegate { Application.Idle -= idle; });
+		}
+	}
+
+	public static object Field(object owner, string name)
+	{
+		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
+	/// <summary>
+	/// Calls the event handler of the control as its event would.
+	/// </summary>
+	public static void Click(object owner, string handler)
+	{
+		owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
+	}
+
+	public static TreeListNode Find(TreeListNodes nodes, string text)
+	{
+		foreach (TreeListNode node in nodes)
+		{
+			if ((string)node.GetValue(0) == text)
+			{
+				return node;
+			}
+			TreeListNode found = Find(node.Nodes, text);
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
 	}
 
 	public static ComparisonItem Pair(string name)

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
@@ -9,37 +7,8 @@ using ZalriLio.DtsCompare.Comparison;
 using ZalriLio.SQLTools.UI.MyComparisonProjects;
 using Xunit;
 
-public class ProgramTests : IDisposable
+public class ProgramTests : PackageTests
 {
-	private readonly string folder = App.WritePackages();
-
-	public void Dispose()
-	{
-		Directory.Delete(folder, true);
-	}
-
-	private static object Field(object owner, string name)
-	{
-		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-	}
-
-	private static TreeListNode Find(TreeListNodes nodes, string text)
-	{
-		foreach (TreeListNode node in nodes)
-		{
-			if ((string)node.GetValue(0) == text)
-			{
-				return node;
-			}
-			TreeListNode found = Find(node.Nodes, text);
-			if (found != null)
-			{
-				return found;
-			}
-		}
-		return null;
-	}
-
 	[Fact]
 	public void ANewProjectOfAFolderAndASnapshotIsSavedAndOpenedAgain()
 	{
@@ -84,29 +53,22 @@ public class ProgramTests : IDisposable
 
 		// Selecting the pair loads both versions through the loader process and compares them.
 		ComparisonItem load = App.Pair("Load");
-		App.Do(delegate
-		{
-			ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
-			ComparisonApp.SetLeftPackage(load);
-			ComparisonApp.SetRightPackage(load);
-			ComparisonApp.ResetLeftSelection();
-			ComparisonApp.EndSelectionChange(state);
-		});
+		App.Do(delegate { App.Select(load); });
 		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
 
 		PackageContentsView contents = App.Form.GetPackageView().GetPackageContents();
-		ComparisonTreeView mainTree = (ComparisonTreeView)Field(contents, "mainTree");
-		ComparisonTreeView detailsTree = (ComparisonTreeView)Field(contents, "detailsTree");
-		TreeList objects = (TreeList)Field(mainTree, "tree");
-		App.WaitFor(delegate { return Find(objects.Nodes, "T1") != null; });
-		Assert.Equal("different", App.Do(delegate { return (string)Find(objects.Nodes, "T1").GetValue(1); }));
-		Assert.Equal("only in 1", App.Do(delegate { return (string)Find(objects.Nodes, "T2").GetValue(1); }));
-		Assert.Equal("only in 2", App.Do(delegate { return (string)Find(objects.Nodes, "S2").GetValue(1); }));
+		ComparisonTreeView mainTree = (ComparisonTreeView)App.Field(contents, "mainTree");
+		ComparisonTreeView detailsTree = (ComparisonTreeView)App.Field(contents, "detailsTree");
+		TreeList objects = (TreeList)App.Field(mainTree, "tree");
+		App.WaitFor(delegate { return App.Find(objects.Nodes, "T1") != null; });
+		Assert.Equal("different", App.Do(delegate { return (string)App.Find(objects.Nodes, "T1").GetValue(1); }));
+		Assert.Equal("only in 1", App.Do(delegate { return (string)App.Find(objects.Nodes, "T2").GetValue(1); }));
+		Assert.Equal("only in 2", App.Do(delegate { return (string)App.Find(objects.Nodes, "S2").GetValue(1); }));
 
 		// The task's properties show in the details, its SQL text side by side.
-		App.Do(delegate { objects.FocusedNode = Find(objects.Nodes, "T1"); });
-		TreeList properties = (TreeList)Field(detailsTree, "tree");
-		TreeListNode sql = App.Do(delegate { return Find(properties.Nodes, "SQLStatement"); });
+		App.Do(delegate { objects.FocusedNode = App.Find(objects.Nodes, "T1"); });
+		TreeList properties = (TreeList)App.Field(detailsTree, "tree");
+		TreeListNode sql = App.Do(delegate { return App.Find(properties.Nodes, "SQLStatement"); });
 		Assert.NotNull(sql);
 		Assert.Equal("select a, ...", App.Do(delegate { return (string)sql.GetValue(1); }));
 		bool shown = App.Do(delegate
@@ -119,9 +81,9 @@ public class ProgramTests : IDisposable
 				window.Controls.Add(view);
 				window.Show();
 				view.Result = detailsTree.Result;
-				TreeList rows = (TreeList)Field(view, "tree");
-				rows.FocusedNode = Find(rows.Nodes, "SQLStatement");
-				return ((Control)Field(view, "textView")).Visible;
+				TreeList rows = (TreeList)App.Field(view, "tree");
+				rows.FocusedNode = App.Find(rows.Nodes, "SQLStatement");
+				return ((Control)App.Field(view, "textView")).Visible;
 			}
 		});
 		Assert.True(shown);
@@ -133,15 +95,7 @@ public class ProgramTests : IDisposable
 		App.OpenAndCompare(App.SaveProject(folder));
 		IComparisonResult first = App.Pair("Load").GetCachedResult();
 
-		bool completed = false;
-		EventHandler done = delegate { completed = true; };
-		App.Do(delegate
-		{
-			ComparisonApp.AddComparisonCompleted(done);
-			App.Form.OnRecompareAll(null, EventArgs.Empty);
-		});
-		App.WaitFor(delegate { return completed; });
-		App.Do(delegate { ComparisonApp.RemoveComparisonCompleted(done); });
+		App.Compare(delegate { App.Form.OnRecompareAll(null, EventArgs.Empty); });
 
 		Assert.NotSame(first, App.Pair("Load").GetCachedResult());
 		Assert.Equal(PackageState.Different, App.Pair("Load").GetState());

@@ -19,29 +19,21 @@ using Xunit;
 /// The screens the main window opens besides comparing: passwords, filters, options, reports,
 /// printing, the trial, window settings and the searching pane.
 /// </summary>
-public class ScreenTests : IDisposable
+public partial class ScreenTests : PackageTests
 {
-	private readonly string folder = App.WritePackages();
-
-	public void Dispose()
-	{
-		Directory.Delete(folder, true);
-	}
-
-	private static object Field(object owner, string name)
-	{
-		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-	}
-
 	/// <summary>
-	/// A package "Secret" on both sides whose versions open only with the password "pw".
+	/// A package "Secret" on both sides whose versions open only with the password "pw", in a
+	/// project compared in the main window; returns the project file.
 	/// </summary>
-	private void WriteEncryptedPackages()
+	private string OpenWithSecret()
 	{
 		foreach (string side in new string[] { "left", "right" })
 		{
 			File.WriteAllText(Path.Combine(folder, side + "/secret.dts"), "<DtsPackageFile><Package Name=\"Secret\" ID=\"{41111111-1111-1111-1111-111111111111}\" CreationDate=\"2020-01-01T00:00:00\"><Version ID=\"{" + Guid.NewGuid() + "}\" SaveDate=\"2020-01-02T00:00:00\" Password=\"pw\"><Step Name=\"S1\"><Property Name=\"Description\" Value=\"" + side + "\" /></Step></Version></Package></DtsPackageFile>");
 		}
+		string file = App.SaveProject(folder);
+		App.OpenAndCompare(file);
+		return file;
 	}
 
 	private static PasswordEntry Password(string text)
@@ -58,9 +50,7 @@ public class ScreenTests : IDisposable
 	[Fact]
 	public void AnEncryptedVersionTakesOnlyItsRightPasswordAndTheProjectKeepsItEncrypted()
 	{
-		WriteEncryptedPackages();
-		string file = App.SaveProject(folder);
-		App.OpenAndCompare(file);
+		string file = OpenWithSecret();
 		ComparisonItem secret = App.Pair("Secret");
 		IPackageVersion version = App.Do(delegate { return secret.GetLeftVersion(ComparisonMode.None); });
 
@@ -100,13 +90,13 @@ public class ScreenTests : IDisposable
 			{
 				if (open is PackagePasswordForm)
 				{
-					((ComboBox)Field(open, "cboPassword")).Text = password;
-					((Button)Field(open, "btnOK")).PerformClick();
+					((ComboBox)App.Field(open, "cboPassword")).Text = password;
+					((Button)App.Field(open, "btnOK")).PerformClick();
 					return;
 				}
 				if (open.GetType().Name == "MessageBoxForm")
 				{
-					messages.Add((string)Field(open, "msgbox_text"));
+					messages.Add((string)App.Field(open, "msgbox_text"));
 					open.Close();
 					return;
 				}
@@ -119,8 +109,7 @@ public class ScreenTests : IDisposable
 	[Fact]
 	public void ThePasswordPromptRefusesAWrongPasswordAndTheRightOneLoadsThePair()
 	{
-		WriteEncryptedPackages();
-		App.OpenAndCompare(App.SaveProject(folder));
+		OpenWithSecret();
 		ComparisonItem secret = App.Pair("Secret");
 		List<string> messages = new List<string>();
 		foreach (string password in new string[] { "wrong", "pw" })
@@ -128,11 +117,7 @@ public class ScreenTests : IDisposable
 			App.Do(delegate
 			{
 				Timer timer = Answer(password, messages);
-				ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
-				ComparisonApp.SetLeftPackage(secret);
-				ComparisonApp.SetRightPackage(secret);
-				ComparisonApp.ResetLeftSelection();
-				ComparisonApp.EndSelectionChange(state);
+				App.Select(secret);
 				timer.Stop();
 			});
 			Assert.Equal(new string[] { "The password does not open package Secret." }, messages);
@@ -145,7 +130,7 @@ public class ScreenTests : IDisposable
 	{
 		App.OpenAndCompare(App.SaveProject(folder));
 		FilterListControl filters = App.Form.GetFilterList();
-		TreeList tree = (TreeList)Field(filters, "treeList");
+		TreeList tree = (TreeList)App.Field(filters, "treeList");
 		PropertyInfo action = App.Do(delegate { return FindMember(tree, "Steps").Tag.GetType().GetProperty("ActionText"); });
 		string shown = App.Do(delegate { return (string)action.GetValue(FindMember(tree, "Steps").Tag, null); });
 
@@ -153,7 +138,7 @@ public class ScreenTests : IDisposable
 		App.Do(delegate
 		{
 			Untick(filters, tree, "Steps");
-			Click(filters, "btnRevert_Click");
+			App.Click(filters, "btnRevert_Click");
 		});
 		Assert.Equal(shown, App.Do(delegate { return (string)action.GetValue(FindMember(tree, "Steps").Tag, null); }));
 
@@ -168,16 +153,11 @@ public class ScreenTests : IDisposable
 
 	private static void UntickAndApply(FilterListControl filters, TreeList tree, string name)
 	{
-		bool completed = false;
-		EventHandler done = delegate { completed = true; };
-		App.Do(delegate
+		App.Compare(delegate
 		{
-			ComparisonApp.AddComparisonCompleted(done);
 			Untick(filters, tree, name);
-			Click(filters, "btnApply_Click");
+			App.Click(filters, "btnApply_Click");
 		});
-		App.WaitFor(delegate { return completed; });
-		App.Do(delegate { ComparisonApp.RemoveComparisonCompleted(done); });
 	}
 
 	/// <summary>
@@ -186,15 +166,7 @@ public class ScreenTests : IDisposable
 	private static void Untick(FilterListControl filters, TreeList tree, string name)
 	{
 		tree.FocusedNode = FindMember(tree, name);
-		typeof(FilterListControl).GetMethod("repCheckShow_EditValueChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(filters, new object[] { null, EventArgs.Empty });
-	}
-
-	/// <summary>
-	/// What a button of the filter pane does (the pane is hidden in the tests, so it takes no clicks).
-	/// </summary>
-	private static void Click(FilterListControl filters, string handler)
-	{
-		typeof(FilterListControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(filters, new object[] { null, EventArgs.Empty });
+		App.Click(filters, "repCheckShow_EditValueChanged");
 	}
 
 	private static TreeListNode FindMember(TreeList tree, string name)
@@ -219,7 +191,7 @@ public class ScreenTests : IDisposable
 		{
 			using (EngineOptionsPage page = new EngineOptionsPage())
 			{
-				CheckBox box = (CheckBox)Field(page, "m_chkUseCompressedCache");
+				CheckBox box = (CheckBox)App.Field(page, "m_chkUseCompressedCache");
 				box.Checked = !box.Checked;
 				page.SaveOptions();
 				return box.Checked;
@@ -230,7 +202,7 @@ public class ScreenTests : IDisposable
 		{
 			using (EngineOptionsPage page = new EngineOptionsPage())
 			{
-				return ((CheckBox)Field(page, "m_chkUseCompressedCache")).Checked;
+				return ((CheckBox)App.Field(page, "m_chkUseCompressedCache")).Checked;
 			}
 		});
 		Assert.Equal(compressed, shown);
@@ -278,14 +250,7 @@ public class ScreenTests : IDisposable
 	{
 		App.OpenAndCompare(App.SaveProject(folder));
 		ComparisonItem load = App.Pair("Load");
-		App.Do(delegate
-		{
-			ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
-			ComparisonApp.SetLeftPackage(load);
-			ComparisonApp.SetRightPackage(load);
-			ComparisonApp.ResetLeftSelection();
-			ComparisonApp.EndSelectionChange(state);
-		});
+		App.Do(delegate { App.Select(load); });
 		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
 
 		// The comparison prints a line per object and property compared, the list a line per pair.
@@ -334,7 +299,7 @@ public class ScreenTests : IDisposable
 		using (TrialForm form = new TrialForm())
 		{
 			form.ActiveLicence = licence;
-			return new string[] { ((Control)Field(form, "m_TrialDaysLeft")).Text.Replace("\r", "").Replace("\n", " "), ((Control)Field(form, "m_ContinueButton")).Text };
+			return new string[] { ((Control)App.Field(form, "m_TrialDaysLeft")).Text.Replace("\r", "").Replace("\n", " "), ((Control)App.Field(form, "m_ContinueButton")).Text };
 		}
 	}
 
@@ -358,7 +323,7 @@ public class ScreenTests : IDisposable
 		App.OpenAndCompare(App.SaveProject(folder));
 		ComparisonItem load = App.Pair("Load");
 		PackageView view = App.Form.GetPackageView();
-		Control pane = (Control)Field(view, "searchingPane");
+		Control pane = (Control)App.Field(view, "searchingPane");
 		// The main window is not shown in the tests, so its view is shown in a window of its own.
 		Form window = App.Do(delegate
 		{
@@ -371,11 +336,7 @@ public class ScreenTests : IDisposable
 		{
 			bool searching = App.Do(delegate
 			{
-				ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
-				ComparisonApp.SetLeftPackage(load);
-				ComparisonApp.SetRightPackage(load);
-				ComparisonApp.ResetLeftSelection();
-				ComparisonApp.EndSelectionChange(state);
+				App.Select(load);
 				return pane.Visible;
 			});
 			Assert.True(searching);
@@ -414,9 +375,9 @@ public class ScreenTests : IDisposable
 			string snapshot = Path.Combine(folder, "srv.snp");
 			SnapshotOperation operation = (SnapshotOperation)typeof(ComparisonApp).GetField("snapshotOperation", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			App.Do(delegate { ComparisonApp.ShowDialogFor(ComparisonApp.GetCurrentProject().LeftSource, snapshot); });
-			App.WaitFor(delegate { return Field(operation, "m_allFinished") != null; });
+			App.WaitFor(delegate { return App.Field(operation, "m_allFinished") != null; });
 			Assert.False(App.Do(delegate { return App.Form.Enabled; }));
-			App.Do(delegate { ((Form)Field(operation, "m_pd")).Close(); });
+			App.Do(delegate { ((Form)App.Field(operation, "m_pd")).Close(); });
 			Assert.True(App.Do(delegate { return App.Form.Enabled; }));
 
 			// The snapshot then stands as the left source of a project.
