@@ -7,14 +7,13 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Nodes;
+using ZalriLio.SQLTools.UI.MyComparisonProjects;
 using Xunit;
 
 // The program's hub is static and its windows live on one thread, so the tests run one by one.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// The package folder of App.WritePackages, deleted after each test.
-/// </summary>
+// The package folder of App.WritePackages, deleted after each test.
 public abstract class PackageTests : IDisposable
 {
 	protected readonly string folder = App.WritePackages();
@@ -22,6 +21,14 @@ public abstract class PackageTests : IDisposable
 	public void Dispose()
 	{
 		Directory.Delete(folder, true);
+	}
+
+	// Compares a project of the folder in the main window; gives the project file.
+	protected string Compare()
+	{
+		string file = App.SaveProject(folder);
+		App.OpenAndCompare(file);
+		return file;
 	}
 }
 
@@ -147,14 +154,20 @@ internal static class App
 	/// </summary>
 	public static string SaveProject(string folder)
 	{
-		ComparisonProject project = new ComparisonProject();
-		DataSource left = new DataSource(ZalriLio.SQLTools.UI.MyComparisonProjects.DataSourceType.FileSystem);
+		DataSource left = new DataSource(DataSourceType.FileSystem);
 		left.Paths.Add(Path.Combine(folder, "left"));
-		DataSource right = new DataSource(ZalriLio.SQLTools.UI.MyComparisonProjects.DataSourceType.FileSystem);
+		return SaveProject(folder, left, "test");
+	}
+
+	// A project of left and the folder's right packages, saved as folder/name.dtscproj.
+	public static string SaveProject(string folder, DataSource left, string name)
+	{
+		ComparisonProject project = new ComparisonProject();
+		DataSource right = new DataSource(DataSourceType.FileSystem);
 		right.Paths.Add(Path.Combine(folder, "right"));
 		project.LeftSource = left;
 		project.RightSource = right;
-		string file = Path.Combine(folder, "test.dtscproj");
+		string file = Path.Combine(folder, name + ".dtscproj");
 		Do(delegate { project.SaveToDisk(file); });
 		return file;
 	}
@@ -171,9 +184,7 @@ internal static class App
 		});
 	}
 
-	/// <summary>
-	/// Runs the step on the program's thread; returns when the comparison it starts is completed.
-	/// </summary>
+	// Runs the step; returns when the comparison it starts is completed.
 	public static void Compare(MethodInvoker step)
 	{
 		bool completed = false;
@@ -187,9 +198,7 @@ internal static class App
 		Do(delegate { ComparisonApp.RemoveComparisonCompleted(done); });
 	}
 
-	/// <summary>
-	/// Selects the pair, as a click on it in the list does (on the program's thread).
-	/// </summary>
+	// Selects the pair as a click on it does (on the program's thread).
 	public static void Select(ComparisonItem pair)
 	{
 		ComparisonApp.SelectionState state = ComparisonApp.SaveSelectionState();
@@ -199,12 +208,23 @@ internal static class App
 		ComparisonApp.EndSelectionChange(state);
 	}
 
-	/// <summary>
-	/// Runs the step on the program's thread with the handler called whenever the loop is idle
-	/// (as while a dialog of the step is open).
-	/// </summary>
-	public static void WhileIdle(EventHandler idle, MethodInvoker step)
+	// Selects the pair and waits until it is compared.
+	public static void Show(ComparisonItem pair)
 	{
+		Do(delegate { Select(pair); });
+		WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
+	}
+
+	// Runs the step; whenever the loop is idle (as in a dialog) look sees each open window.
+	public static void WhileIdle(Action<Form> look, MethodInvoker step)
+	{
+		EventHandler idle = delegate
+		{
+			foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+			{
+				look(open);
+			}
+		};
 		Do(delegate { Application.Idle += idle; });
 		try
 		{
@@ -216,14 +236,18 @@ internal static class App
 		}
 	}
 
+	// A private field of the owner, declared by its class or by one it derives from.
 	public static object Field(object owner, string name)
 	{
-		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		Type type = owner.GetType();
+		while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+		{
+			type = type.BaseType;
+		}
+		return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 	}
 
-	/// <summary>
-	/// Calls the event handler of the control as its event would.
-	/// </summary>
+	// Calls the event handler as its event would.
 	public static void Click(object owner, string handler)
 	{
 		owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });

@@ -43,7 +43,7 @@ public class ProgramTests : PackageTests
 	[Fact]
 	public void CompareListsThePairsWithTheirStatesAndShowsTheSelectedPairsDifferences()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 
 		Assert.Equal(3, App.Do(delegate { return ComparisonApp.GetCurrentResult().Count; }));
 		Assert.Equal(PackageState.Different, App.Pair("Load").GetState());
@@ -53,17 +53,17 @@ public class ProgramTests : PackageTests
 
 		// Selecting the pair loads both versions through the loader process and compares them.
 		ComparisonItem load = App.Pair("Load");
-		App.Do(delegate { App.Select(load); });
-		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
+		App.Show(load);
 
 		PackageContentsView contents = App.Form.GetPackageView().GetPackageContents();
 		ComparisonTreeView mainTree = (ComparisonTreeView)App.Field(contents, "mainTree");
 		ComparisonTreeView detailsTree = (ComparisonTreeView)App.Field(contents, "detailsTree");
 		TreeList objects = (TreeList)App.Field(mainTree, "tree");
 		App.WaitFor(delegate { return App.Find(objects.Nodes, "T1") != null; });
-		Assert.Equal("different", App.Do(delegate { return (string)App.Find(objects.Nodes, "T1").GetValue(1); }));
-		Assert.Equal("only in 1", App.Do(delegate { return (string)App.Find(objects.Nodes, "T2").GetValue(1); }));
-		Assert.Equal("only in 2", App.Do(delegate { return (string)App.Find(objects.Nodes, "S2").GetValue(1); }));
+		Converter<string, string> state = delegate(string name) { return App.Do(delegate { return (string)App.Find(objects.Nodes, name).GetValue(1); }); };
+		Assert.Equal("different", state("T1"));
+		Assert.Equal("only in 1", state("T2"));
+		Assert.Equal("only in 2", state("S2"));
 
 		// The task's properties show in the details, its SQL text side by side.
 		App.Do(delegate { objects.FocusedNode = App.Find(objects.Nodes, "T1"); });
@@ -92,7 +92,7 @@ public class ProgramTests : PackageTests
 	[Fact]
 	public void RecompareAllComparesEveryPairAgainAndResetDropsTheComparison()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		IComparisonResult first = App.Pair("Load").GetCachedResult();
 
 		App.Compare(delegate { App.Form.OnRecompareAll(null, EventArgs.Empty); });

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using ZalriLio.DtsCompare.Engine;
@@ -17,7 +16,7 @@ public partial class ScreenTests
 	[Fact]
 	public void AReportOpenedWhenWrittenLeavesTheProgramRunning()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		string file = Path.Combine(folder, "report.xml");
 		ReportRunner runner = new ReportRunner();
 		App.Do(delegate { runner.StartReport(App.Form, ReportWriterBase.ReportFormat.OutputXml, ReportWriterBase.ReportScope.AllComparisons, file, true); });
@@ -61,9 +60,8 @@ public partial class ScreenTests
 	[Fact]
 	public void PropertiesShownButNotComparedAreListed()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
-		App.Do(delegate { App.Select(App.Pair("Load")); });
-		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
+		Compare();
+		App.Show(App.Pair("Load"));
 		ComparisonTreeView details = (ComparisonTreeView)App.Field(App.Form.GetPackageView().GetPackageContents(), "detailsTree");
 		// By default the engine shows the package's CreationDate but does not compare it.
 		Assert.True(App.Do(delegate { return App.Find(((TreeList)App.Field(details, "tree")).Nodes, "CreationDate") != null; }));
@@ -72,7 +70,7 @@ public partial class ScreenTests
 	[Fact]
 	public void TheHeaderTellsWhenTheVersionWasSaved()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		App.Do(delegate { App.Select(App.Pair("Load")); });
 		Control subtitle = (Control)App.Field(App.Field(App.Form.GetPackageView(), "headerControl"), "subtitleComponent");
 		Assert.StartsWith("Saved " + new DateTime(2020, 1, 2, 3, 4, 5), App.Do(delegate { return subtitle.Text; }));
@@ -83,15 +81,12 @@ public partial class ScreenTests
 	{
 		OpenWithSecret();
 		int asked = 0;
-		EventHandler cancel = delegate
+		Action<Form> cancel = delegate(Form open)
 		{
-			foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+			if (open is PackagePasswordForm && open.DialogResult == DialogResult.None)
 			{
-				if (open is PackagePasswordForm && open.DialogResult == DialogResult.None)
-				{
-					asked++;
-					open.DialogResult = DialogResult.Cancel;
-				}
+				asked++;
+				open.DialogResult = DialogResult.Cancel;
 			}
 		};
 		App.WhileIdle(cancel, delegate { App.Select(App.Pair("Secret")); });
@@ -108,7 +103,7 @@ public partial class ScreenTests
 			using (PackagePasswordForm form = new PackagePasswordForm())
 			{
 				// Mono's combo box edits in a TextBox of its own.
-				return ((TextBox)typeof(ComboBox).GetField("textbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(App.Field(form, "cboPassword"))).PasswordChar;
+				return ((TextBox)App.Field(App.Field(form, "cboPassword"), "textbox_ctrl")).PasswordChar;
 			}
 		});
 		Assert.Equal('*', mask);
@@ -117,30 +112,29 @@ public partial class ScreenTests
 	[Fact]
 	public void EveryPrintPreviewDrawsItsPage()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		int[] drawn = new int[2];
 		int shown = 0;
-		EventHandler look = delegate
+		Action<Form> look = delegate(Form open)
 		{
-			foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+			PrintPreviewDialog preview = open as PrintPreviewDialog;
+			if (preview != null && preview.Visible)
 			{
-				PrintPreviewDialog preview = open as PrintPreviewDialog;
-				if (preview != null && preview.Visible)
+				// The preview draws its page white on grey.
+				using (Bitmap picture = new Bitmap(preview.PrintPreviewControl.Width, preview.PrintPreviewControl.Height))
 				{
-					// The preview draws its page white on grey.
-					using (Bitmap picture = new Bitmap(preview.PrintPreviewControl.Width, preview.PrintPreviewControl.Height))
-					{
-						preview.PrintPreviewControl.DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
-						drawn[shown++] = picture.GetPixel(picture.Width / 2, picture.Height / 4).ToArgb();
-					}
-					preview.Close();
+					preview.PrintPreviewControl.DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
+					drawn[shown++] = picture.GetPixel(picture.Width / 2, picture.Height / 4).ToArgb();
 				}
+				preview.Close();
 			}
 		};
 		App.WhileIdle(look, delegate
 		{
-			DocumentPrinter.PrintPackage(ComparisonApp.GetCurrentResult(), new PrintSettings(), App.Form);
-			DocumentPrinter.PrintPackage(ComparisonApp.GetCurrentResult(), new PrintSettings(), App.Form);
+			for (int i = 0; i < drawn.Length; i++)
+			{
+				DocumentPrinter.PrintPackage(ComparisonApp.GetCurrentResult(), new PrintSettings(), App.Form);
+			}
 		});
 		Assert.Equal(new int[] { Color.White.ToArgb(), Color.White.ToArgb() }, drawn);
 	}

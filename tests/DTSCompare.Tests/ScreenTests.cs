@@ -31,12 +31,11 @@ public partial class ScreenTests : PackageTests
 		{
 			File.WriteAllText(Path.Combine(folder, side + "/secret.dts"), "<DtsPackageFile><Package Name=\"Secret\" ID=\"{41111111-1111-1111-1111-111111111111}\" CreationDate=\"2020-01-01T00:00:00\"><Version ID=\"{" + Guid.NewGuid() + "}\" SaveDate=\"2020-01-02T00:00:00\" Password=\"pw\"><Step Name=\"S1\"><Property Name=\"Description\" Value=\"" + side + "\" /></Step></Version></Package></DtsPackageFile>");
 		}
-		string file = App.SaveProject(folder);
-		App.OpenAndCompare(file);
-		return file;
+		return Compare();
 	}
 
-	private static PasswordEntry Password(string text)
+	// Adds the password for every package to the project.
+	private static void AddPassword(string text)
 	{
 		PasswordEntry entry = new PasswordEntry();
 		entry.SetPassword(text);
@@ -44,7 +43,7 @@ public partial class ScreenTests : PackageTests
 		entry.SetServerAll(true);
 		entry.SetPackageAll(true);
 		entry.SetIdentity(Guid.Empty);
-		return entry;
+		App.Do(delegate { ComparisonApp.GetCurrentProject().PasswordCollection.Add(entry); });
 	}
 
 	[Fact]
@@ -53,13 +52,14 @@ public partial class ScreenTests : PackageTests
 		string file = OpenWithSecret();
 		ComparisonItem secret = App.Pair("Secret");
 		IPackageVersion version = App.Do(delegate { return secret.GetLeftVersion(ComparisonMode.None); });
+		Func<bool> use = delegate { return ComparisonApp.UsePassword(secret, secret.LeftPackage, version); };
 
-		Assert.False(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.LeftPackage, version); }));
-		App.Do(delegate { ComparisonApp.GetCurrentProject().PasswordCollection.Add(Password("wrong")); });
-		Assert.False(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.LeftPackage, version); }));
+		Assert.False(App.Do(use));
+		AddPassword("wrong");
+		Assert.False(App.Do(use));
 		Assert.Null(version.Password);
-		App.Do(delegate { ComparisonApp.GetCurrentProject().PasswordCollection.Add(Password("pw")); });
-		Assert.True(App.Do(delegate { return ComparisonApp.UsePassword(secret, secret.LeftPackage, version); }));
+		AddPassword("pw");
+		Assert.True(App.Do(use));
 		Assert.Equal("pw", version.Password);
 
 		// Saved with "save passwords", the passwords come back with the project, not as plain text.
@@ -128,7 +128,7 @@ public partial class ScreenTests : PackageTests
 	[Fact]
 	public void TheFilterEditorsApplyRecomparesAndIsKeptWithTheProjectRevertRestores()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		FilterListControl filters = App.Form.GetFilterList();
 		TreeList tree = (TreeList)App.Field(filters, "treeList");
 		PropertyInfo action = App.Do(delegate { return FindMember(tree, "Steps").Tag.GetType().GetProperty("ActionText"); });
@@ -211,7 +211,7 @@ public partial class ScreenTests : PackageTests
 	[Fact]
 	public void TheXmlReportsWriteEveryComparisonAndBothSidesPackages()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		string comparisons = Path.Combine(folder, "comparisons.xml");
 		string packages = Path.Combine(folder, "packages.xml");
 		// The reports run on a worker thread, as the progress dialog runs them.
@@ -248,10 +248,9 @@ public partial class ScreenTests : PackageTests
 	[Fact]
 	public void TheComparisonAndThePackageListPrintOnPages()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		ComparisonItem load = App.Pair("Load");
-		App.Do(delegate { App.Select(load); });
-		App.WaitFor(delegate { return ComparisonApp.GetSelectedResult() != null; });
+		App.Show(load);
 
 		// The comparison prints a line per object and property compared, the list a line per pair.
 		Assert.True(App.Do(delegate { return Print(new ComparisonPrinter(load, load, ComparisonApp.GetLeftVersion(), ComparisonApp.GetRightVersion(), ComparisonApp.GetSelectedResult())); }) > 5);
@@ -276,7 +275,7 @@ public partial class ScreenTests : PackageTests
 				pages++;
 			}
 			while (args.HasMorePages && pages < 100);
-			return (int)typeof(PagedPrinter).GetField("linesPrinted", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(printer);
+			return (int)App.Field(printer, "linesPrinted");
 		}
 	}
 
@@ -320,7 +319,7 @@ public partial class ScreenTests : PackageTests
 	[Fact]
 	public void TheSearchingPaneShowsOnlyWhileAPairLoads()
 	{
-		App.OpenAndCompare(App.SaveProject(folder));
+		Compare();
 		ComparisonItem load = App.Pair("Load");
 		PackageView view = App.Form.GetPackageView();
 		Control pane = (Control)App.Field(view, "searchingPane");
@@ -364,9 +363,9 @@ public partial class ScreenTests : PackageTests
 		Environment.SetEnvironmentVariable("DTS2000_STANDIN_SERVERS", servers);
 		try
 		{
-			App.OpenAndCompare(App.SaveProject(folder));
+			Compare();
 			SnapshotStatistics host = ComparisonApp.GetActivityLog();
-			DtsEngine engine = ((EngineHost.EngineState)typeof(EngineHost).GetField("State", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host)).Engine;
+			DtsEngine engine = ((EngineHost.EngineState)App.Field(host, "State")).Engine;
 			Sql2000Server server = (Sql2000Server)engine.CreateSqlServer2000Source();
 			server.ConnectionProperties = new ConnectionProperties("srv", "msdb", "sa", "pw");
 			server.LoadPackageInformation();
@@ -381,17 +380,9 @@ public partial class ScreenTests : PackageTests
 			Assert.True(App.Do(delegate { return App.Form.Enabled; }));
 
 			// The snapshot then stands as the left source of a project.
-			string file = Path.Combine(folder, "snapshot.dtscproj");
-			App.Do(delegate
-			{
-				ComparisonProject project = new ComparisonProject();
-				project.LeftSource = new DataSource(DataSourceType.Snapshot);
-				project.LeftSource.Location = snapshot;
-				project.RightSource = new DataSource(DataSourceType.FileSystem);
-				project.RightSource.Paths.Add(Path.Combine(folder, "right"));
-				project.SaveToDisk(file);
-			});
-			App.OpenAndCompare(file);
+			DataSource left = new DataSource(DataSourceType.Snapshot);
+			left.Location = snapshot;
+			App.OpenAndCompare(App.SaveProject(folder, left, "snapshot"));
 			Assert.Equal(PackageState.Different, App.Pair("Load").GetState());
 			Assert.Equal(PackageState.OnlyIn2, App.Pair("Same").GetState());
 		}

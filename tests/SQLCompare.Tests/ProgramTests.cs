@@ -40,6 +40,11 @@ public class ProgramTests : IClassFixture<Databases>
 		}
 	}
 
+	static ComparisonGrid Grid(MainForm form)
+	{
+		return Field<ComparisonGrid>(form, "comparisonGrid");
+	}
+
 	MainForm Compare(bool snapshots)
 	{
 		CompareSession.Instance.Project = databases.Project(snapshots);
@@ -126,15 +131,15 @@ public class ProgramTests : IClassFixture<Databases>
 	public void LiveComparisonListsEachObjectSortedByNameWithItsStatusAndFilter()
 	{
 		MainForm form = Compare(false);
-		List<Difference> rows = Rows(Field<ComparisonGrid>(form, "comparisonGrid"));
+		List<Difference> rows = Rows(Grid(form));
 		Assert.Equal(new string[] { "[public].[customers]", "[public].[only1]", "[public].[only2]", "[public].[orders]", "[public]" },
 			rows.ConvertAll(d => d.Name).ToArray());
 		Assert.Equal(new DifferenceType[] { DifferenceType.Different, DifferenceType.OnlyIn1, DifferenceType.OnlyIn2, DifferenceType.Equal, DifferenceType.Equal },
 			rows.ConvertAll(d => d.Type).ToArray());
 		CompareSession.Instance.SetShown(DifferenceType.Equal, false);
-		Field<ComparisonGrid>(form, "comparisonGrid").LoadDifferences(CompareSession.Instance.Differences);
+		Grid(form).LoadDifferences(CompareSession.Instance.Differences);
 		CompareSession.Instance.SetShown(DifferenceType.Equal, true);
-		Assert.Equal(3, Rows(Field<ComparisonGrid>(form, "comparisonGrid")).Count);
+		Assert.Equal(3, Rows(Grid(form)).Count);
 		form.Close();
 	}
 
@@ -142,7 +147,7 @@ public class ProgramTests : IClassFixture<Databases>
 	public void AnObjectTypeFilterOnAListThatScrollsKeepsTheGridDrawn()
 	{
 		MainForm form = Compare(false);
-		ComparisonGrid grid = Field<ComparisonGrid>(form, "comparisonGrid");
+		ComparisonGrid grid = Grid(form);
 		grid.Height = 60;
 		Application.DoEvents();
 		Exception painting = null;
@@ -160,7 +165,7 @@ public class ProgramTests : IClassFixture<Databases>
 	public void AClickedRowTakesTheFocusSoThatTheMenuShortcutsReachTheWindow()
 	{
 		MainForm form = Compare(false);
-		ComparisonGrid grid = Field<ComparisonGrid>(form, "comparisonGrid");
+		ComparisonGrid grid = Grid(form);
 		// The left button goes down on the first row, as Windows Forms hands it to the grid.
 		Call(grid, "WndProc", System.Windows.Forms.Message.Create(grid.Handle, 0x201, (IntPtr)1, (IntPtr)(30 << 16 | 200)));
 		Assert.True(grid.Focused);
@@ -190,8 +195,8 @@ public class ProgramTests : IClassFixture<Databases>
 		return null;
 	}
 
-	// Presses the button of that text on the first window that shows one.
-	static void PressWhenShown(string text)
+	// Once a window shows what find looks for, does act on it (once).
+	static void WhenShown<T>(Func<Form, T> find, Action<T> act) where T : class
 	{
 		Timer timer = new Timer();
 		timer.Interval = 200;
@@ -199,11 +204,11 @@ public class ProgramTests : IClassFixture<Databases>
 		{
 			foreach (Form open in Application.OpenForms)
 			{
-				Button button = FindButton(open, text);
-				if (button != null)
+				T found = find(open);
+				if (found != null)
 				{
 					timer.Stop();
-					button.PerformClick();
+					act(found);
 					return;
 				}
 			}
@@ -216,7 +221,7 @@ public class ProgramTests : IClassFixture<Databases>
 	{
 		Project project = databases.Project(false);
 		project.ConnectionProperties2.Password = "wrong";
-		PressWhenShown("Close");
+		WhenShown(open => FindButton(open, "Close"), button => button.PerformClick());
 		Assert.Equal(DialogResult.Abort, new ComparisonRunner(project).Run());
 	}
 
@@ -226,7 +231,7 @@ public class ProgramTests : IClassFixture<Databases>
 		MainForm form = Compare(true);
 		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".scp");
 		CompareSession.Instance.Project.FileName = file;
-		PressWhenShown("Save");
+		WhenShown(open => FindButton(open, "Save"), button => button.PerformClick());
 		Call(form, "saveProjectItem_Click", null, EventArgs.Empty);
 		Assert.Equal(databases.Snapshot2, Project.LoadFromDisk(file).Database2FileName);
 		File.Delete(file);
@@ -237,12 +242,12 @@ public class ProgramTests : IClassFixture<Databases>
 	public void SelectNoneUnticksEveryObjectAndCopyGivesTheGridAsCsv()
 	{
 		MainForm form = Compare(true);
-		Field<ComparisonGrid>(form, "comparisonGrid").UncheckAll();
+		Grid(form).UncheckAll();
 		Assert.False(Find("[public].[only1]").Selected);
 		Assert.False(CompareSession.Instance.IsDatabaseObjectSelected("[public].[customers]"));
-		Field<ComparisonGrid>(form, "comparisonGrid").CheckAll();
+		Grid(form).CheckAll();
 		Assert.True(Find("[public].[only1]").Selected);
-		Field<ComparisonGrid>(form, "comparisonGrid").CopyToClipboard();
+		Grid(form).CopyToClipboard();
 		Assert.Contains("[public].[only2]", Clipboard.GetText());
 		form.Close();
 	}
@@ -315,24 +320,12 @@ public class ProgramTests : IClassFixture<Databases>
 	[Fact]
 	public void TheOptionsChangedMessageIsNotShownAgainOnceTheUserSaysSo()
 	{
-		Timer timer = new Timer();
-		timer.Interval = 200;
-		timer.Tick += delegate
-		{
-			foreach (Form open in Application.OpenForms)
-			{
-				MessageDialog dialog = open as MessageDialog;
-				if (dialog != null)
-				{
-					timer.Stop();
-					dialog.DoNotShowAgain = true;
-					dialog.Close();
-					return;
-				}
-			}
-		};
 		CompareSession.Instance.ShowOptionsChangedDialog = true;
-		timer.Start();
+		WhenShown(open => open as MessageDialog, dialog =>
+		{
+			dialog.DoNotShowAgain = true;
+			dialog.Close();
+		});
 		UiHelper.ShowOptionsChanged();
 		Assert.False(CompareSession.Instance.ShowOptionsChangedDialog);
 		Assert.False(DialogSettings.Load(CompareSession.RegistryKey + "\\Dialogs").ShowOptionsChangedDialog);

@@ -38,12 +38,19 @@ public class ProgramTests : IClassFixture<Databases>
 		}
 	}
 
-	MainForm Compare()
+	// The window shown with database 1 (through connection1) and 2 chosen.
+	MainForm Open(SqlConnectionProperties connection1)
 	{
 		MainForm form = new MainForm();
 		form.Show();
-		form.Database1.LoadConnection(databases.Connection(databases.Name1));
+		form.Database1.LoadConnection(connection1);
 		form.Database2.LoadConnection(databases.Connection(databases.Name2));
+		return form;
+	}
+
+	MainForm Compare()
+	{
+		MainForm form = Open(databases.Connection(databases.Name1));
 		form.OnCompare(null, EventArgs.Empty);
 		Application.DoEvents();
 		return form;
@@ -72,11 +79,8 @@ public class ProgramTests : IClassFixture<Databases>
 	[Fact]
 	public void F5Compares()
 	{
-		using (MainForm form = new MainForm())
+		using (MainForm form = Open(databases.Connection(databases.Name1)))
 		{
-			form.Show();
-			form.Database1.LoadConnection(databases.Connection(databases.Name1));
-			form.Database2.LoadConnection(databases.Connection(databases.Name2));
 			Call(form, "ProcessCmdKey", Message.Create(form.Handle, 0x100, (IntPtr)Keys.F5, IntPtr.Zero), Keys.F5);
 			Assert.Equal(1, form.Tables.Grid.RowCount);
 		}
@@ -85,12 +89,9 @@ public class ProgramTests : IClassFixture<Databases>
 	[Fact]
 	public void AFailedComparisonIsLogged()
 	{
-		using (MainForm form = new MainForm())
+		using (MainForm form = Open(new SqlConnectionProperties("localhost", databases.Name1, "zalrilio", "wrong")))
 		using (Timer closer = new Timer())
 		{
-			form.Show();
-			form.Database1.LoadConnection(new SqlConnectionProperties("localhost", databases.Name1, "zalrilio", "wrong"));
-			form.Database2.LoadConnection(databases.Connection(databases.Name2));
 			// The progress dialog shows the failure until the user closes it.
 			closer.Tick += delegate
 			{

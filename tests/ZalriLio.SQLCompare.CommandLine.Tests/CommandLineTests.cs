@@ -178,7 +178,7 @@ public class CommandLineTests : IClassFixture<Databases>, IDisposable
 	public void ADatabaseThatCannotBeReachedEndsWithUnavailable()
 	{
 		string output;
-		string[] args = new[] { "/server1:localhost", "/database1:zl_missing", "/username1:zalrilio", "/password1:zalrilio" }.Concat(Live(2, databases.Name2));
+		string[] args = Live(1, "zl_missing").Concat(Live(2, databases.Name2));
 		Assert.Equal(ExitCodes.Unavailable, Run(args, out output));
 		Assert.Contains("Cannot read database 1 (zl_missing)", output);
 	}

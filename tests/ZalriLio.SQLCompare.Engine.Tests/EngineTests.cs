@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.IO;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLCompare.Engine;
@@ -96,13 +95,8 @@ public class EngineTests : IClassFixture<Databases>
 	[Fact]
 	public void ARoutineShownWithoutItsCreateIsScriptedWithItsParameters()
 	{
-		using (DbConnection connection = SqlConnections.OpenConnection("localhost", databases.Name1, false, "zalrilio", "zalrilio"))
-		using (DbCommand command = connection.CreateCommand())
-		{
-			command.CommandText = "CREATE FUNCTION total(cid integer, note varchar) RETURNS integer LANGUAGE sql AS $$SELECT cid$$;"
-				+ " CREATE PROCEDURE keep(x numeric) LANGUAGE sql AS $$SELECT x$$";
-			command.ExecuteNonQuery();
-		}
+		Databases.Execute(databases.Name1, "CREATE FUNCTION total(cid integer, note varchar) RETURNS integer LANGUAGE sql AS $$SELECT cid$$;"
+			+ " CREATE PROCEDURE keep(x numeric) LANGUAGE sql AS $$SELECT x$$");
 		Database database = new Database();
 		database.Register(Databases.Connection(databases.Name1), Options.Default);
 		Differences differences = database.CompareWith(databases.Database2, Options.Default);

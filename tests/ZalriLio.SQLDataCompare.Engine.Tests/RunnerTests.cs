@@ -13,14 +13,21 @@ public class RunnerTests : IClassFixture<Databases>
 		this.databases = databases;
 	}
 
-	[Fact]
-	public void RunnerFromParametersGivesTheSameExecutionBlock()
+	// The first database's switches.
+	Parameters Database1()
 	{
 		Parameters parameters = new Parameters();
 		parameters["server1"] = Databases.Server;
 		parameters["database1"] = databases.Name1;
 		parameters["username1"] = Databases.Login;
 		parameters["password1"] = Databases.Password;
+		return parameters;
+	}
+
+	[Fact]
+	public void RunnerFromParametersGivesTheSameExecutionBlock()
+	{
+		Parameters parameters = Database1();
 		parameters["server2"] = Databases.Server;
 		parameters["database2"] = databases.Name2;
 		parameters["username2"] = Databases.Login;
@@ -50,11 +57,7 @@ public class RunnerTests : IClassFixture<Databases>
 	[Fact]
 	public void WithoutASecondDatabaseTheRowsOfTheTablesNamedAreAllInserted()
 	{
-		Parameters parameters = new Parameters();
-		parameters["server1"] = Databases.Server;
-		parameters["database1"] = databases.Name1;
-		parameters["username1"] = Databases.Login;
-		parameters["password1"] = Databases.Password;
+		Parameters parameters = Database1();
 		parameters["include"] = "other";
 
 		using (Runner runner = new Runner(parameters) { Database2Optional = true })
