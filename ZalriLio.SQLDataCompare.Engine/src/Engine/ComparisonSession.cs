@@ -162,12 +162,15 @@ namespace ZalriLio.SQLDataCompare.Engine
 
 			bool identity1, identity2 = false;
 			Dictionary<string, object[]> rows2 = new Dictionary<string, object[]>();
-			using (DbDataReader reader = db2 == null ? null : Select(db2, builder, table2, fields, out identity2))
+			if (db2 != null)
 			{
-				while (reader != null && Read(reader, rows2.Count))
+				using (DbDataReader reader = Select(db2, builder, table2, fields, out identity2))
 				{
-					object[] values = GetValues(reader);
-					rows2[KeyText(values, fields)] = values;
+					while (Read(reader, rows2.Count))
+					{
+						object[] values = GetValues(reader);
+						rows2[KeyText(values, fields)] = values;
+					}
 				}
 			}
 
