@@ -4,6 +4,10 @@ namespace ZalriLio.CommandLine.Common
 	{
 		Equals,
 		NotEquals,
+		LessThan,
+		GreaterThan,
+		LessThanOrEqual,
+		GreaterThanOrEqual,
 		Matches,
 		DoesNotMatch
 	}
