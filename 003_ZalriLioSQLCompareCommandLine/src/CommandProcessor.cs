@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using System.IO;
-using System.Net.Sockets;
 using ZalriLio.CommandLine.Common;
 using ZalriLio.SQL.Shared;
 using ZalriLio.SQLCompare.Engine;
@@ -161,7 +160,7 @@ namespace ZalriLio.SQLCompare.CommandLine
 				ExitCode.Value = ExitCodes.NoInput;
 				throw new FatalExecutionException(string.Format("Cannot read the snapshot {0}: {1}", snapshot, e.Message), e);
 			}
-			catch (Exception e) when (snapshot == null && (e is DbException || e is SocketException || e is ArgumentException))
+			catch (DbException e) when (snapshot == null)
 			{
 				ExitCode.Value = ExitCodes.Unavailable;
 				throw new FatalExecutionException(string.Format("Cannot read database {0} ({1}): {2}", index, name, e.Message), e);

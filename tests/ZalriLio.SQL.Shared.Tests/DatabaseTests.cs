@@ -49,4 +49,11 @@ public class DatabaseTests
 	{
 		Assert.ThrowsAny<DbException>(() => Utils.GetDatabases(Server, false, Login, "wrong", true));
 	}
+
+	[Fact]
+	public void LocalWithIntegratedSecurityListsTheDatabasesAndAnUnknownServerThrowsADbException()
+	{
+		Assert.Contains(Login, Utils.GetDatabases("(local)", true, null, null, true));
+		Assert.ThrowsAny<DbException>(() => Utils.GetDatabases("no-such-server", false, Login, Password, true));
+	}
 }

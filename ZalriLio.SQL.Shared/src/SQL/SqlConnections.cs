@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data.Common;
+using System.Net.Sockets;
 
 namespace ZalriLio.SQL.Shared
 {
@@ -12,6 +13,8 @@ namespace ZalriLio.SQL.Shared
 	/// (ZALRILIO_SQL_CONNECTION_OPTIONS) holds connection string parts every connection starts from,
 	/// such as a port. A provider that machine.config does not list is registered in the program's
 	/// config file (system.data/DbProviderFactories), as stubs/postgres/App.config does for Npgsql.
+	/// Under another provider than SqlClient, the server names "(local)" and "." mean localhost, and
+	/// integrated security logs in as this machine's user with no password (stubs/postgres/pg trusts it).
 	/// </summary>
 	public sealed class SqlConnections
 	{
@@ -44,14 +47,19 @@ namespace ZalriLio.SQL.Shared
 		{
 			DbConnectionStringBuilder builder = Factory.CreateConnectionStringBuilder();
 			builder.ConnectionString = GetSetting(OptionsSetting, "ZALRILIO_SQL_CONNECTION_OPTIONS") ?? string.Empty;
-			builder["Server"] = server;
+			bool sqlClient = ProviderName == DefaultProvider;
+			builder["Server"] = !sqlClient && (server == "." || string.Equals(server, "(local)", StringComparison.OrdinalIgnoreCase)) ? "localhost" : server;
 			if (database != null)
 			{
 				builder["Database"] = database;
 			}
-			if (integratedSecurity)
+			if (integratedSecurity && sqlClient)
 			{
 				builder["Integrated Security"] = true;
+			}
+			else if (integratedSecurity)
+			{
+				builder["User ID"] = Environment.UserName;
 			}
 			else
 			{
@@ -62,7 +70,8 @@ namespace ZalriLio.SQL.Shared
 		}
 
 		/// <summary>
-		/// Opens a connection; a refused login throws the provider's exception.
+		/// Opens a connection; a refused login throws the provider's exception, and a server that is not
+		/// reached a DbException, as SqlClient's SqlException, also where the provider reports a SocketException.
 		/// </summary>
 		public static DbConnection OpenConnection(string server, string database, bool integratedSecurity, string userName, string password)
 		{
@@ -71,6 +80,11 @@ namespace ZalriLio.SQL.Shared
 			{
 				connection.ConnectionString = BuildConnectionString(server, database, integratedSecurity, userName, password);
 				connection.Open();
+			}
+			catch (SocketException e)
+			{
+				connection.Dispose();
+				throw new ServerNotReachedException(e.Message, e);
 			}
 			catch
 			{
@@ -88,6 +102,13 @@ namespace ZalriLio.SQL.Shared
 				value = ConfigurationManager.AppSettings[name];
 			}
 			return string.IsNullOrEmpty(value) ? null : value;
+		}
+
+		private sealed class ServerNotReachedException : DbException
+		{
+			public ServerNotReachedException(string message, Exception innerException) : base(message, innerException)
+			{
+			}
 		}
 	}
 }
