@@ -157,13 +157,13 @@ internal class CollectionComparison : WrapperComparison, ISerializable {
 			cr = base.GetFactory().CreateResult(null, item2, isQuick, activeFilter);
 
 			if(collection1 != null && !cr.IsIdentical && FilterAction.ShowButDoNotCompare != activeFilter) {
-				if(!cr.IsComparisonResultUnknown)
+				if(!cr.IsComparisonResultUnknown && !cr.IsIgnored)
 					MarkDifferent();
-				else
+				else if(!cr.IsIgnored)
 					MarkUnknown();
 
 				//quick and no task left
-				if(isQuick)
+				if(isQuick && !cr.IsIgnored)
 					return;
 			}
 
