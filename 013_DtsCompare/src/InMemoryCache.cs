@@ -97,7 +97,11 @@ internal class InMemoryCache : IDictionary
 	{
 		if (lruList.Count == 0 || lruList[0] != entry)
 		{
-			if (entry.AddReference() == 1)
+			if (entry.ReferenceCount > 0)
+			{
+				lruList.Remove(entry);
+			}
+			else if (entry.AddReference() == 1)
 			{
 				count++;
 			}
