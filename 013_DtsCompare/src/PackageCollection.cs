@@ -209,7 +209,10 @@ internal class PackageCollection : ICollection, IPackages
 		m_packages.Add(package);
 		m_packages.Sort(new PackageNameComparer());
 		m_lookup.Add(package.Name, package);
-		m_lookup.Add(package.LatestPackageID, package);
+		if (! m_lookup.Contains(package.LatestPackageID))
+		{
+			m_lookup.Add(package.LatestPackageID, package);
+		}
 	}
 
 	/// <summary>
