@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Runtime.Serialization;
 using System.Text;
 using ZalriLio.DtsCompare.Engine;
 
@@ -69,11 +70,17 @@ internal abstract class PackageInfoBase : IPackageInfo
 	private CultureInfo culture = CultureInfo.CurrentUICulture;
 
 	/// <summary>
-	/// This lock object is marked NonSerialized and readonly, and no deserialization constructor or
-	/// callback recreates it, so on a deserialized instance it is null.
+	/// This lock object is marked NonSerialized, so a deserialization callback recreates it on a
+	/// deserialized instance.
 	/// </summary>
 	[NonSerialized]
-	private readonly object hashSync = new object();
+	private object hashSync = new object();
+
+	[OnDeserializing]
+	private void OnDeserializingRecreateLock(StreamingContext context)
+	{
+		hashSync = new object();
+	}
 
 	#endregion
 
