@@ -93,7 +93,10 @@ internal sealed class Sha1Hasher : IDisposable
 	/// <returns>The binary hash.</returns>
 	public byte[] ComputeHash4(byte[] value)
 	{
-		return GetHasher().ComputeHash(value);
+		lock (hasherLock)
+		{
+			return GetHasher().ComputeHash(value);
+		}
 	}
 
 	/// <summary>
