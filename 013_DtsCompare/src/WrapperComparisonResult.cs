@@ -249,7 +249,7 @@ internal class ObjectComparison : WrapperComparison, ISerializable {
 
 
 						//quick and no task left
-						if(isQuick)
+						if(isQuick && !cr.IsIgnored)
 							return;
 					}
 
