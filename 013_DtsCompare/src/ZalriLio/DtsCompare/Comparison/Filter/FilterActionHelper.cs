@@ -20,7 +20,7 @@ namespace ZalriLio.DtsCompare.Comparison.Filter
 		/// Returns a string representation of the given filter action,
 		/// throwing an <see cref="ArgumentOutOfRangeException"/> if the filter action is not recognized.
 		/// </summary>
-		public string GetDisplayableString (FilterAction action)
+		public static string GetDisplayableString (FilterAction action)
 		{
 			// Each action maps to a resource key; adding a FilterAction value needs a new case or
 			// it falls through to the exception.
