@@ -218,6 +218,11 @@ namespace ZalriLio.DtsCompare.Tests
 			}
 			Assert.Equal(FilterAction.NeverLoad, copy.GetFilterForType(typeof(Step2)).GetFilterAction("Description"));
 			Assert.Equal(FilterAction.AlwaysShow, copy.GetFilterForType(typeof(Step2)).GetFilterAction("Name"));
+
+			// A reset loads the description again.
+			engine.Filters.Reset();
+			step = (IWrapperObject)((IWrapperCollection)((IWrapperObject)v1.FullLoad(true))["Steps"]).GetEnumerator().Current0();
+			Assert.True(step.Contains("Description"));
 		}
 
 		[Fact]

@@ -335,8 +335,9 @@ namespace ZalriLio.DtsCompare.Comparison.Filter
 		{
 		    if (this.m_Owner != null)
 		    {
-		        // Snapshots the current settings into a separate manager before resetting, then
-		        // compares against it to decide which caches to clear.
+		        // Builds a separate manager holding the default settings before resetting, then
+		        // compares it, as the new settings, with the current ones to decide which caches to
+		        // clear.
 		        using (StringReader reader = new StringReader(this.ToXml()))
 		        {
 		            XmlReader source = null;
@@ -344,22 +345,24 @@ namespace ZalriLio.DtsCompare.Comparison.Filter
                     try
                     {
                         source = new XmlTextReader(reader);
-                        // Building the snapshot restores defaults and then reads the current
-                        // settings, so it matches this manager's settings, not the defaults.
+                        // The manager is built from the current settings and then restored to the
+                        // defaults, so it holds the settings that the reset will apply.
                         FilterManager dummy = new FilterManager(source);
+                        dummy.initialiseFromDefaults();
+                        dummy.resetProperties();
             
                         // this looks weird at first, but it will catch the various edge cases
 
                         // we need to invalidate the filtering completely:
                         // means we also need to clear the package data cache
-                        if (AffectsPackageData(dummy))
+                        if (dummy.AffectsPackageData(this))
                         {
                             this.m_Owner.ClearQuickPackageDataCache();
                             this.m_Owner.ClearQuickResultsCache();
                         }
                             // we need to invalidate anything that might be compared in some other way:
                             // basically, this means the quick results cache
-                        else if (AffectsResults(dummy))
+                        else if (dummy.AffectsResults(this))
                         {
                             this.m_Owner.ClearQuickResultsCache();
                         }
