@@ -108,7 +108,10 @@ namespace ZalriLio.DtsCompare.Comparison.Filter
 				typeFilters[reader.ReadElementString("Name")] = variety;
 				reader.ReadEndElement();
 			}
-			reader.ReadEndElement();
+			if (typeCount > 0) 
+			{
+				reader.ReadEndElement();
+			}
 			int propertyCount = int.Parse(reader.ReadElementString("PropertyCount"));
 			reader.ReadStartElement("Properties");
 			for (int i = 0; i < propertyCount; i++) 
