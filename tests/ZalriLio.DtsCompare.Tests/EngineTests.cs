@@ -252,6 +252,7 @@ namespace ZalriLio.DtsCompare.Tests
 				Sql2000Snapshot snapshot = engine.CreateSqlServer2000Snapshot(snapshotFile);
 				snapshot.LoadPackageInformation();
 				Assert.Equal("srv", snapshot.ConnectionProperties.Server);
+				Assert.Empty(snapshot.ConnectionProperties.Password ?? "");
 				IPackageVersion fromSnapshot = snapshot.Packages["Load"].Versions[packages.Version2];
 				IPackageVersion fromFile = OpenFolder().Packages["Load"].Versions[packages.Version2];
 				Assert.True(engine.CreateComparisonFactory().Compare(fromSnapshot, fromFile).IsIdentical);

@@ -179,12 +179,12 @@ namespace ZalriLio.DtsCompare.Engine
 			{
 				return persistPassword;
 			}
-			// The value being set is ignored and the flag always becomes true, so once this setter
-			// has run, ToXml writes the password in clear text.
+			// The value being set is stored as given, so ToXml writes the password in clear text
+			// only when it is true.
 			set
 			{
-                // Always true to avoid confusing users with a visual change
-                persistPassword = true;
+                // Stores the caller's choice
+                persistPassword = value;
 			}
 		}
 
