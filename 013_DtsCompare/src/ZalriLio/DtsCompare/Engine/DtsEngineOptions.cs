@@ -479,7 +479,7 @@ namespace ZalriLio.DtsCompare.Engine
 			QuickCacheEntryExpiryTimeDays = 366;
 			mInterSessionPackageDataCacheEnabled = true;
 			mInterSessionPackageDataCacheSizeLimitMB = 100;
-			mAllowPasswordProtectedPackageCaching = false;
+			mAllowPasswordProtectedPackageCaching = true;
 		}
 
 		/// <summary>
