@@ -132,8 +132,9 @@ namespace ZalriLio.DtsCompare.Engine
 
 				lock (m_syncRoot)
 				{
+					bool lowered = value < m_threshold;
 					m_threshold = value;
-					if (value < m_threshold)
+					if (lowered)
 					{
 						CacheMessagesAboveThreshhold();
 					}
