@@ -187,7 +187,7 @@ internal class MainFormSettings
 
     private int ensureStrictlyPositiveInt(int nValue)
     {
-        // Zero is rejected as well, so a window at x=0 or y=0 counts as a failed load.
+        // Zero is rejected as well.
         if (nValue <= 0)
         {
             throw new System.ArgumentException();
@@ -220,8 +220,8 @@ internal class MainFormSettings
             XmlEasyElement mainFormLocation = root.Child("mainFormLocation");
             // A missing element or a non-numeric value throws here and abandons the whole load.
             // Any values already assigned above stay set, but the loaded flag stays false.
-            MainFormLocation = new Point(ensureStrictlyPositiveInt(Convert.ToInt32(mainFormLocation.Child("x").Value)),
-                                         ensureStrictlyPositiveInt(Convert.ToInt32(mainFormLocation.Child("y").Value)));
+            MainFormLocation = new Point(Convert.ToInt32(mainFormLocation.Child("x").Value),
+                                         Convert.ToInt32(mainFormLocation.Child("y").Value));
 
             XmlEasyElement mainFormSize = root.Child("mainFormSize");
             MainFormSize = new Size(ensureStrictlyPositiveInt(Convert.ToInt32(mainFormSize.Child("x").Value)),

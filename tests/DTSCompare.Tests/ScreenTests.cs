@@ -305,15 +305,19 @@ public partial class ScreenTests : PackageTests
 	[Fact]
 	public void TheWindowComesBackWhereItWasLeft()
 	{
-		App.Do(delegate
+		// A window at the screen's left edge comes back too.
+		foreach (Rectangle bounds in new Rectangle[] { new Rectangle(30, 40, 900, 600), new Rectangle(0, 40, 900, 600) })
 		{
-			App.Form.Bounds = new Rectangle(30, 40, 900, 600);
-			App.Form.KeepWindowSettings();
-			ComparisonApp.GetSettings().SaveSettings();
-		});
-		MainFormSettings next = new MainFormSettings();
-		next.LoadSettings();
-		Assert.Equal(new Rectangle(30, 40, 900, 600), new Rectangle(next.MainFormLocation, next.MainFormSize));
+			App.Do(delegate
+			{
+				App.Form.Bounds = bounds;
+				App.Form.KeepWindowSettings();
+				ComparisonApp.GetSettings().SaveSettings();
+			});
+			MainFormSettings next = new MainFormSettings();
+			next.LoadSettings();
+			Assert.Equal(bounds, new Rectangle(next.MainFormLocation, next.MainFormSize));
+		}
 	}
 
 	[Fact]
