@@ -33,22 +33,28 @@ internal partial class DocumentPrinter : IDisposable
 		ComparisonPrinter printDifferences = new ComparisonPrinter(
 				source, target, in_sourceVersion, in_targetVersion, in_Analyses);
 		printingComponents.Add(printDifferences);
-		printDifferences.BeginDocument(printResources.GetString("Doc.Package"), owner);
-		printDifferences.DoPrint(printSettings);
-		// Remove and dispose each time we print
-		printingComponents.Remove(printDifferences);
-		printDifferences.Dispose();
+		try {
+			printDifferences.BeginDocument(printResources.GetString("Doc.Package"), owner);
+			printDifferences.DoPrint(printSettings);
+		} finally {
+			// Remove and dispose each time we print
+			printingComponents.Remove(printDifferences);
+			printDifferences.Dispose();
+		}
 	}
 
 	public static void PrintPackage(PackageBindingList packages, PrintSettings printSettings, IWin32Window owner)
 	{
 		PackageListPrinter printPackage = new PackageListPrinter(packages);
 		printingComponents.Add(printPackage);
-		printPackage.BeginDocument(printResources.GetString("Doc.Package"), owner);
-		printPackage.DoPrint(printSettings);
-		// Remove and dispose each time we print
-		printingComponents.Remove(printPackage);
-		printPackage.Dispose();
+		try {
+			printPackage.BeginDocument(printResources.GetString("Doc.Package"), owner);
+			printPackage.DoPrint(printSettings);
+		} finally {
+			// Remove and dispose each time we print
+			printingComponents.Remove(printPackage);
+			printPackage.Dispose();
+		}
 	}
 
 	public static void ShowPageSetup(IWin32Window owner)
