@@ -182,6 +182,7 @@ internal partial class PackagePasswordForm : System.Windows.Forms.Form
 		// The combo box lists only the passwords that match the current package, container and
 		// version.
 		cboxPasswords = currentDialogPasswords.GetPasswordsFor(packageName, currentContainerName, identity);
+		currentPasswordDialogItem = null;
 		cboPassword.Items.Clear();
 		cboPassword.Text = null;
 
