@@ -349,10 +349,10 @@ class ComparisonLine : IComparable
 		
 		string lhs, rhs;
 
-		// Both names come from this line's own result, taken with the flag set to true and then
-		// false. The other line's name is never read here.
+		// The names come from this line's result and the other line's result, both taken with
+		// the flag set to true.
 		lhs = PropertyValueFormatter.GetDisplayName(this.ComparisonResult,true);
-		rhs = PropertyValueFormatter.GetDisplayName(this.ComparisonResult,false);
+		rhs = PropertyValueFormatter.GetDisplayName(((ComparisonLine)obj).ComparisonResult,true);
 
 		if (lhs == null)
 		{
