@@ -190,10 +190,15 @@ partial class ComparisonProject : ProjectBase, IProjectOptions
 			this.RightSource.Password = PasswordEncryptor.EasyEncrypt(this.RightSource.Password);
 		}
 		
-		base.SaveToDisk(fileName);
-
-		LeftSource.Password = pwd1;
-		RightSource.Password = pwd2;
+		try
+		{
+			base.SaveToDisk(fileName);
+		}
+		finally
+		{
+			LeftSource.Password = pwd1;
+			RightSource.Password = pwd2;
+		}
 	}
 
 	protected override void OnSaveToDisk(XmlTextWriter writer)
