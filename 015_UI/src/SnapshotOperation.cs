@@ -222,7 +222,9 @@ internal class SnapshotOperation : ICancellable
 	}
 
 	private void StatusCallback(Object sender, StatusEventArgs e) {
-		this.Status(sender, e);
+		StatusEventHandler handler = this.Status;
+		if (handler != null)
+			handler(sender, e);
 	}
 
 	/// <summary>
