@@ -195,10 +195,16 @@ internal class KeyedWorkItem : WorkItem2
 	protected void OnExecuteCompleted(IAsyncResult ar)
 	{
 		ExecuteHandler handler = (ExecuteHandler)ar.AsyncState;
-		// EndInvoke rethrows any exception from StandardExecute, and then FinishAndRelease is
-		// skipped and the key stays held.
-		handler.EndInvoke(ar);
-		FinishAndRelease();
+		// EndInvoke rethrows any exception from StandardExecute; FinishAndRelease still runs, so
+		// the key is released.
+		try
+		{
+			handler.EndInvoke(ar);
+		}
+		finally
+		{
+			FinishAndRelease();
+		}
 	}
 
 
