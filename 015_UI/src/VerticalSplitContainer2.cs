@@ -661,7 +661,7 @@ internal partial class PackageHeaderControl2 : DevExpress.XtraEditors.XtraUserCo
             int cpl = (Width * 2 / 3) / ((int)subtitleComponent.Font.GetHeight() * 2 / 3);
             // Lines are estimated from text length only; one extra line is added when the text
             // contains a line break, and the total is capped at eight.
-            int numLines = subtitleComponent.Text.Length / Math.Max(1, cpl);
+            int numLines = (subtitleComponent.Text.Length + Math.Max(1, cpl) - 1) / Math.Max(1, cpl);
             if (subtitleComponent.Text.IndexOf('\n') >= 0)
                 numLines++;
             numLines = Math.Min(8, numLines);
