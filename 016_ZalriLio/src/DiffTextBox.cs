@@ -505,7 +505,7 @@ class DiffTextBox : BaseTextBox
 		// Gutter clicks are mapped to a displayed line, then through lineArray to its source
 		// marker.
 		int lineIndex = ScreenToVirtualY(e.Y) / LineHeight;
-		if (lineIndex < 0 || lineIndex >= lineArray.Length)
+		if (lineArray == null || lineIndex < 0 || lineIndex >= LineCount)
 		{
 			return;
 		}
