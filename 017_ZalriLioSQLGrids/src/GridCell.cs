@@ -152,8 +152,8 @@ namespace ZalriLio.SQL.Grids
 		/// <returns></returns>
 		public override string ToString()
 		{
-			// Unlike DisplayText, this throws when the content is null.
-			return m_Content.ToString();
+			// Like DisplayText, null content gives the null text.
+			return m_Content != null ? m_Content.ToString() : m_NullText;
 		}
 
 		/// <summary>
