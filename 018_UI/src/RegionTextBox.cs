@@ -114,7 +114,8 @@ internal partial class RegionTextBox : BaseTextBox
 
             // Offsets are taken from the start of the line: a line starting at 100 with a
             // selection of 104..110 gives 6 characters from offset 4.
-            string subText = text.Substring((int)(fromCharIndex - startIndex), (int)(toCharIndex - fromCharIndex));
+            int offset = (int)(fromCharIndex - startIndex);
+            string subText = text.Substring(offset, Math.Min((int)(toCharIndex - fromCharIndex), text.Length - offset));
             Clipboard.SetDataObject(subText, false);
 
             return;
@@ -252,7 +253,7 @@ internal partial class RegionTextBox : BaseTextBox
             //add a marker that the thing ahead of time was an end
             //region, but set the main addition to be a start region
             //in case there are no lines in between
-            mregions[charIndex] = new RegionMarker(true, true);
+            mregions[charIndex] = new RegionMarker(true, true) { Name = reg.Name };
             return;
         }
 
@@ -695,7 +696,7 @@ internal partial class RegionTextBox : BaseTextBox
             // rebuilt before the events fire, so handlers see the new layout.
             int index = (ScreenToVirtualY(e.Y) / LineHeight);
 
-            if (index < 0 || index >= chartolineMap.Length)
+            if (index < 0 || index >= chartolineMap.Length || index >= lines.Count)
             {
                 return;
             }
