@@ -43,7 +43,10 @@ internal class ResourceImageCache {
             if ((resourceImage == null)) {
                 System.IO.Stream resourceStream = resourceAssembly.GetManifestResourceStream(resourceName);
                 if ((resourceStream != null)) {
-                    resourceImage = System.Drawing.Image.FromStream(resourceStream);
+                    System.IO.MemoryStream imageStream = new System.IO.MemoryStream();
+                    resourceStream.CopyTo(imageStream);
+                    imageStream.Position = 0;
+                    resourceImage = System.Drawing.Image.FromStream(imageStream);
                     try {
                         resourceStream.Close();
                     }
