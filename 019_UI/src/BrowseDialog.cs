@@ -209,15 +209,15 @@ internal class BrowseDialog : System.ComponentModel.Component
             case 5:
                 if (this.SiteChanged != null)
                 {
-                    this.SiteChanged(this, new SiteEventArgs(System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(wParam)));
+                    this.SiteChanged(this, new SiteEventArgs(System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(lParam)));
                 }
                 break;
 
             case 2:
                 if (this.ItemSelected != null)
                 {
-                    // wParam is passed on as the new selection's ID list.
-                    FolderSelectedEventArgs selectedArgs = new FolderSelectedEventArgs(wParam);
+                    // lParam is passed on as the new selection's ID list.
+                    FolderSelectedEventArgs selectedArgs = new FolderSelectedEventArgs(lParam);
                     this.ItemSelected(this, selectedArgs);
                 }
                 break;
