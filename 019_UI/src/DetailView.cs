@@ -1010,13 +1010,13 @@ partial class DetailView : UserControl
 			// compares them with the same line breaks.
 			if (field.SqlType == SqlType.NText && field.SqlType2 != SqlType.NText)
 			{
-				o1 = o1.ToString().Replace("\r\n", "\n");
-				o2 = o2.ToString().Replace("\r\n", "\n");
+				if (o1 != null) o1 = o1.ToString().Replace("\r\n", "\n");
+				if (o2 != null) o2 = o2.ToString().Replace("\r\n", "\n");
 			}
 			else if (field.SqlType != SqlType.NText && field.SqlType2 == SqlType.NText)
 			{
-				o1 = o1.ToString().Replace("\r\n", "\n");
-				o2 = o2.ToString().Replace("\r\n", "\n");
+				if (o1 != null) o1 = o1.ToString().Replace("\r\n", "\n");
+				if (o2 != null) o2 = o2.ToString().Replace("\r\n", "\n");
 			}
 			m_SQLPopup.SetContents(o1, o2);
 		}
