@@ -93,7 +93,10 @@ internal class ImageComparisonView : System.Windows.Forms.UserControl
             {
                 flag = true;
             }
-            stream.Close();
+            if (leftImage == null)
+            {
+                stream.Close();
+            }
         }
         if ((right != null) && (right.Length > 0))
         {
@@ -106,7 +109,10 @@ internal class ImageComparisonView : System.Windows.Forms.UserControl
             {
                 flag2 = true;
             }
-            stream2.Close();
+            if (rightImage == null)
+            {
+                stream2.Close();
+            }
         }
         this.leftPic.Image = leftImage;
         this.rightPic.Image = rightImage;
