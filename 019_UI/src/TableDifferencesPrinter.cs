@@ -33,7 +33,7 @@ internal class TableDifferencesPrinter {
         _leftAlign = new System.Drawing.StringFormat();
 
         _printFont1 = new System.Drawing.Font("Arial", 14);
-        _printFont2 = Control.DefaultFont;
+        _printFont2 = (Font)Control.DefaultFont.Clone();
         _rightAlign.Alignment = System.Drawing.StringAlignment.Center;
         _leftAlign.Alignment = System.Drawing.StringAlignment.Near;
 
@@ -309,7 +309,7 @@ internal class TableDifferencesPrinter {
     public Font RowFont {
         get { return _printFont2; }
         set {
-            // This font starts out as Control.DefaultFont, which this setter disposes when a new
+            // This font starts out as a copy of Control.DefaultFont, which this setter disposes when a new
             // font is assigned.
             if (_printFont2 != null) {
                 _printFont2.Dispose();
