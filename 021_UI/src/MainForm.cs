@@ -781,6 +781,11 @@ internal class MainForm : System.Windows.Forms.Form
         }            
 
         SaveProjectToFile(filename);
+
+        if (CurrentProject.Project.Dirty)
+        {
+            args.Cancel = true;
+        }
     }
 
 
@@ -823,6 +828,7 @@ internal class MainForm : System.Windows.Forms.Form
         {
             // The cursor is reset in finally, so it returns to normal even when loading throws.
             System.Windows.Forms.Cursor.Current = Cursors.Default;
+            UpdatePackagesMenu();
         }
     }
 
