@@ -1421,10 +1421,6 @@ internal class PackageInfoForm : Form
 			return;
 		}
 
-		m_Project.PackageInfoNotes = textBoxNotes.Text;
-
-		m_Project.PackageInfoDefaultDatabaseName = textBoxDefaultDatabaseName.Text.Trim();
-
 		// When an existing database is upgraded, the group is disabled and the stored new-database
 		// settings are left unchanged.
 		if (groupBoxCreateDatabase.Enabled)
@@ -1436,7 +1432,7 @@ internal class PackageInfoForm : Form
 			{
 				foreach (char character in size)
 				{
-					if (!Char.IsNumber(character))
+					if (character < '0' || character > '9')
 					{
 						HelpUtilities.ShowError(new PackagerExceptionWarning(Localizer.GetString(RESOURCES.INVALID_NUMBER)));
 						return;
@@ -1466,6 +1462,10 @@ internal class PackageInfoForm : Form
 			m_Project.PackageInfoNewCollation = CollationToServer(comboBoxCollation.Text.Trim());
 			m_Project.PackageInfoNewRecoveryMode = RecoveryModeToServer(comboBoxRecoveryMode.Text.Trim());
 		}
+
+		m_Project.PackageInfoNotes = textBoxNotes.Text;
+
+		m_Project.PackageInfoDefaultDatabaseName = textBoxDefaultDatabaseName.Text.Trim();
 
 		// Every failed check above returns before this point, so the dialog stays open and the
 		// project's new-database settings are not written.

@@ -330,6 +330,12 @@ public partial class ProgramTests : IClassFixture<Databases>
 		using (PackageInfoForm info = new PackageInfoForm(project))
 		{
 			Field<TextBox>(info, "textBoxNotes").Text = "For the shop";
+			// A size that is not a number is refused, and nothing reaches the project.
+			Field<TextBox>(info, "textBoxDatabaseSize").Text = "½";
+			List<string> message = CloseMessageBoxes();
+			Call(info, "buttonOK_Click", null, EventArgs.Empty);
+			Assert.NotEmpty(message);
+			Assert.NotEqual("For the shop", project.PackageInfoNotes);
 			Field<TextBox>(info, "textBoxDatabaseSize").Text = "20";
 			Call(info, "buttonOK_Click", null, EventArgs.Empty);
 		}
