@@ -75,6 +75,8 @@ internal class RecentFileList:System.Collections.CollectionBase
             string fileName = this[i];
             key.SetValue("File" + i.ToString(),fileName);
         }
+        for(int i=Count;key.GetValue("File" + i.ToString())!=null;i++)
+            key.DeleteValue("File" + i.ToString(),false);
         key.Close();
     }
 
