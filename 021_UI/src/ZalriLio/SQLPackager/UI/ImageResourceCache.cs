@@ -98,13 +98,16 @@ namespace ZalriLio.SQLPackager.UI
 					if (imageStream != null)
 					{
 						// Create a new image
-						result = Image.FromStream(imageStream);
+						using (Image loaded = Image.FromStream(imageStream))
+						{
+							result = new Bitmap(loaded);
+						}
 
 						// Close this stream down
 						try
 						{
-							// The stream is closed once the image is built, so GDI+ may fail to
-							// work with the image later.
+							// The stream is closed once the image has been copied into a
+							// standalone bitmap that does not depend on it.
 							imageStream.Close();
 						}
 						catch
