@@ -260,7 +260,7 @@ internal class PageCollection : CollectionBase {
 		base.OnRemoveComplete (index, value);
 		// When the active page is removed, the next page takes its place, or the last one if it
 		// was at the end.
-		if (parent.SelectedIndex == index) {
+		if ((object)parent.ActivePage == value) {
 			if (index < this.InnerList.Count) {
 				parent.SelectedIndex = index;
 			}
