@@ -183,7 +183,7 @@ namespace ZalriLio.SQLTools.UI {
 		}
 
 		/// <summary>
-		/// Returns an empty size when the icon already fits; callers then draw it at zero size.
+		/// Returns the icon's own size when the icon already fits.
 		/// </summary>
 		private Size CalculateIconSize(Image icon, Size maximumSize) {
 			int widthPercent = 0;
@@ -199,7 +199,7 @@ namespace ZalriLio.SQLTools.UI {
 			// take the highest of the two percentages
 			widthPercent = Math.Max(widthPercent, heightPercent);
 			heightPercent = Math.Max(widthPercent, heightPercent);
-			Size newSize = new Size();
+			Size newSize = icon.Size;
 			if (widthPercent > 0) {
 				newSize.Width = icon.Width * widthPercent / 100;
 			}
