@@ -136,14 +136,17 @@ namespace ZalriLio.SQLTools.UI.MyComparisonProjects
 				System.Reflection.BindingFlags.Instance |
 				System.Reflection.BindingFlags.NonPublic;
 
-			System.Reflection.FieldInfo[] fields = this.GetType().GetFields(flags);
-			
-			foreach (System.Reflection.FieldInfo field in fields)
+			for (Type type = this.GetType(); type != null; type = type.BaseType)
 			{
-				object[] attributes = field.GetCustomAttributes(typeof(UnclonableAttribute), false);
+				System.Reflection.FieldInfo[] fields = type.GetFields(flags | System.Reflection.BindingFlags.DeclaredOnly);
+			
+				foreach (System.Reflection.FieldInfo field in fields)
+				{
+					object[] attributes = field.GetCustomAttributes(typeof(UnclonableAttribute), false);
 				
-				if (attributes.Length == 0)
-					field.SetValue(project, field.GetValue(this));
+					if (attributes.Length == 0)
+						field.SetValue(project, field.GetValue(this));
+				}
 			}
 
 
