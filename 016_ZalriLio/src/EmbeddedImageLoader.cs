@@ -62,7 +62,10 @@ class EmbeddedImageLoader
 				System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName);
 				if (stream != null)
 				{
-					result = System.Drawing.Image.FromStream(stream);
+					System.IO.MemoryStream imageStream = new System.IO.MemoryStream();
+					stream.CopyTo(imageStream);
+					imageStream.Position = 0;
+					result = System.Drawing.Image.FromStream(imageStream);
 					try
 					{
 						stream.Close();

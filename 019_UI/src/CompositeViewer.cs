@@ -102,7 +102,10 @@ internal partial class CompositeViewer : UserControl
                 // Any decode exception is treated the same way. The image stays null.
                 bError = true;
             }
-            ms.Close();
+            if (image == null)
+            {
+                ms.Close();
+            }
         }
 
         // Assigning null also removes the picture left over from earlier data.

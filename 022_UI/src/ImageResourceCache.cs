@@ -66,7 +66,10 @@ internal class ImageResourceCache
 
 				if ( null != stream )
 				{
-					image = Image.FromStream( stream );
+					MemoryStream imageStream = new MemoryStream();
+					stream.CopyTo( imageStream );
+					imageStream.Position = 0;
+					image = Image.FromStream( imageStream );
 					
 					try
 					{
