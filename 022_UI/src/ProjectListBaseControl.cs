@@ -254,7 +254,7 @@ internal class ProjectListBaseControl : UserControl
 	{
 		// Integer division turns the Y offset into a visible row number, so with ItemHeight 16 a click at
 		// Y = 40 gives row 2 below the top visible item. Any row past the last item gives -1.
-		int index = (int)System.Math.Floor((double)(pos.Y / listBox.ItemHeight)) + listBox.TopIndex;
+		int index = pos.Y / listBox.ItemHeight + listBox.TopIndex;
         if (index >= listBox.Items.Count) return -1;
         else return index;
 	}
