@@ -92,42 +92,40 @@ internal partial class PackageInfoSnapshot : PackageInfoBase, IXmlSpitter
 		// or time zone.
 		writer.WriteElementString("CreationDate", CreationDate.Ticks.ToString());
 		writer.WriteElementString("PackageArchitecture", PackageArchitecture.ToString());
-		bool flag;
-		flag = IsPackageTypeKnown;
-		writer.WriteElementString("IsPackageTypeKnown", flag.ToString());
-		if (flag)
+		bool present = IsPackageTypeKnown;
+		writer.WriteElementString("IsPackageTypeKnown", present.ToString());
+		if (present)
 		{
 			writer.WriteElementString("PackageType", PackageType.ToString());
 		}
-		flag = HasOwner;
-		writer.WriteElementString("HasOwner", flag.ToString());
-		if (flag)
+		present = HasOwner;
+		writer.WriteElementString("HasOwner", present.ToString());
+		if (present)
 		{
 			writer.WriteElementString("IsOwner", IsOwner.ToString());
 			writer.WriteElementString("Owner", Owner);
 		}
-		flag = IsPackageDataSizeKnown;
-		writer.WriteElementString("IsPackageDataSizeKnown", flag.ToString());
-		if (flag)
+		present = IsPackageDataSizeKnown;
+		writer.WriteElementString("IsPackageDataSizeKnown", present.ToString());
+		if (present)
 		{
 			writer.WriteElementString("PackageDataSize", PackageDataSize.ToString());
 		}
-		flag = IsEncryptionStatusKnown;
-		writer.WriteElementString("IsEncryptionStatusKnown", flag.ToString());
-		if (flag)
+		present = IsEncryptionStatusKnown;
+		writer.WriteElementString("IsEncryptionStatusKnown", present.ToString());
+		if (present)
 		{
 			writer.WriteElementString("IsVersionEncrypted", IsVersionEncrypted.ToString());
 		}
-		flag = HasVersionSaveDate;
-		writer.WriteElementString("HasVersionSaveDate", flag.ToString());
-		if (flag)
+		present = HasVersionSaveDate;
+		writer.WriteElementString("HasVersionSaveDate", present.ToString());
+		if (present)
 		{
 			writer.WriteElementString("VersionSaveDate", VersionSaveDate.Ticks.ToString());
 		}
 		writer.WriteElementString("ServerVersion", ServerVersion.ToString());
-		object obj;
-		obj = StorageLocation;
-		writer.WriteElementString("StorageLocation", (obj == null ? "" : obj.ToString()));
+		object location = StorageLocation;
+		writer.WriteElementString("StorageLocation", (location == null ? "" : location.ToString()));
 		// The culture is written by name. The invariant culture gives an empty string.
 		writer.WriteElementString("Culture", Culture.Name);
 		writer.WriteElementString("RelativeFileOffsetBytes", GetRelativeFileOffsetBytes().ToString());

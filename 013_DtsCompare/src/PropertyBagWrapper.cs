@@ -300,21 +300,21 @@ abstract internal class PropertyBagWrapper : ComWrapperBase, IWrapperObject, IDi
             hash ^= this.WrappedComType.GetHashCode();
         }
 
-        object obj;
+        object value;
         foreach (string key in this.Properties.Keys)
         {
             hash ^= key.GetHashCode();
-            obj = this[key];
+            value = this[key];
             // Each null gets a distinct string ("null1", "null2", and so on). If every null used
             // the same string, two nulls would XOR each other away and cancel out.
-            if (obj == null)
+            if (value == null)
             {
                 // increments nn 
                 hash ^= string.Format("null{0}", ++nnCount).GetHashCode();
             }
             else
             {
-                hash ^= obj.GetHashCode();
+                hash ^= value.GetHashCode();
             }
         }
 
@@ -332,15 +332,15 @@ abstract internal class PropertyBagWrapper : ComWrapperBase, IWrapperObject, IDi
             return false;
         }
 
-        object obj2;
-        object obj3;
+        object value1;
+        object value2;
         foreach (string name in this.Properties.Keys)
         {
-            obj2 = this.Properties[name];
-            obj3 = wrapper.Properties[name];
+            value1 = this.Properties[name];
+            value2 = wrapper.Properties[name];
             // Two nulls count as equal. A null on only one side, or values whose Equals returns
             // false, make the objects unequal.
-            if (((obj2 != null) || (obj3 != null)) && ((obj2 == null) || (obj3 == null) || !obj2.Equals(obj3)))
+            if (((value1 != null) || (value2 != null)) && ((value1 == null) || (value2 == null) || !value1.Equals(value2)))
             {
                 return false;
             }

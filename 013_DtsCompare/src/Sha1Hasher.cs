@@ -61,9 +61,9 @@ internal sealed class Sha1Hasher : IDisposable
 	/// </summary>
 	/// <param name="value">The string to hash.</param>
 	/// <returns>The binary hash.</returns>
-	public byte[] ComputeHash5(StringBuilder value)
+	public byte[] ComputeHash(StringBuilder value)
 	{
-		return ComputeHash2(value.ToString());
+		return ComputeHash(value.ToString());
 	}
 
 	/// <summary>
@@ -71,9 +71,9 @@ internal sealed class Sha1Hasher : IDisposable
 	/// </summary>
 	/// <param name="value">The string to hash.</param>
 	/// <returns>The binary hash.</returns>
-	public byte[] ComputeHash2(string value)
+	public byte[] ComputeHash(string value)
 	{
-		return ComputeHash3(value.ToCharArray());
+		return ComputeHash(value.ToCharArray());
 	}
 
 	/// <summary>
@@ -81,9 +81,9 @@ internal sealed class Sha1Hasher : IDisposable
 	/// </summary>
 	/// <param name="value">The char array to hash.</param>
 	/// <returns>The binary hash.</returns>
-	public byte[] ComputeHash3(char[] value)
+	public byte[] ComputeHash(char[] value)
 	{
-		return ComputeHash4(Encoding.Unicode.GetBytes(value));
+		return ComputeHash(Encoding.Unicode.GetBytes(value));
 	}
 
 	/// <summary>
@@ -91,7 +91,7 @@ internal sealed class Sha1Hasher : IDisposable
 	/// </summary>
 	/// <param name="value">The byte array to hash.</param>
 	/// <returns>The binary hash.</returns>
-	public byte[] ComputeHash4(byte[] value)
+	public byte[] ComputeHash(byte[] value)
 	{
 		lock (hasherLock)
 		{
@@ -140,7 +140,7 @@ internal sealed class Sha1Hasher : IDisposable
 	/// <returns>The hash string.</returns>
 	public string ComputeHashHex(byte[] value)
 	{
-		return CryptoUtils.EncodeBytesToString(ComputeHash4(value));
+		return CryptoUtils.EncodeBytesToString(ComputeHash(value));
 	}
 
 	private void Disposer(object o, EventArgs e)

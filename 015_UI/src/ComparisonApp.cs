@@ -451,12 +451,12 @@ internal partial class ComparisonApp
 		// SelectedIndex is reset before the per-package caches are cleared. This throws if no
 		// result has been set yet.
 		currentResult.SelectedIndex = 0;
-		foreach(ComparisonItem y in GetCurrentResult())
+		foreach(ComparisonItem item in GetCurrentResult())
 		{
 			// Cached results and alert counts must be wiped, otherwise HandleRightSelection sees a
 			// non-null cache and keeps the stale result.
-			y.SetAlertCount(0);
-			y.SetCachedResult(null);
+			item.SetAlertCount(0);
+			item.SetCachedResult(null);
 		}
 		RaiseResultsUpdated();
 		
@@ -783,11 +783,11 @@ internal partial class ComparisonApp
 		{
 			// A side without a version is passed as null. Null is returned when neither side
 			// yields a version.
-			IPackageVersion er = package.HasLeftVersion() ? package.GetLeftVersion(GetCurrentProject().Filter.GetOptions()) : null;
-			IPackageVersion et = package.HasRightVersion() ? package.GetRightVersion(GetCurrentProject().Filter.GetOptions()) : null;
-			if (er != null || et != null)
+			IPackageVersion sourceVersion = package.HasLeftVersion() ? package.GetLeftVersion(GetCurrentProject().Filter.GetOptions()) : null;
+			IPackageVersion targetVersion = package.HasRightVersion() ? package.GetRightVersion(GetCurrentProject().Filter.GetOptions()) : null;
+			if (sourceVersion != null || targetVersion != null)
 			{
-				return activityLog.ComparePackages(package, er, package, et, GetCurrentProject().Filter);
+				return activityLog.ComparePackages(package, sourceVersion, package, targetVersion, GetCurrentProject().Filter);
 			}
 		}
 		return null;
@@ -802,31 +802,31 @@ internal partial class ComparisonApp
 			return;
 		}
 		
-		ComparisonRequest y = (ComparisonRequest)state;
-		if (y.LeftPackage != null)
+		ComparisonRequest request = (ComparisonRequest)state;
+		if (request.LeftPackage != null)
 		{
-			RaisePackageSelected(y.LeftPackage);
-			if (y.Result != null && y.LeftPackage == y.RightPackage && y.LeftVersion != null && y.RightVersion != null && y.LeftPackage.GetComparisonResult() == null)
+			RaisePackageSelected(request.LeftPackage);
+			if (request.Result != null && request.LeftPackage == request.RightPackage && request.LeftVersion != null && request.RightVersion != null && request.LeftPackage.GetComparisonResult() == null)
 			{
 				// The result is stored on the package only if at least one requested version still
 				// matches what the package reports under the current options.
-				if (y.LeftVersion == y.LeftPackage.GetLeftVersion(GetCurrentProject().Filter.GetOptions()) || y.RightVersion == y.LeftPackage.GetRightVersion(GetCurrentProject().Filter.GetOptions()))
+				if (request.LeftVersion == request.LeftPackage.GetLeftVersion(GetCurrentProject().Filter.GetOptions()) || request.RightVersion == request.LeftPackage.GetRightVersion(GetCurrentProject().Filter.GetOptions()))
 				{
-					y.LeftPackage.SetComparisonResult(y.Result);
-					y.LeftPackage.SetLeftVersion(y.LeftVersion);
-					y.LeftPackage.SetRightVersion(y.RightVersion);
+					request.LeftPackage.SetComparisonResult(request.Result);
+					request.LeftPackage.SetLeftVersion(request.LeftVersion);
+					request.LeftPackage.SetRightVersion(request.RightVersion);
 				}
 			}
 		}
-		if (y.RightPackage != null)
+		if (request.RightPackage != null)
 		{
-			RaisePackageSelected(y.RightPackage);
+			RaisePackageSelected(request.RightPackage);
 		}
 
-		selectedResult = y.Result;
+		selectedResult = request.Result;
 		// The reset event is raised only if the answer matches the current selection on all four
 		// fields. An answer for an older selection is logged at debug level and otherwise ignored.
-		if (y.LeftPackage == GetLeftPackage() && y.RightPackage == GetRightPackage() && y.LeftVersion == GetLeftVersion() && y.RightVersion == GetRightVersion())
+		if (request.LeftPackage == GetLeftPackage() && request.RightPackage == GetRightPackage() && request.LeftVersion == GetLeftVersion() && request.RightVersion == GetRightVersion())
 		{
 			RaiseComparisonReset();
 		}
@@ -843,13 +843,13 @@ internal partial class ComparisonApp
 			return;
 		}
 		
-		ComparisonRequest y = (ComparisonRequest)state;
-		if(y == null)
+		ComparisonRequest request = (ComparisonRequest)state;
+		if(request == null)
 		{
 			return;
 		}
 		
-		if (y.LeftPackage != null && y.LeftPackage == y.RightPackage)
+		if (request.LeftPackage != null && request.LeftPackage == request.RightPackage)
 		{
 			if(error != null)	//if something went wrong
 			{
@@ -861,22 +861,22 @@ internal partial class ComparisonApp
 				}
 
 				//if it was realtime compare
-				if (y.IsRealtime)
+				if (request.IsRealtime)
 				{
-					RaisePackageSelected(y.LeftPackage);
+					RaisePackageSelected(request.LeftPackage);
 					
 					//broadcast that there is a new result (this will cause the error to be displayed)
 					GetCurrentResult().SelectedIndex = GetCurrentResult().SelectedIndex + 1;
 					RaiseDataChanged();
 				}
 			}
-			else if (y.LeftPackage.GetCachedResult() == null)	//...it has just been successfully loaded by this thread so set the fields of the model from the package
+			else if (request.LeftPackage.GetCachedResult() == null)	//...it has just been successfully loaded by this thread so set the fields of the model from the package
 			{
-				y.LeftPackage.SetCachedResult(y.Result);
-				y.LeftPackage.SetLeftVersion(y.LeftVersion);
-				y.LeftPackage.SetRightVersion(y.RightVersion);
+				request.LeftPackage.SetCachedResult(request.Result);
+				request.LeftPackage.SetLeftVersion(request.LeftVersion);
+				request.LeftPackage.SetRightVersion(request.RightVersion);
 
-				RaisePackageSelected(y.LeftPackage);
+				RaisePackageSelected(request.LeftPackage);
 				
 				//broadcast that there is a new result (this will cause the error to be displayed)
 				GetCurrentResult().SelectedIndex = GetCurrentResult().SelectedIndex + 1;
@@ -884,7 +884,7 @@ internal partial class ComparisonApp
 			}
 		}
 
-		if (y.IsReplacement)
+		if (request.IsReplacement)
 		{
 			comparisonDone = false;
 			// A replacement moves the index to one past the last item (Count) and marks the

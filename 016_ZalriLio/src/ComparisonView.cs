@@ -598,14 +598,14 @@ internal class ComparisonView : UserControl {
     {
         // Each pane gets half the width minus half of the 64-pixel gutter, with a minimum of 64.
         // For example, a width of 320 gives 128 + 64 + 128.
-        int num = this.ClientSize.Width / 2 - 32;
-        if (num < 64)
+        int paneWidth = this.ClientSize.Width / 2 - 32;
+        if (paneWidth < 64)
         {
-            num = 64;
+            paneWidth = 64;
         }
-        this.leftText.Size = new Size(num, this.ClientSize.Height);
-        this.rightText.Bounds = new Rectangle(num + 64, 0, num, this.ClientSize.Height);
-        this.arrowsPicture.Bounds = new Rectangle(num, 0, 64, this.ClientSize.Height);
+        this.leftText.Size = new Size(paneWidth, this.ClientSize.Height);
+        this.rightText.Bounds = new Rectangle(paneWidth + 64, 0, paneWidth, this.ClientSize.Height);
+        this.arrowsPicture.Bounds = new Rectangle(paneWidth, 0, 64, this.ClientSize.Height);
     }
 
     private void OnViewLayout(object sender, LayoutEventArgs e)

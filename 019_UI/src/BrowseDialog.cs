@@ -99,8 +99,8 @@ internal class BrowseDialog : System.ComponentModel.Component
         {
             NativeMethods.ILFree(this.selectedPidl);
         }
-        bool flag = (this.selectedPidl = NativeMethods.SHBrowseForFolder(ref fbi)) != System.IntPtr.Zero;
-        if (flag)
+        bool selected = (this.selectedPidl = NativeMethods.SHBrowseForFolder(ref fbi)) != System.IntPtr.Zero;
+        if (selected)
         {
             // On cancel, SelectedFile keeps its earlier value while SelectedPath becomes empty.
             this.selectedFile = fbi.pszDisplayName;
@@ -108,7 +108,7 @@ internal class BrowseDialog : System.ComponentModel.Component
         // Cleared once the dialog returns, so the Set methods throw again and FileName can be
         // assigned.
         this.dialogHandle = System.IntPtr.Zero;
-        return flag;
+        return selected;
     }
 
     public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
@@ -188,7 +188,7 @@ internal class BrowseDialog : System.ComponentModel.Component
 
     private int BrowseCallbackProc(System.IntPtr hwnd, int msg, System.IntPtr wParam, System.IntPtr lParam)
     {
-        int num = 0;
+        int result = 0;
         switch (msg)
         {
             // The handle is stored before Initialized fires. This lets handlers, and the
@@ -232,7 +232,7 @@ internal class BrowseDialog : System.ComponentModel.Component
                     this.Validating(this, args);
                     // Cancel returns 0 to the shell, otherwise 1. With no handler attached, 0 is
                     // returned.
-                    num = args.Cancel ? 0 : 1;
+                    result = args.Cancel ? 0 : 1;
                 }
                 break;
             }
@@ -242,12 +242,12 @@ internal class BrowseDialog : System.ComponentModel.Component
                 {
                     ValidatingTextEventArgs args2 = new ValidatingTextEventArgs(System.Runtime.InteropServices.Marshal.PtrToStringUni(lParam));
                     this.Validating(this, args2);
-                    num = args2.Cancel ? 0 : 1;
+                    result = args2.Cancel ? 0 : 1;
                 }
                 break;
             }
         }
-        return num;
+        return result;
     }
 
     protected override void Dispose(bool disposing)

@@ -1,15 +1,15 @@
 /// <summary>
-/// Holds one grid and its on/off flag.
+/// Holds one grid and its on/off initialised.
 /// </summary>
 class GridState
 {
     private ZalriLio.SQL.Grids.Grid grid;
-    private bool flag;
+    private bool initialised;
 
     public GridState()
     {
         // Starts off; the grid stays null until assigned.
-        flag = false;
+        initialised = false;
     }
 
     public ZalriLio.SQL.Grids.Grid Grid
@@ -28,12 +28,12 @@ class GridState
     {
         get
         {
-            return flag;
+            return initialised;
         }
 
         set
         {
-            flag = value;
+            initialised = value;
         }
     }
 }

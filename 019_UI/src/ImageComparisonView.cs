@@ -80,8 +80,8 @@ internal class ImageComparisonView : System.Windows.Forms.UserControl
         this.ArrangePictures();
         System.Drawing.Image leftImage = null;
         System.Drawing.Image rightImage = null;
-        bool flag = false;
-        bool flag2 = false;
+        bool leftFailed = false;
+        bool rightFailed = false;
         if ((left != null) && (left.Length > 0))
         {
             System.IO.MemoryStream stream = new System.IO.MemoryStream(left, 0, left.Length, false, false);
@@ -91,7 +91,7 @@ internal class ImageComparisonView : System.Windows.Forms.UserControl
             }
             catch
             {
-                flag = true;
+                leftFailed = true;
             }
             if (leftImage == null)
             {
@@ -107,7 +107,7 @@ internal class ImageComparisonView : System.Windows.Forms.UserControl
             }
             catch
             {
-                flag2 = true;
+                rightFailed = true;
             }
             if (rightImage == null)
             {
@@ -116,7 +116,7 @@ internal class ImageComparisonView : System.Windows.Forms.UserControl
         }
         this.leftPic.Image = leftImage;
         this.rightPic.Image = rightImage;
-        if (flag || flag2)
+        if (leftFailed || rightFailed)
         {
             return false;
         }

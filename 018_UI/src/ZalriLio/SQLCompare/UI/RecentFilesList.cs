@@ -93,16 +93,16 @@ namespace ZalriLio.SQLCompare.UI
 		{
 			for (int i = 0; i < base.InnerList.Count; i++)
 			{
-				string __file = (string) base.InnerList[i];
+				string entry = (string) base.InnerList[i];
 				
 				// The match is an exact, case-sensitive string comparison.
-				if (__file == file)
+				if (entry == file)
 				{
 					// See if it's already there; if so nuke and re-insert
 					base.InnerList.RemoveAt(i);
 					// The count stays the same when an existing entry is moved, so no trimming is
 					// needed.
-					base.InnerList.Insert(0, __file);
+					base.InnerList.Insert(0, entry);
 
 					return;
 				}
