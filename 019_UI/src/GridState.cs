@@ -1,5 +1,5 @@
 /// <summary>
-/// Holds one grid and its on/off initialised.
+/// Holds one grid and whether it has been initialised.
 /// </summary>
 class GridState
 {
