@@ -215,7 +215,7 @@ internal class DiskBackedCache : DisposableProviderBase, IDictionary
 		/// <exception cref="T:System.InvalidOperationException">The enumerator is positioned before the first entry of the dictionary or after the last entry.</exception>
 		public object Key
 		{
-			get { return Current; }
+			get { return enumerator.Current; }
 		}
 
 		/// <summary>
@@ -251,7 +251,7 @@ internal class DiskBackedCache : DisposableProviderBase, IDictionary
 		/// </returns>
 		public object Current
 		{
-			get { return enumerator.Current; }
+			get { return Entry; }
 		}
 	}
 	#endregion

@@ -227,7 +227,7 @@ internal class InMemoryCache : IDictionary
 		/// <exception cref="T:System.InvalidOperationException">The enumerator is positioned before the first entry of the dictionary or after the last entry.</exception>
 		public object Key
 		{
-			get { return Current; }
+			get { return enumerator.Current; }
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ internal class InMemoryCache : IDictionary
 		/// </returns>
 		public object Current
 		{
-			get { return enumerator.Current; }
+			get { return Entry; }
 		}
 	}
 	#endregion

@@ -199,6 +199,10 @@ internal partial class PackageList : System.Windows.Forms.UserControl
     {
         if( disposing )
         {
+            ComparisonApp.RemoveResultsUpdated(new EventHandler(this.ComparisonApp_ResultsUpdated));
+            ComparisonApp.RemovePackageSelected(new ComparisonApp.PackageSelectedHandler(this.ComparisonApp_PackageSelected));
+            ComparisonApp.RemoveCurrentProjectChanged(new EventHandler(this.ComparisonApp_CurrentProjectChanged));
+            toolTipTimer.Dispose();
             if(components != null)
             {
                 components.Dispose();

@@ -47,6 +47,7 @@ internal partial class PackageListFilter : System.Windows.Forms.UserControl
 	{
 		if( disposing )
 		{
+			ComparisonApp.RemoveCurrentProjectChanged(new EventHandler(this.ComparisonApp_CurrentProjectChanged));
 			if(components != null)
 			{
 				components.Dispose();

@@ -472,12 +472,12 @@ internal class ComparisonView : UserControl {
         result[0] = new bool[words1.Length];
         result[1] = new bool[words2.Length];
 
-        for (int i = 0; i < words1.Length; i++)
+        for (int i = 0; i < words1.Length + 1; i++)
         {
             lcs[i, 0] = (-i);
         }
         // Starts at 1 because cell [0,0] is already 0 from the first loop.
-        for (int j = 1; j < words2.Length; j++)
+        for (int j = 1; j < words2.Length + 1; j++)
         {
             lcs[0, j] = (-j);
         }

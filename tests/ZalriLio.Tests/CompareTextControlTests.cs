@@ -145,6 +145,12 @@ public class CompareTextControlTests
 			Assert.Equal("ttht.", view.Marks(view.Left, 5));
 			Assert.Equal("ttht.", view.Marks(view.Right, 5));
 		}
+		// Only the words that the other line lacks are marked: DELETE is on both.
+		using (View view = new View("DELETE FROM t", "DELETE"))
+		{
+			Assert.Equal("th.", view.Marks(view.Left, 3));
+			Assert.Equal("tt.", view.Marks(view.Right, 3));
+		}
 	}
 
 	[Fact]
